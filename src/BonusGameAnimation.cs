@@ -1,0 +1,7 @@
+/// <summary>
+///     Bonus game notification.
+/// </summary>
+public class BonusGameAnimation : NotificationAnimation
+{
+   
+}

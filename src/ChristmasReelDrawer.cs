@@ -1,0 +1,10 @@
+/// <summary>
+/// A reel drawer for christmas game
+/// </summary>
+public class ChristmasReelDrawer : ReelDrawerSpinType1
+{
+
+    public ChristmasReelDrawer()
+    {
+    }
+}

@@ -1,0 +1,6 @@
+/// <summary>
+///     Five kind notification animation.
+/// </summary>
+public class FiveInARowAnimation : NotificationAnimation
+{
+}

@@ -1,0 +1,15 @@
+/*
+ * Adds an extension method that puts text into a TextMeshPro label only when that text is not
+ * String.Empty, so existing text stays.
+ */
+using UnityEngine;
+using TMPro;
+using System;
+
+public static class GOUtils
+{
+	public static void texts(this TextMeshPro text, string txt)
+	{
+		if (txt != String.Empty) text.text = txt;
+	}
+}

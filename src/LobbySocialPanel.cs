@@ -1,0 +1,21 @@
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class LobbySocialPanel : MonoBehaviour
+{
+
+    
+
+	// Use this for initialization
+	void Start ()
+    {
+        
+	}
+	
+	// Update is called once per frame
+	void Update ()
+	{
+	    
+	}
+}

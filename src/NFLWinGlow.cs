@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class NFLWinGlow : WinGlow
+{
+    public NFLWinGlow()
+    {
+    }
+}

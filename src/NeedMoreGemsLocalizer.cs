@@ -1,0 +1,27 @@
+using UnityEngine;
+
+public class NeedMoreGemsLocalizer : LocalizerBase
+{
+    public static NeedMoreGemsLocalizer Instance;
+    public TMPro.TextMeshProUGUI Title, Message, Buy;
+
+    string _popupName = "NeedMoreGems";
+
+    public override void Start()
+    {
+        LocalizationSettings.OnSwitchLanguage += SwitchLanguage;
+        TextsNode = FontsController.PopupsNode;
+        Instance = this;
+        if (Title != null) Title.font = FontsController.Instance.Fonts[FontsController.FontNumber];
+        if (Message != null) Message.font = FontsController.Instance.Fonts[FontsController.FontNumber];
+        if (Buy != null) Buy.font = FontsController.Instance.Fonts[FontsController.FontNumber];
+        SwitchLanguage();
+    }
+    public override void SwitchLanguage()
+    {
+        base.SwitchLanguage();
+        if (Title != null) Title.text = TextsNode[LocalizationSettings.GetStringLanguage()][_popupName]["Title"];
+        if (Message != null) Message.text = TextsNode[LocalizationSettings.GetStringLanguage()][_popupName]["Message"];
+        if (Buy != null) Buy.text = TextsNode[LocalizationSettings.GetStringLanguage()]["Common"]["Buy"];
+    }
+}

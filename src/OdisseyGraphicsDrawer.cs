@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class OdisseyGraphicsDrawer : GraphicsDrawerBase
+{
+    public List<ReelDrawerBase> StaticReels;
+
+    public OdisseyGraphicsDrawer()
+    {
+    }
+}

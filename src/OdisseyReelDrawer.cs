@@ -1,0 +1,9 @@
+using UnityEngine;
+
+
+public class OdisseyReelDrawer : ReelDrawerSpinType2
+{
+    public OdisseyReelDrawer()
+    {
+    }
+}

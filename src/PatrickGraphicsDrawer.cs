@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class PatrickGraphicsDrawer : GraphicsDrawerBase
+{
+    public Sprite[] FreeSpinsDown;
+    public SpriteRenderer FreeSpinsDownoverlay;
+}

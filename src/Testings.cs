@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class Testings : MonoBehaviour {
+	void Start () {
+	
+	}
+	
+	void Update () {
+	
+	}
+}

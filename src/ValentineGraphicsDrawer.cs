@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class ValentineGraphicsDrawer : GraphicsDrawerBase
+{
+    public Sprite NormalFrame;
+    public Sprite BonusFrame;
+}

@@ -1,0 +1,23 @@
+public class ValentineSlot : SlotBase
+{
+    public override void Start()
+    {
+        base.Start();
+        SlotManager.CurrentSlot = 7;
+        DebugConsole.Log("My uID:" + UserData.Uid);
+    }
+
+    public override void SpinLogic()
+    {
+        bool intrigue = CheckIntrigueCondition(SpinResult.rails);
+
+        if (intrigue)
+        {
+            CurrentSpinAsyncEvent.SetSpinResult(SpinResult.rails, false, GraphicsDrawerBase.IntrigueTime, ReelWithBonusOrScatter, IsAdditionalIntriguePresent);
+        }
+        else
+        {
+            CurrentSpinAsyncEvent.SetSpinResult(SpinResult.rails, false, 0f, -1, false);
+        }
+    }
+}

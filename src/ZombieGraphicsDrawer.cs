@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class ZombieGraphicsDrawer : GraphicsDrawerBase
+{
+    #region Backgrounds
+
+    public Sprite[] FreeSpinsDown;
+    public SpriteRenderer FreeSpinsDownoverlay;
+
+    #endregion
+}
