@@ -28,7 +28,7 @@ public class CamelotSwordIconEvent : GameEvent
 			ReelDrawerBase reelDrawer = GraphicsDrawerBase.Instance.ReelDrawers[_iconVo[i].reelPos];
 
 			_iconsWillDraw = new List<IconDrawerBase>();
-			for (int j = 0; j < reelDrawer.IconDrawers.Count; j++)
+			for (int j = 0; j < reelDrawer.IconDrawers.Length; j++)
 			{
 				_iconsWillDraw.Add(reelDrawer.IconDrawers[j]);
 				reelDrawer.IconDrawers[j].gameObject.SetActive(false);

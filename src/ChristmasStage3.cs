@@ -45,7 +45,7 @@ public class ChristmasStage3 : MonoBehaviour
 
 
         _framesQueue = new ComicsEventsQueue();
-        StartCoroutine(_framesQueue.ProcessComicsQueue());
+        StartCoroutine(_framesQueue.ProcessComicsQueue(true));
 
         _winValue = 0;
 

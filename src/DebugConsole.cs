@@ -15,6 +15,10 @@ public static class DebugConsole
     {
     }
 
+    public static void Log(object message, string color)
+    {
+    }
+
     /// <summary>
     ///     Logs the warning. Prefer exceptions against warnings!
     /// </summary>

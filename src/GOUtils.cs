@@ -12,4 +12,10 @@ public static class GOUtils
 	{
 		if (txt != String.Empty) text.text = txt;
 	}
+
+	// Picks a random position in the list; the callers read and remove the element at that index.
+	public static int GetRandomElement<T>(this System.Collections.Generic.List<T> list)
+	{
+		return UnityEngine.Random.Range(0, list.Count);
+	}
 }

@@ -3,10 +3,13 @@ using UnityEngine.UI;
 
 public enum GameState
 {
+	None,
 	Lobby,
-	SlotGame,
+	Slot,
 	RiscGame,
-	Popup
+	Popup,
+	BonusGame,
+	Wheel
 }
 
 public static class GameManager

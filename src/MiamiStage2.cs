@@ -51,7 +51,7 @@ public class MiamiStage2 : MonoBehaviour
 		_framesQueue = new ComicsEventsQueue();
 		StartCoroutine(_framesQueue.ProcessComicsQueue(true));
 		NetworkRequestEvent networkRequestEvent = new NetworkRequestEvent(true, "bonus/index");
-		networkRequestEvent.ResponceReseived = (Action<SimpleJSON.JSONNode>)Delegate.Combine(networkRequestEvent.ResponceReseived, new Action<SimpleJSON.JSONNode>(ResultHandler));
+		networkRequestEvent.ResponceReseived += new Action<SimpleJSON.JSONNode>(ResultHandler);
 		NetworkRequests.GlobalNetQueue.AddEvent(networkRequestEvent);
 	}
 
@@ -73,7 +73,7 @@ public class MiamiStage2 : MonoBehaviour
 			_framesQueue.AddEvent(new ComicsFrameEvent(1f, 1f, 1f, ScaleObj, WinCars[number].SIcon[1], new Vector3(0f, 0f, -1f), new Vector3(2f, 2f, 1f)));
 			_framesQueue.AddEvent(new ComicsFrameEvent(1f, 1f, 1f, ScaleObj, WinCars[number].SIcon[2], new Vector3(0f, 0f, -1f), new Vector3(2f, 2f, 1f)));
 			ComicsLastFrameEvent comicsLastFrameEvent = new ComicsLastFrameEvent(1f, ScaleObj, WinCars[number].SIcon[3], new Vector3(0f, 0f, -1f), new Vector3(2f, 2f, 1f));
-			comicsLastFrameEvent.End = (Action)Delegate.Combine(comicsLastFrameEvent.End, (Action)delegate
+			comicsLastFrameEvent.End += (Action)delegate
 			{
 				TotalWin.SetActive(true);
 				WinValue.text = (UserData.CoinsWonInBonusGame + _winValue).ToString("N0", LocalizationSettings.CurrentLanguage.CultureInfo);
@@ -82,7 +82,7 @@ public class MiamiStage2 : MonoBehaviour
 				timer.AddAction(HideWin, 1.5f);
 				timer.AddAction(ShowRiscPopup, 2f);
 				timer.StartTimer();
-			});
+			};
 			_framesQueue.AddEvent(comicsLastFrameEvent);
 		}
 		else
@@ -92,7 +92,7 @@ public class MiamiStage2 : MonoBehaviour
 			_framesQueue.AddEvent(new ComicsFrameEvent(1f, 1f, 1f, ScaleObj, LoseCars.SIcon[0], new Vector3(0f, 0f, -1f), new Vector3(2f, 2f, 1f)));
 			_framesQueue.AddEvent(new ComicsFrameEvent(1f, 1f, 1f, ScaleObj, LoseCars.SIcon[1], new Vector3(0f, 0f, -1f), new Vector3(2f, 2f, 1f)));
 			ComicsLastFrameEvent comicsLastFrameEvent2 = new ComicsLastFrameEvent(1f, ScaleObj, LoseCars.SIcon[2], new Vector3(0f, 0f, -1f), new Vector3(2f, 2f, 1f));
-			comicsLastFrameEvent2.End = (Action)Delegate.Combine(comicsLastFrameEvent2.End, (Action)delegate
+			comicsLastFrameEvent2.End += (Action)delegate
 			{
 				TotalWin.SetActive(true);
 				WinValue.text = (UserData.CoinsWonInBonusGame + _winValue).ToString("N0", LocalizationSettings.CurrentLanguage.CultureInfo);
@@ -100,7 +100,7 @@ public class MiamiStage2 : MonoBehaviour
 				timer.AddAction(ShowBusted, 0.8f);
 				timer.AddAction(LoadSlot, 1.3f);
 				timer.StartTimer();
-			});
+			};
 			_framesQueue.AddEvent(comicsLastFrameEvent2);
 		}
 	}

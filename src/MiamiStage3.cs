@@ -27,7 +27,7 @@ public class MiamiStage3 : MonoBehaviour
 		timer.AddAction(ScaleBG1, 1f);
 		timer.StartTimer();
 		NetworkRequestEvent networkRequestEvent = new NetworkRequestEvent(true, "bonus/index");
-		networkRequestEvent.ResponceReseived = (System.Action<SimpleJSON.JSONNode>)System.Delegate.Combine(networkRequestEvent.ResponceReseived, new System.Action<SimpleJSON.JSONNode>(ResultHandler));
+		networkRequestEvent.ResponceReseived += new System.Action<SimpleJSON.JSONNode>(ResultHandler);
 		NetworkRequests.GlobalNetQueue.AddEvent(networkRequestEvent);
 	}
 

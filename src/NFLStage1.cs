@@ -58,7 +58,7 @@ public class NFLStage1 : MonoBehaviour
 			animationDrawer.Pause();
 		}
 		NetworkRequestEvent networkRequestEvent = new NetworkRequestEvent(true, "bonus/index");
-		networkRequestEvent.ResponceReseived = (Action<SimpleJSON.JSONNode>)Delegate.Combine(networkRequestEvent.ResponceReseived, new Action<SimpleJSON.JSONNode>(ResultHandler));
+		networkRequestEvent.ResponceReseived += new Action<SimpleJSON.JSONNode>(ResultHandler);
 		NetworkRequests.GlobalNetQueue.AddEvent(networkRequestEvent);
 	}
 

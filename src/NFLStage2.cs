@@ -46,26 +46,26 @@ public class NFLStage2 : MonoBehaviour
 
 	private void Start()
 	{
-		Win.EndEvent = (Action)Delegate.Combine(Win.EndEvent, (Action)delegate
+		Win.EndEvent += (Action)delegate
 		{
 			Timer timer = Timer.CreateTimer();
 			timer.AddAction(ResultFinish, 0.3f);
 			timer.StartTimer();
 			Win.mIndex = 0;
 			Win.Pause();
-		});
-		Lose1.EndEvent = (Action)Delegate.Combine(Lose1.EndEvent, (Action)delegate
+		};
+		Lose1.EndEvent += (Action)delegate
 		{
 			Timer timer2 = Timer.CreateTimer();
 			timer2.AddAction(ResultFinish, 0.3f);
 			timer2.StartTimer();
-		});
-		Player.EndEvent = (Action)Delegate.Combine(Player.EndEvent, (Action)delegate
+		};
+		Player.EndEvent += (Action)delegate
 		{
 			StartResultAnimation();
 			Player.Pause();
 			Player.gameObject.SetActive(false);
-		});
+		};
 		AnimationDrawer[] players = Players;
 		foreach (AnimationDrawer animationDrawer in players)
 		{
@@ -91,7 +91,7 @@ public class NFLStage2 : MonoBehaviour
 	public void ThrowBall(int number)
 	{
 		NetworkRequestEvent networkRequestEvent = new NetworkRequestEvent(true, "bonus/index");
-		networkRequestEvent.ResponceReseived = (Action<SimpleJSON.JSONNode>)Delegate.Combine(networkRequestEvent.ResponceReseived, new Action<SimpleJSON.JSONNode>(ResultHandler));
+		networkRequestEvent.ResponceReseived += new Action<SimpleJSON.JSONNode>(ResultHandler);
 		NetworkRequests.GlobalNetQueue.AddEvent(networkRequestEvent);
 		DeactivateButtons();
 	}

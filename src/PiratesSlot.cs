@@ -123,7 +123,7 @@ public class PiratesSlot : SlotBase
                 {
                     if (winlines != null)
                     {
-                        var winlinesHighlighting = new PiratesHighlightWinlines(i, 0, GameManager.CurrentSpinResult, winlines.ToArray(), unLockBetButtons: false);
+                        var winlinesHighlighting = new PiratesHighlightWinlines(i, 0, GameManager.CurrentSpinResult, winlines.ToArray());
                         winlinesHighlighting.Start += SlotGui.Instance.UnlockSpinButton;
                         VisualEventsQueue.AddEvent(winlinesHighlighting);
                     }
@@ -132,7 +132,7 @@ public class PiratesSlot : SlotBase
                 {
                     for (int j = 0; j < GameManager.CurrentSpinResult.PiratesTotalWinLines[i]; j++)
                     {
-                        PiratesHighlightWinline highlight = new PiratesHighlightWinline(i, j, GameManager.CurrentSpinResult, winlines[j], unLockBetButtons: false);
+                        PiratesHighlightWinline highlight = new PiratesHighlightWinline(i, j, GameManager.CurrentSpinResult, winlines[j]);
                         if (j == 0)
                         {
                             highlight.Start += SlotGui.Instance.UnlockSpinButton;

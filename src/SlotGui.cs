@@ -657,7 +657,7 @@ public class SlotGui : MonoBehaviour
 		{
 			GameManager.CurrentDarkBGCanvas.SetActive(value: true);
 		}
-		NetworkRequestEvent networkRequestEvent = new NetworkRequestEvent(isMandatory: true, "user/achievments", new string[0]);
+		NetworkRequestEvent networkRequestEvent = new NetworkRequestEvent(encrypt: true, "user/achievments", new string[0]);
 		networkRequestEvent.ResponceReseived += AchievementsManager.AchievementsHandler;
 		networkRequestEvent.ResponceReseived += PopupsManager.ShowAchievementListPopup;
 		NetworkRequests.GlobalNetQueue.AddEvent(networkRequestEvent);
@@ -710,7 +710,7 @@ public class SlotGui : MonoBehaviour
 	public void RiskGameClick()
 	{
 		UserData.LevelName = GraphicsDrawerBase.Instance.SlotName;
-		PreloaderLevelName.LoadFromServerOrCache("risk_game_new", 0, useCacheIfNoServerData: false, loadSceneOnReceiveResources: false, clearResources: false);
+		PreloaderLevelName.LoadFromServerOrCache("risk_game_new", 0, false, false, false);
 	}
 
 	public void BoostButtonClick()
@@ -765,7 +765,7 @@ public class SlotGui : MonoBehaviour
 		GUI_WinBoosterTypeLabel.text = UserData.BoosterActivate;
 		GUI_BoosterPanel.SetActive(value: false);
 		DebugConsole.Log("Switching booster ON" + UserData.BoosterActivate);
-		NetworkRequestEvent a = new NetworkRequestEvent(isMandatory: true, "bonus/switchBooster", new string[1]
+		NetworkRequestEvent a = new NetworkRequestEvent(encrypt: true, "bonus/switchBooster", new string[1]
 		{
 			"booster=" + UserData.BoosterActivate
 		});
@@ -850,7 +850,7 @@ public class SlotGui : MonoBehaviour
 		if (!isZeroBoostersLeft)
 		{
 			Debug.Log("Switching booster OFF" + UserData.BoosterActivate);
-			NetworkRequestEvent a = new NetworkRequestEvent(isMandatory: true, "bonus/switchBooster", new string[1]
+			NetworkRequestEvent a = new NetworkRequestEvent(encrypt: true, "bonus/switchBooster", new string[1]
 			{
 				"booster=" + UserData.BoosterActivate
 			});
@@ -1056,7 +1056,7 @@ public class SlotGui : MonoBehaviour
 
 	public void CheatBonusGame()
 	{
-		NetworkRequestEvent a = new NetworkRequestEvent(isMandatory: true, "cheat/index", new string[1]
+		NetworkRequestEvent a = new NetworkRequestEvent(encrypt: true, "cheat/index", new string[1]
 		{
 			"name=bonus_game"
 		});
@@ -1066,7 +1066,7 @@ public class SlotGui : MonoBehaviour
 
 	public void CheatRiskGame()
 	{
-		NetworkRequestEvent a = new NetworkRequestEvent(isMandatory: true, "cheat/index", new string[1]
+		NetworkRequestEvent a = new NetworkRequestEvent(encrypt: true, "cheat/index", new string[1]
 		{
 			"name=risk_game"
 		});
@@ -1076,7 +1076,7 @@ public class SlotGui : MonoBehaviour
 
 	public void CheatFreeSpins()
 	{
-		NetworkRequestEvent a = new NetworkRequestEvent(isMandatory: true, "cheat/index", new string[1]
+		NetworkRequestEvent a = new NetworkRequestEvent(encrypt: true, "cheat/index", new string[1]
 		{
 			"name=free_spins"
 		});
@@ -1086,7 +1086,7 @@ public class SlotGui : MonoBehaviour
 
 	public void CheatSpecialMechanic()
 	{
-		NetworkRequestEvent a = new NetworkRequestEvent(isMandatory: true, "cheat/index", new string[1]
+		NetworkRequestEvent a = new NetworkRequestEvent(encrypt: true, "cheat/index", new string[1]
 		{
 			"name=special_mechanic"
 		});

@@ -192,7 +192,7 @@ public class SlotShopStatic
 			Debug.LogError("Price: " + LastBoughtProduct.ActualPrice);
 			// GetReceiptTransactionId parses LastAndroidReceipt again and yields "error" if that
 			// throws; the placement comes from ShowcaseManager.BuyItem.
-			AWS.AWSSlot.PaymentEvent(GetReceiptTransactionId(), LastBoughtProduct.ActualPrice, placement);
+			AWS.AWSSlot.PaymentEvent(GetReceiptTransactionId(), LastBoughtProduct.ActualPrice.ToString(), placement);
 			MATSDK.MATBinding.SetPayingUser(true);
 			MATSDK.MATBinding.MeasureSession();
 			UserData.LastUserStatus = null;
@@ -205,7 +205,7 @@ public class SlotShopStatic
 
 			// The price is converted to decimal and reported in USD, with the Google Play JSON as
 			// the receipt.
-			UnityAnalytics.Transaction(LastBoughtProduct.id, Convert.ToDecimal(LastBoughtProduct.ActualPrice), "USD", LastAndroidReceipt);
+			UnityAnalytics.Transaction(LastBoughtProduct.id, Convert.ToDecimal(LastBoughtProduct.ActualPrice), "USD", LastAndroidReceipt, null);
 
             // MinValue marks the sales check as stale until SalesUpdateResult stamps the current
             // time.

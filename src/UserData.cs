@@ -18,6 +18,7 @@ using System.Runtime.Serialization.Formatters.Binary;
 using System.IO;
 using System.Diagnostics;
 using System.Reflection;
+using Debug = UnityEngine.Debug;
 
 
 /// <summary>
@@ -39,6 +40,7 @@ public class UserData {
 
 
     public static string BuildVersion = "10";
+    public static string ALPHABuildVersion = "10";
     public static string BundleVersion = "10"; 
     public static string RepotredVersion = "-1"; 
 
@@ -135,6 +137,7 @@ public class UserData {
 
     // set to -1 if not logged in
     public static int LoginType = -1;
+    public static class LoginTypes { public const int GC = (int)global::LoginTypes.GC, Facebook = (int)global::LoginTypes.Facebook, Guest = (int)global::LoginTypes.Guest, None = (int)global::LoginTypes.None; }
 
 
     public static int Points;

@@ -4,6 +4,7 @@
  */
 using System.Collections;
 using UnityEngine;
+using assets.Scripts;
 
 public class WestWildSpecialLockIconEvent : GameEvent
 {

@@ -8,8 +8,6 @@ using UnityEngine;
 using Assets.Src.Core;
 using TMPro;
 
-namespace Assets.Src.Core
-{
     public class BonusStageLocalizer : LocalizerBase
     {
 
@@ -63,4 +61,3 @@ namespace Assets.Src.Core
             }
         }
     }
-}

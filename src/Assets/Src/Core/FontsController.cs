@@ -8,8 +8,6 @@
 using UnityEngine;
 using TMPro;
 
-namespace Assets.Src.Core
-{
     public class FontsController : MonoBehaviour
     {
         public static FontsController Instance;
@@ -60,4 +58,3 @@ namespace Assets.Src.Core
         }
     }
 
-}
