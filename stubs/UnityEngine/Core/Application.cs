@@ -78,11 +78,25 @@ namespace UnityEngine
 
 		public static event LogCallback logMessageReceived;
 
+		private static bool s_InLogCallback;
+
 		internal static void RaiseLog(string condition, string stackTrace, LogType type)
 		{
-			if (logMessageReceived != null)
+			LogCallback handlers = logMessageReceived;
+			if (handlers != null && !s_InLogCallback)
 			{
-				logMessageReceived(condition, stackTrace, type);
+				s_InLogCallback = true;
+				try
+				{
+					handlers(condition, stackTrace, type);
+				}
+				catch (Exception)
+				{
+				}
+				finally
+				{
+					s_InLogCallback = false;
+				}
 			}
 		}
 

@@ -184,7 +184,14 @@ namespace UnityEngine
 			{
 				Action<AsyncOperation> c = m_Completed;
 				m_Completed = null;
-				c(this);
+				try
+				{
+					c(this);
+				}
+				catch (Exception e)
+				{
+					Engine.ReportException(e);
+				}
 			}
 		}
 	}

@@ -86,6 +86,11 @@ namespace UnityEngine
 			return IsSerializableType(f.FieldType);
 		}
 
+		private static bool IsEngineSideType(Type t)
+		{
+			return (t.Namespace != null && t.Namespace.StartsWith("UnityEngine")) || IsStandInType(t);
+		}
+
 		private static bool IsStandInType(Type t)
 		{
 			string n = t.Assembly.GetName().Name;
@@ -193,6 +198,29 @@ namespace UnityEngine
 		/// <summary>Fills the null serialized fields of every component on these objects (see DESIGN "Scenes are not written"). sceneObjects: the scene's own objects to link to, or null.</summary>
 		private static void FillPlaceholders(List<GameObject> gos, List<GameObject> sceneObjects)
 		{
+			if (s_FillNesting == 0)
+			{
+				s_FillBudget = PlaceholderBudget;
+			}
+			s_FillNesting++;
+			try
+			{
+				FillPlaceholdersInner(gos, sceneObjects);
+			}
+			finally
+			{
+				s_FillNesting--;
+			}
+		}
+
+		private static int s_FillNesting;
+
+		private static int s_FillBudget;
+
+		private static readonly List<Type> s_FillPath = new List<Type>();
+
+		private static void FillPlaceholdersInner(List<GameObject> gos, List<GameObject> sceneObjects)
+		{
 			FillContext ctx = null;
 			if (LinkSceneObjects && sceneObjects != null)
 			{
@@ -249,17 +277,21 @@ namespace UnityEngine
 						f.SetValue(target, made);
 					}
 				}
-				else if (depth < 8 && IsPlainSerializableClass(v.GetType()))
+				else if (depth < 8 && IsPlainSerializableClass(v.GetType()) && !s_FillPath.Contains(v.GetType()))
 				{
+					s_FillPath.Add(v.GetType());
 					FillObject(v, owner, depth + 1, ctx);
+					s_FillPath.RemoveAt(s_FillPath.Count - 1);
 				}
 				else if (depth < 8 && (v is IList) && !(v is Array && ((Array)v).Rank != 1))
 				{
 					foreach (object item in (IList)v)
 					{
-						if (item != null && IsPlainSerializableClass(item.GetType()))
+						if (item != null && IsPlainSerializableClass(item.GetType()) && !s_FillPath.Contains(item.GetType()))
 						{
+							s_FillPath.Add(item.GetType());
 							FillObject(item, owner, depth + 1, ctx);
+							s_FillPath.RemoveAt(s_FillPath.Count - 1);
 						}
 					}
 				}
@@ -303,7 +335,7 @@ namespace UnityEngine
 				}
 				return list;
 			}
-			if (depth < 8 && IsPlainSerializableClass(t))
+			if (depth < 8 && IsPlainSerializableClass(t) && !s_FillPath.Contains(t))
 			{
 				object instance;
 				try
@@ -314,7 +346,15 @@ namespace UnityEngine
 				{
 					return null;
 				}
-				FillObject(instance, owner, depth + 1, ctx);
+				s_FillPath.Add(t);
+				try
+				{
+					FillObject(instance, owner, depth + 1, ctx);
+				}
+				finally
+				{
+					s_FillPath.RemoveAt(s_FillPath.Count - 1);
+				}
 				return instance;
 			}
 			return null;
@@ -331,6 +371,11 @@ namespace UnityEngine
 
 		private static Object MakeObjectValue(Type t, string name, string key, GameObject owner, int depth, FillContext ctx)
 		{
+			if (s_FillBudget <= 0)
+			{
+				return null;
+			}
+			s_FillBudget--;
 			if (PlaceholderFactory != null)
 			{
 				Object made = PlaceholderFactory(t, key);
@@ -370,12 +415,16 @@ namespace UnityEngine
 				{
 					return null;
 				}
-				Type ct = ConcreteType(t);
+				Type ct = t.IsAbstract && !IsEngineSideType(t) ? null : ConcreteType(t);
 				if (ct == null)
 				{
 					return null;
 				}
 				GameObject go = BlankChild(name, owner);
+				if (ct.Namespace == "UnityEngine.UI" || ct == typeof(RectTransform))
+				{
+					MakeRectTransform(go);
+				}
 				Component c = AddComponent(go, ct);
 				if (c != null && !(c is Transform))
 				{
@@ -415,7 +464,7 @@ namespace UnityEngine
 					return c;
 				}
 			}
-			if ((t.Namespace != null && t.Namespace.StartsWith("UnityEngine")) || IsStandInType(t) || typeof(Transform).IsAssignableFrom(t))
+			if (IsEngineSideType(t) || typeof(Transform).IsAssignableFrom(t))
 			{
 				return null;
 			}

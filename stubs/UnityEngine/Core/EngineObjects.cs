@@ -20,6 +20,10 @@ namespace UnityEngine
 			go.m_Registered = true;
 			go.m_Scene = s_ActiveScene;
 			s_GameObjects.Add(go);
+			if (s_Recording != null)
+			{
+				s_Recording.Add(go);
+			}
 			if (s_Suspend > 0)
 			{
 				s_PendingActivation.Add(go);

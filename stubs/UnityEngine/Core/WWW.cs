@@ -282,6 +282,12 @@ namespace UnityEngine
 				req.Timeout = Engine.HttpTimeoutMs;
 				req.ReadWriteTimeout = Engine.HttpTimeoutMs;
 				req.AllowAutoRedirect = true;
+				req.KeepAlive = false;
+				req.ServicePoint.Expect100Continue = false;
+				if (target.IsLoopback)
+				{
+					req.Proxy = null;
+				}
 				req.Method = postData != null ? "POST" : "GET";
 				if (headers != null)
 				{

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Renderer and SpriteRenderer: visibility, materials, sorting and sprite state only; nothing is drawn.
+// Stand-in for UnityEngine.Renderer, SpriteRenderer, MeshRenderer, LineRenderer and TrailRenderer: visibility, materials, sorting and sprite state only; nothing is drawn.
 using System;
 
 namespace UnityEngine
@@ -15,6 +15,8 @@ namespace UnityEngine
 		bool m_Enabled = true;
 		Material m_SharedMaterial;
 		Material m_Material;
+		// Instance id of the renderer that made m_Material, so a clone makes its own copy too.
+		int m_MaterialOwner;
 		Material[] m_SharedMaterials;
 		string m_SortingLayerName = "Default";
 
@@ -33,9 +35,11 @@ namespace UnityEngine
 		{
 			get
 			{
-				if (m_Material == null)
+				if (m_Material == null || m_MaterialOwner != GetInstanceID())
 				{
-					m_Material = m_SharedMaterial != null ? new Material(m_SharedMaterial) : new Material();
+					Material source = m_Material ?? m_SharedMaterial;
+					m_Material = source != null ? new Material(source) : new Material();
+					m_MaterialOwner = GetInstanceID();
 					if (m_SharedMaterial == null)
 					{
 						m_SharedMaterial = m_Material;
@@ -47,6 +51,7 @@ namespace UnityEngine
 			{
 				m_Material = value;
 				m_SharedMaterial = value;
+				m_MaterialOwner = GetInstanceID();
 			}
 		}
 
@@ -146,6 +151,44 @@ namespace UnityEngine
 				Vector3 s = transform != null ? transform.lossyScale : Vector3.one;
 				return new Bounds(p + Vector3.Scale(b.center, s), Vector3.Scale(b.size, s));
 			}
+		}
+	}
+
+	public class MeshRenderer : Renderer
+	{
+		public MeshRenderer()
+		{
+		}
+	}
+
+	public class LineRenderer : Renderer
+	{
+		public LineRenderer()
+		{
+			widthMultiplier = 1f;
+		}
+
+		public int positionCount { get; set; }
+		public float widthMultiplier { get; set; }
+		public Color startColor { get; set; }
+		public Color endColor { get; set; }
+
+		public void SetPosition(int index, Vector3 position)
+		{
+		}
+	}
+
+	public class TrailRenderer : Renderer
+	{
+		public TrailRenderer()
+		{
+		}
+
+		public float time { get; set; }
+		public bool emitting { get; set; }
+
+		public void Clear()
+		{
 		}
 	}
 }

@@ -1,0 +1,140 @@
+// The player's commands: invoke a public method of a live component as its button or animation event would, tap a named object, let game time pass.
+using System;
+using System.Collections;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+public static class Commands
+{
+	/// <summary>Runs one command line; false when the player should stop.</summary>
+	public static bool Execute(string line)
+	{
+		string[] words = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+		if (words.Length == 0 || words[0].StartsWith("#"))
+		{
+			return true;
+		}
+		switch (words[0])
+		{
+		case "click":
+			if (words.Length > 1)
+			{
+				Click(words[1], words.Skip(2).ToArray());
+			}
+			break;
+		case "tap":
+			if (words.Length > 1)
+			{
+				Tap(string.Join(" ", words.Skip(1).ToArray()));
+			}
+			break;
+		case "wait":
+			Engine.Run(words.Length > 1 ? float.Parse(words[1], CultureInfo.InvariantCulture) : 1f);
+			return true;
+		case "quit":
+		case "exit":
+			return false;
+		default:
+			Console.WriteLine("[player] unknown command: " + words[0]);
+			return true;
+		}
+		Engine.Frame();
+		return true;
+	}
+
+	/// <summary>"Type.Method": calls the method on the live component of that type (an active one first), or a static method.</summary>
+	public static void Click(string target, string[] args)
+	{
+		int dot = target.LastIndexOf('.');
+		Type type = dot > 0 ? FindType(target.Substring(0, dot)) : null;
+		if (type == null)
+		{
+			Console.WriteLine("[player] no such type: " + target);
+			return;
+		}
+		string name = target.Substring(dot + 1);
+		MethodInfo method = type.GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static)
+			.FirstOrDefault(m => m.Name == name && m.GetParameters().Count(p => !p.IsOptional) <= args.Length && m.GetParameters().Length >= args.Length);
+		if (method == null)
+		{
+			Console.WriteLine("[player] no such method: " + target);
+			return;
+		}
+		Component component = null;
+		if (!method.IsStatic)
+		{
+			component = Engine.FindComponents(type).OrderBy(c => c.gameObject.activeInHierarchy ? 0 : 1).FirstOrDefault();
+			if (component == null)
+			{
+				Console.WriteLine("[player] no live " + type.Name);
+				return;
+			}
+		}
+		ParameterInfo[] parameters = method.GetParameters();
+		object[] values = new object[parameters.Length];
+		for (int i = 0; i < parameters.Length; i++)
+		{
+			values[i] = i < args.Length ? Convert(args[i], parameters[i].ParameterType) : parameters[i].DefaultValue;
+		}
+		object result = method.Invoke(component, values);
+		if (result is IEnumerator && component is MonoBehaviour)
+		{
+			((MonoBehaviour)component).StartCoroutine((IEnumerator)result);
+		}
+	}
+
+	/// <summary>Taps the active object of that name: its mouse and press messages, then its button or event trigger.</summary>
+	public static void Tap(string name)
+	{
+		GameObject go = GameObject.Find(name);
+		if (go == null)
+		{
+			Console.WriteLine("[player] no active object: " + name);
+			return;
+		}
+		go.SendMessage("OnMouseDown", SendMessageOptions.DontRequireReceiver);
+		go.SendMessage("OnMouseUpAsButton", SendMessageOptions.DontRequireReceiver);
+		go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+		go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+		go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+		PointerEventData pointer = new PointerEventData(EventSystem.current);
+		Button button = go.GetComponent<Button>();
+		if (button != null)
+		{
+			button.OnPointerClick(pointer);
+		}
+		EventTrigger trigger = go.GetComponent<EventTrigger>();
+		if (trigger != null)
+		{
+			trigger.OnPointerDown(pointer);
+			trigger.OnPointerUp(pointer);
+			trigger.OnPointerClick(pointer);
+		}
+	}
+
+	private static Type FindType(string name)
+	{
+		foreach (Assembly assembly in new[] { typeof(UserData).Assembly, typeof(GameObject).Assembly })
+		{
+			Type type = assembly.GetTypes().FirstOrDefault(t => t.FullName == name || t.Name == name);
+			if (type != null)
+			{
+				return type;
+			}
+		}
+		return null;
+	}
+
+	private static object Convert(string text, Type type)
+	{
+		if (type.IsEnum)
+		{
+			return Enum.Parse(type, text, true);
+		}
+		return System.Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
+	}
+}
