@@ -28,6 +28,7 @@ public static class Scenes
 		Add("PopupsContainer", singletons.transform, typeof(PopupsContainer));
 		Add("NetworkRequests", null, typeof(NetworkRequests));
 		Add("Service", null, typeof(Service));
+		Add("AWSMobileController", null, typeof(AWSMobileController));
 		Add("Canvas", null, typeof(Canvas));
 	}
 
@@ -74,7 +75,7 @@ public static class Scenes
 
 	private static string FindDataFolder()
 	{
-		for (DirectoryInfo dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory); dir != null; dir = dir.Parent)
+		for (DirectoryInfo dir = new DirectoryInfo(Path.GetDirectoryName(typeof(Scenes).Assembly.Location)); dir != null; dir = dir.Parent)
 		{
 			string candidate = Path.Combine(dir.FullName, "src", "Resources");
 			if (Directory.Exists(candidate))

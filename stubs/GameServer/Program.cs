@@ -1,0 +1,78 @@
+// Game-server stand-in: the console program. Options: --port N (default 5080), --maintenance,
+// --must-update, --encrypt-replies, --forever (ignore stdin); env GAME_SERVER_MAINTENANCE=1,
+// GAME_SERVER_MUST_UPDATE=1. Runs until stdin closes or Ctrl-C.
+using System;
+using System.Threading;
+
+namespace GameServer
+{
+	public static class Program
+	{
+		public static int Main(string[] args)
+		{
+			int port = 5080;
+			bool forever = false;
+			bool maintenance = Environment.GetEnvironmentVariable("GAME_SERVER_MAINTENANCE") == "1";
+			bool mustUpdate = Environment.GetEnvironmentVariable("GAME_SERVER_MUST_UPDATE") == "1";
+			bool encrypt = false;
+			for (int i = 0; i < args.Length; i++)
+			{
+				switch (args[i])
+				{
+					case "--port":
+						if (i + 1 >= args.Length || !int.TryParse(args[++i], out port))
+						{
+							Console.Error.WriteLine("usage: GameServer.exe [--port N] [--maintenance] [--must-update] [--encrypt-replies] [--forever]");
+							return 2;
+						}
+						break;
+					case "--maintenance":
+						maintenance = true;
+						break;
+					case "--must-update":
+						mustUpdate = true;
+						break;
+					case "--encrypt-replies":
+						encrypt = true;
+						break;
+					case "--forever":
+						forever = true;
+						break;
+					default:
+						Console.Error.WriteLine("unknown option " + args[i]);
+						return 2;
+				}
+			}
+			var server = new Server(port) { Maintenance = maintenance, MustUpdate = mustUpdate, EncryptReplies = encrypt };
+			server.Log = line =>
+			{
+				lock (Console.Out)
+				{
+					Console.WriteLine(line);
+				}
+			};
+			server.Start();
+			Console.WriteLine("[server] listening on " + server.BaseUrl);
+			var stop = new ManualResetEvent(false);
+			Console.CancelKeyPress += (sender, e) =>
+			{
+				e.Cancel = true;
+				stop.Set();
+			};
+			if (!forever)
+			{
+				var reader = new Thread(() =>
+				{
+					while (Console.In.ReadLine() != null)
+					{
+					}
+					stop.Set();
+				}) { IsBackground = true };
+				reader.Start();
+			}
+			stop.WaitOne();
+			server.Stop();
+			return 0;
+		}
+	}
+}
