@@ -1,6 +1,8 @@
 // The player's commands: invoke a public method of a live component as its button or animation event would, tap a named object, let game time pass.
 using System;
 using System.Collections;
+using System.Diagnostics;
+using System.Threading;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
@@ -33,7 +35,7 @@ public static class Commands
 			}
 			break;
 		case "wait":
-			Engine.Run(words.Length > 1 ? float.Parse(words[1], CultureInfo.InvariantCulture) : 1f);
+			Wait(words.Length > 1 ? float.Parse(words[1], CultureInfo.InvariantCulture) : 1f);
 			return true;
 		case "quit":
 		case "exit":
@@ -44,6 +46,30 @@ public static class Commands
 		}
 		Engine.Frame();
 		return true;
+	}
+
+	/// <summary>Whether game time keeps pace with the clock, as in Unity (the start); tests let it run as fast as it can.</summary>
+	public static bool RealTime;
+
+	/// <summary>Lets that many seconds of game time pass, frame by frame.</summary>
+	public static void Wait(float seconds)
+	{
+		if (!RealTime)
+		{
+			Engine.Run(seconds);
+			return;
+		}
+		Stopwatch clock = Stopwatch.StartNew();
+		int frames = (int)Math.Ceiling(seconds / Engine.FrameTime);
+		for (int i = 1; i <= frames && !Engine.QuitRequested; i++)
+		{
+			Engine.Frame();
+			int ahead = (int)(i * Engine.FrameTime * 1000f - clock.ElapsedMilliseconds);
+			if (ahead > 0)
+			{
+				Thread.Sleep(ahead);
+			}
+		}
 	}
 
 	/// <summary>"Type.Method": calls the method on the live component of that type (an active one first), or a static method.</summary>

@@ -10,8 +10,9 @@ public static class Program
 	public static int Main(string[] args)
 	{
 		Scenes.Register();
+		Commands.RealTime = true;
 		Engine.LoadScene(UserData.LoginPageName);
-		Engine.Run(StartSeconds);
+		Commands.Wait(StartSeconds);
 		Console.WriteLine("[player] ready: click Type.Method [args] | tap ObjectName | wait seconds | quit");
 		bool echo = Console.IsInputRedirected;
 		string line;

@@ -16,6 +16,29 @@ public static class Scenes
 		Engine.RegisterScene("HiddenPreloaderPage", () => Preloader(true));
 		Engine.RegisterScene("Preloader", () => Preloader(false));
 		Engine.RegisterScene("Lobby", Lobby);
+		Field("LobbyLevelLoader.ProgressBar", typeof(Slider));
+		Field("LobbyLevelStateManager.LevelIcon", typeof(Image));
+		Field("PreloaderController.ProgressBar", typeof(UISlider));
+		// The popups of PopupsContainer: each prefab with its script, its localizer and the TweenScale that opens and closes it.
+		Field("PopupsContainer.NewUpdatePopup", typeof(NewUpdatePopup), typeof(NewUpdateLocalizer), typeof(TweenScale));
+		Field("PopupsContainer.ServerNotRespondPopup", typeof(ServerNotRespondLocalizer), typeof(TweenScale));
+		Field("PopupsContainer.NoConnectionPopup", typeof(NoInternetConnectionPopup), typeof(NoInternetConnectionLocalizer), typeof(TweenScale));
+		Field("PopupsContainer.SomethingWrongPopup", typeof(SomethingWrongLocalizer), typeof(TweenScale));
+		Field("PopupsContainer.MaintenancePopup", typeof(MaintenancePopup), typeof(TweenScale));
+		// Every text asset of the scenes holds JSON texts; a blank one is an empty object.
+		Engine.PlaceholderFactory = (type, key) => type == typeof(TextAsset) ? new TextAsset("{}") : null;
+	}
+
+	/// <summary>A null serialized GameObject field (key "DeclaringType.field"), or a prefab, that the code uses with these components on it.</summary>
+	private static void Field(string key, params Type[] components)
+	{
+		Engine.RegisterPrefab(key, go =>
+		{
+			foreach (Type type in components)
+			{
+				go.AddComponent(type);
+			}
+		});
 	}
 
 	/// <summary>Objects every scene of the game carries: the ones that keep themselves across scene loads, and the popup and font resources under a singletonOST root.</summary>
@@ -26,6 +49,7 @@ public static class Scenes
 		fonts.PopupsJson = Data("Popups.json");
 		fonts.FacebookPostsAsset = Data("FacebookPosts.json");
 		Add("PopupsContainer", singletons.transform, typeof(PopupsContainer));
+		Add("GlobalTimer", singletons.transform, typeof(GlobalTimer), typeof(AppSuspensionHandler));
 		Add("NetworkRequests", null, typeof(NetworkRequests));
 		Add("Service", null, typeof(Service));
 		Add("AWSMobileController", null, typeof(AWSMobileController));
@@ -51,11 +75,44 @@ public static class Scenes
 		preloader.Hidden = hidden;
 	}
 
+	/// <summary>Level at which each slot tile (slot id 1..13) unlocks, as the server stand-in counts it.</summary>
+	private static readonly int[] SlotLevels = { 1, 2, 4, 6, 8, 10, 12, 14, 16, 18, 20, 22, 24 };
+
+	/// <summary>The offers PopupsContainer.ActiveSalePopup knows.</summary>
+	private static readonly string[] Sales = { "Newcomer", "NFL", "Valentine", "Patrick", "Camelot", "Beerfest", "Gems" };
+
 	private static void Lobby()
 	{
 		Common();
-		Add("Lobby", null, typeof(Lobby));
-		Add("LobbyGui", null, typeof(LobbyGui));
+		Transform canvas = GameObject.Find("Canvas").transform;
+		Lobby lobby = Add("Lobby", null, typeof(LobbyGui), typeof(Lobby)).GetComponent<Lobby>();
+		LobbyLevelLoaderManager manager = Add("Levels", canvas, typeof(RectTransform), typeof(LobbyLevelLoaderManager)).GetComponent<LobbyLevelLoaderManager>();
+		lobby.Levels = new System.Collections.Generic.List<LobbyLevelLoader>();
+		for (int i = 0; i < SlotManager.SlotNames.Length; i++)
+		{
+			GameObject tile = Add(SlotManager.SlotNames[i], manager.transform, typeof(Image), typeof(Button), typeof(LobbyLevelLoader));
+			LobbyLevelLoader level = tile.GetComponent<LobbyLevelLoader>();
+			// The tile's state panel is a child: it reaches the tile's loader and button through its parent.
+			Add("State", tile.transform, typeof(LobbyLevelStateManager));
+			level.LevelName = SlotManager.SlotNames[i];
+			level.SlotID = i + 1;
+			level.LevelToUnlock = SlotLevels[i];
+			level.LobbyObject = lobby;
+			level.Manager = manager;
+			level.StateManager = tile.GetComponentInChildren<LobbyLevelStateManager>(true);
+			lobby.Levels.Add(level);
+		}
+		lobby.LevelsWeb = new System.Collections.Generic.List<LobbyLevelLoader>();
+		Add("LobbyLocalizer", canvas, typeof(LobbyLocalizer));
+		// One sale tab per offer the server can run, each with its countdown, shown while its offer is active.
+		lobby.AllSales = new System.Collections.Generic.List<GameObject>();
+		foreach (string sale in Sales)
+		{
+			GameObject tab = Add(sale + "SaleTab", canvas, typeof(Image), typeof(Button));
+			tab.SetActive(false);
+			tab.AddComponent<SalesTimer>().TimerFor = sale;
+			lobby.AllSales.Add(tab);
+		}
 	}
 
 	private static GameObject Add(string name, Transform parent, params Type[] components)

@@ -68,7 +68,7 @@ namespace GameServer
 			}
 			var log = new ServerRequest { Time = Now, Method = context.Request.HttpMethod, Path = path, Success = body != null, Message = body != null ? null : "not found" };
 			Requests.Add(log);
-			Say(path + " -> " + (body != null ? "success" : "not found"));
+			Say((path.Length > 0 ? path : "/") + " -> " + (body != null ? "success" : "not found"));
 			if (body == null)
 			{
 				Send(context, 404, "application/json", Encoding.UTF8.GetBytes("{\"success\":false,\"message\":\"not found\"}"));
@@ -147,6 +147,7 @@ namespace GameServer
 			p.Bonus = null;
 			p.Risk = null;
 			p.SpecialIcons = 0;
+			p.SlotHintSeen = _slotHintSerial;
 			// Gifts sent to this Facebook id before the player existed.
 			if (p.FacebookId != null)
 			{
@@ -200,15 +201,16 @@ namespace GameServer
 			p.DeviceToken = call.Arg("device_token", p.DeviceToken);
 			StartSession(p);
 			call.Player = p;
+			// offers first: the client tests data[0]/finish_at to tell the offer layouts apart.
 			var data = new JObject
 			{
+				{ "offers", OffersObject() },
 				{ "id", p.Id },
 				{ "is_new", created },
 				{ "time", Epoch },
 				{ "version", new JObject { { "current", BuildVersion } } },
 				{ "user_status", UserStatus(p, false) },
 				{ "statistics", new JObject { { "split", 1 } } },
-				{ "offers", OffersObject() },
 				{ "achievments", new JObject { { "data", Achievements.List(p) } } },
 				{ "showcase", Showcase() }
 			};

@@ -51,7 +51,15 @@ namespace GameServer
 					Console.WriteLine(line);
 				}
 			};
-			server.Start();
+			try
+			{
+				server.Start();
+			}
+			catch (Exception e)
+			{
+				Console.Error.WriteLine("[server] cannot listen on port " + port + ": " + e.Message);
+				return 1;
+			}
 			Console.WriteLine("[server] listening on " + server.BaseUrl);
 			var stop = new ManualResetEvent(false);
 			Console.CancelKeyPress += (sender, e) =>

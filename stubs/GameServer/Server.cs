@@ -209,6 +209,7 @@ namespace GameServer
 				int port = Port == 0 ? FreePort() : Port;
 				var listener = new HttpListener();
 				listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+				listener.Prefixes.Add("http://localhost:" + port + "/");
 				try
 				{
 					listener.Start();
@@ -346,6 +347,11 @@ namespace GameServer
 			Player player = null;
 			try
 			{
+				if (!direct)
+				{
+					player = CheckToken(name, fields);
+					record.Uid = player.Id;
+				}
 				string data;
 				if (fields.TryGetValue("data", out data) && data.Length > 0)
 				{
@@ -370,21 +376,11 @@ namespace GameServer
 						record.Args[pair.Key] = pair.Value;
 					}
 				}
-				var call = new Call { Name = name, Args = record.Args };
+				var call = new Call { Name = name, Args = record.Args, Player = player };
 				Func<Call, JToken> handler;
-				if (direct)
+				if (!(direct ? _directRoutes : _routes).TryGetValue(name, out handler))
 				{
-					handler = _directRoutes[name];
-				}
-				else
-				{
-					player = CheckToken(name, fields);
-					record.Uid = player.Id;
-					call.Player = player;
-					if (!_routes.TryGetValue(name, out handler))
-					{
-						throw new ServerFailure("unknown request " + name);
-					}
+					throw new ServerFailure("unknown request " + name);
 				}
 				JToken result = handler(call);
 				if (call.Player != null)

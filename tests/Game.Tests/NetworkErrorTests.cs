@@ -1,0 +1,104 @@
+// J9: how a queued request (NetworkRequestEvent.NextFrame) reacts to a failed reply: the update, something-wrong and no-internet popups, and the login page reload.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using GameServer;
+using Newtonsoft.Json.Linq;
+using SimpleJSON;
+using UnityEngine;
+using Xunit;
+
+public class NetworkErrorTests : GameTest
+{
+	public NetworkErrorTests()
+	{
+		// The no-internet popup prefab carries its component, as in the game's scene (ShowNoInternetConnectionPopup sets a field on it).
+		Engine.RegisterPrefab("PopupsContainer.NoConnectionPopup", go => go.AddComponent<NoInternetConnectionPopup>());
+	}
+
+	/// <summary>Logs in as a guest; the game is then in the lobby.</summary>
+	private void LogIn()
+	{
+		Launch();
+		Do("click LoginPage.GuestButtonClick");
+		Do("wait 5");
+	}
+
+	/// <summary>Makes the server answer the named request with success false and this message.</summary>
+	private void ServerFails(string name, string message)
+	{
+		var routes = (Dictionary<string, Func<Call, JToken>>)typeof(Server).GetField("_routes", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Server);
+		routes[name] = call => { throw new ServerFailure(message); };
+	}
+
+	/// <summary>Queues a request as the game does and lets it run.</summary>
+	private void Send(string name, params string[] args)
+	{
+		NetworkRequests.GlobalNetQueue.AddEvent(new NetworkRequestEvent(true, name, args));
+		Do("wait 2");
+	}
+
+	/// <summary>How many copies of this PopupsContainer prefab PopupsManager has put on screen.</summary>
+	private static int Shown(Func<PopupsContainer, GameObject> prefab)
+	{
+		return Engine.FindGameObjects(prefab(PopupsManager.Container).name + "(Clone)").Length;
+	}
+
+	[Fact]
+	public void OldVersionShowsTheUpdatePopup()
+	{
+		LogIn();
+		ServerFails("user/status", "old_version");
+		Send("user/status", "");
+		Assert.Equal(1, Shown(c => c.NewUpdatePopup));
+		Assert.Equal(0, Shown(c => c.SomethingWrongPopup));
+	}
+
+	[Fact]
+	public void UnknownMessageShowsSomethingWrong()
+	{
+		LogIn();
+		Send("no/suchRequest", "");
+		Assert.Equal("unknown request no/suchRequest", Server.Requests.Last("no/suchRequest").Message);
+		Assert.Equal(1, Shown(c => c.SomethingWrongPopup));
+	}
+
+	[Fact]
+	public void WrongSlotAndTransportFailureShowTheNoInternetPopup()
+	{
+		LogIn();
+		ServerFails("user/slot", "wrong slot");
+		Send("user/slot", "slot_id=3");
+		Assert.Equal(1, Shown(c => c.NoConnectionPopup));
+		Server.Stop();
+		Send("user/status", "");
+		Assert.Equal(2, Shown(c => c.NoConnectionPopup));
+		Assert.Equal(0, Shown(c => c.SomethingWrongPopup));
+	}
+
+	[Fact]
+	public void UnauthorizedInTheLobbyShowsSomethingWrong()
+	{
+		LogIn();
+		UserData.Nonce = "stale-nonce";
+		Send("user/status", "");
+		Assert.Equal("unauthorized request", Server.Requests.Last("user/status").Message);
+		Assert.Equal(1, Shown(c => c.SomethingWrongPopup));
+		Assert.Equal("Lobby", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void UnauthorizedOnTheLoginPageReloadsIt()
+	{
+		Launch();
+		LoginPage first = LoginPage.Instance;
+		UserData.Nonce = "stale-nonce";
+		UserData.LastUserStatus = new JSONClass();
+		Send("user/status", "");
+		Assert.Equal("unauthorized request", Server.Requests.Last("user/status").Message);
+		Assert.Null(UserData.LastUserStatus);
+		Assert.Equal(UserData.LoginPageName, Application.loadedLevelName);
+		Assert.NotSame(first, LoginPage.Instance);
+		Assert.Equal(0, Shown(c => c.SomethingWrongPopup));
+	}
+}
