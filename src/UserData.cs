@@ -551,10 +551,10 @@ public class UserData {
                 // The binder is consulted for each type named in the stream, so a file that names
                 // other types stops deserialization.
                 bf.Binder = new SavedDataBinder();
-                var file = File.Open(Application.persistentDataPath + "/playerData.dat", FileMode.Open);
-                data = (SavedData)bf.Deserialize(file);
-
-                file.Close();
+                using (var file = File.Open(Application.persistentDataPath + "/playerData.dat", FileMode.Open))
+                {
+                    data = (SavedData)bf.Deserialize(file);
+                }
             }
             else
             {

@@ -538,6 +538,12 @@ namespace GameServer
 			return string.Join(" ", parts);
 		}
 
+		/// <summary>From now on answers the named queued request with success false and this message (for tests of the client's error branches).</summary>
+		public void Fail(string name, string message)
+		{
+			_routes[name] = call => { throw new ServerFailure(message); };
+		}
+
 		/// <summary>Registers a queued API handler (token-checked, reply plain or encrypted per EncryptReplies).</summary>
 		private void Route(string name, Func<Call, JToken> handler)
 		{

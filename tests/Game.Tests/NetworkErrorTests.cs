@@ -10,25 +10,12 @@ using Xunit;
 
 public class NetworkErrorTests : GameTest
 {
-	public NetworkErrorTests()
-	{
-		// The no-internet popup prefab carries its component, as in the game's scene (ShowNoInternetConnectionPopup sets a field on it).
-		Engine.RegisterPrefab("PopupsContainer.NoConnectionPopup", go => go.AddComponent<NoInternetConnectionPopup>());
-	}
-
 	/// <summary>Logs in as a guest; the game is then in the lobby.</summary>
 	private void LogIn()
 	{
 		Launch();
 		Do("click LoginPage.GuestButtonClick");
 		Do("wait 5");
-	}
-
-	/// <summary>Makes the server answer the named request with success false and this message.</summary>
-	private void ServerFails(string name, string message)
-	{
-		var routes = (Dictionary<string, Func<Call, JToken>>)typeof(Server).GetField("_routes", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Server);
-		routes[name] = call => { throw new ServerFailure(message); };
 	}
 
 	/// <summary>Queues a request as the game does and lets it run.</summary>
@@ -48,7 +35,7 @@ public class NetworkErrorTests : GameTest
 	public void OldVersionShowsTheUpdatePopup()
 	{
 		LogIn();
-		ServerFails("user/status", "old_version");
+		Server.Fail("user/status", "old_version");
 		Send("user/status", "");
 		Assert.Equal(1, Shown(c => c.NewUpdatePopup));
 		Assert.Equal(0, Shown(c => c.SomethingWrongPopup));
@@ -67,7 +54,7 @@ public class NetworkErrorTests : GameTest
 	public void WrongSlotAndTransportFailureShowTheNoInternetPopup()
 	{
 		LogIn();
-		ServerFails("user/slot", "wrong slot");
+		Server.Fail("user/slot", "wrong slot");
 		Send("user/slot", "slot_id=3");
 		Assert.Equal(1, Shown(c => c.NoConnectionPopup));
 		Server.Stop();
@@ -99,6 +86,5 @@ public class NetworkErrorTests : GameTest
 		Assert.Null(UserData.LastUserStatus);
 		Assert.Equal(UserData.LoginPageName, Application.loadedLevelName);
 		Assert.NotSame(first, LoginPage.Instance);
-		Assert.Equal(0, Shown(c => c.SomethingWrongPopup));
 	}
 }

@@ -7,11 +7,6 @@ using Xunit;
 
 public class UserDataTests : GameTest
 {
-	private string SaveFile
-	{
-		get { return Path.Combine(DataPath, "playerData.dat"); }
-	}
-
 	[Fact]
 	public void SavedSettingsAndLanguageComeBack()
 	{
@@ -66,7 +61,7 @@ public class UserDataTests : GameTest
 	{
 		UserData.SoundOn = false;
 		Assert.False(UserData.LoadUserData());
-		File.WriteAllText(SaveFile, "not a save file");
+		File.WriteAllText(Path.Combine(DataPath, "playerData.dat"), "not a save file");
 		Assert.False(UserData.LoadUserData());
 		Assert.False(UserData.SoundOn);
 
@@ -82,5 +77,10 @@ public class UserDataTests : GameTest
 		}
 		Assert.Equal(Language.Fre, LocalizationSettings.CurrentLanguage.Language);
 		Assert.Equal("fre", File.ReadAllText(Path.Combine(DataPath, "Language.dat")));
+
+		// The unreadable file is let go, so the next save replaces it.
+		UserData.SaveUserData(UserData.Uid);
+		Assert.True(UserData.LoadUserData());
+		Assert.False(UserData.SoundOn);
 	}
 }

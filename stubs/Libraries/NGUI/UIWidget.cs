@@ -104,13 +104,7 @@ public class UILabel : UIWidget
 		}
 		set
 		{
-			string newText = value ?? "";
-			if (newText == mText)
-			{
-				return;
-			}
-			mText = newText;
-			Console.WriteLine("[label] " + (gameObject != null ? gameObject.name : name) + ": " + mText);
+			Engine.SetLabel(this, ref mText, value);
 		}
 	}
 }

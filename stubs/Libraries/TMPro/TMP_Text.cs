@@ -23,13 +23,7 @@ namespace TMPro
 			}
 			set
 			{
-				string newText = value ?? "";
-				if (newText == m_Text)
-				{
-					return;
-				}
-				m_Text = newText;
-				Console.WriteLine("[label] " + (gameObject != null ? gameObject.name : name) + ": " + m_Text);
+				Engine.SetLabel(this, ref m_Text, value);
 			}
 		}
 
