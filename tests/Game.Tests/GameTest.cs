@@ -1,6 +1,7 @@
 // Shared start of the tests: a fresh data folder and engine, the game's static state as in a new process, the server stand-in in-process on a free loopback port, and the player's scene table and commands.
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using GameServer;
 using UnityEngine;
@@ -45,6 +46,15 @@ public abstract class GameTest : IDisposable
 		// PopupsManager finds its container in its static constructor, on first use in a new process.
 		typeof(PopupsManager).TypeInitializer.Invoke(null, null);
 		Engine.Run(Program.StartSeconds);
+	}
+
+	/// <summary>Launches and logs in as a guest, as a player would; the game is then in the lobby. Returns the server's player.</summary>
+	protected GameServer.Player LogInAsGuest()
+	{
+		Launch();
+		Do("click LoginPage.GuestButtonClick");
+		Do("wait 8");
+		return Server.Players.All.Single();
 	}
 
 	/// <summary>One player command: click Type.Method, tap Name, wait N.</summary>

@@ -6,18 +6,10 @@ using Xunit;
 
 public class LoginTests : GameTest
 {
-	private GameServer.Player LogIn()
-	{
-		Launch();
-		Do("click LoginPage.GuestButtonClick");
-		Do("wait 8");
-		return Server.Players.All.Single();
-	}
-
 	[Fact]
 	public void GuestLoginReachesTheLobbyShowingTheServersValues()
 	{
-		GameServer.Player player = LogIn();
+		GameServer.Player player = LogInAsGuest();
 		Assert.Equal("Lobby", Application.loadedLevelName);
 		Assert.Equal(player.Id, UserData.Uid);
 		Assert.Contains("[label] CoinsLabel: " + player.Balance.ToString("N0"), Screen);
@@ -31,7 +23,7 @@ public class LoginTests : GameTest
 	public void LoginReplySetsTheServerClockWhichTicksEverySecond()
 	{
 		Server.TimeOffset = TimeSpan.FromDays(2);
-		LogIn();
+		LogInAsGuest();
 		int expected = (int)(DateTime.UtcNow.AddDays(2) - new DateTime(1970, 1, 1)).TotalSeconds;
 		Assert.InRange(UserData.CurrentTimeStamp, expected - 30, expected + 30);
 		int before = UserData.CurrentTimeStamp;
@@ -42,7 +34,7 @@ public class LoginTests : GameTest
 	[Fact]
 	public void PushTokenTravelsWithTheLogin()
 	{
-		LogIn();
+		LogInAsGuest();
 		string token = Server.Requests.Last("api/login/init")["device_token"];
 		Assert.False(string.IsNullOrEmpty(token));
 		Assert.Contains("[push] device push id: " + token, Screen);
@@ -51,7 +43,7 @@ public class LoginTests : GameTest
 	[Fact]
 	public void LoginReportsRegistrationLoginAndSessionToAnalytics()
 	{
-		GameServer.Player player = LogIn();
+		GameServer.Player player = LogInAsGuest();
 		Assert.Contains("[mat] event registration user=" + player.Id, Screen);
 		Assert.Contains("[mat] event login user=" + player.Id, Screen);
 		Assert.Contains("[aws] event lobby_first_enter", Screen);

@@ -10,14 +10,6 @@ using Xunit;
 
 public class NetworkErrorTests : GameTest
 {
-	/// <summary>Logs in as a guest; the game is then in the lobby.</summary>
-	private void LogIn()
-	{
-		Launch();
-		Do("click LoginPage.GuestButtonClick");
-		Do("wait 5");
-	}
-
 	/// <summary>Queues a request as the game does and lets it run.</summary>
 	private void Send(string name, params string[] args)
 	{
@@ -34,7 +26,7 @@ public class NetworkErrorTests : GameTest
 	[Fact]
 	public void OldVersionShowsTheUpdatePopup()
 	{
-		LogIn();
+		LogInAsGuest();
 		Server.Fail("user/status", "old_version");
 		Send("user/status", "");
 		Assert.Equal(1, Shown(c => c.NewUpdatePopup));
@@ -44,7 +36,7 @@ public class NetworkErrorTests : GameTest
 	[Fact]
 	public void UnknownMessageShowsSomethingWrong()
 	{
-		LogIn();
+		LogInAsGuest();
 		Send("no/suchRequest", "");
 		Assert.Equal("unknown request no/suchRequest", Server.Requests.Last("no/suchRequest").Message);
 		Assert.Equal(1, Shown(c => c.SomethingWrongPopup));
@@ -53,7 +45,7 @@ public class NetworkErrorTests : GameTest
 	[Fact]
 	public void WrongSlotAndTransportFailureShowTheNoInternetPopup()
 	{
-		LogIn();
+		LogInAsGuest();
 		Server.Fail("user/slot", "wrong slot");
 		Send("user/slot", "slot_id=3");
 		Assert.Equal(1, Shown(c => c.NoConnectionPopup));
@@ -66,7 +58,7 @@ public class NetworkErrorTests : GameTest
 	[Fact]
 	public void UnauthorizedInTheLobbyShowsSomethingWrong()
 	{
-		LogIn();
+		LogInAsGuest();
 		UserData.Nonce = "stale-nonce";
 		Send("user/status", "");
 		Assert.Equal("unauthorized request", Server.Requests.Last("user/status").Message);

@@ -5,15 +5,6 @@ using Xunit;
 
 public class ProtocolTests : GameTest
 {
-	/// <summary>Logs in as a guest and clears what the server received so far.</summary>
-	private void LogIn()
-	{
-		Launch();
-		Do("click LoginPage.GuestButtonClick");
-		Do("wait 5");
-		Server.Requests.Clear();
-	}
-
 	/// <summary>Queues a request as the game does, lets it run and returns the reply its listener got.</summary>
 	private JSONNode Send(string name, params string[] args)
 	{
@@ -28,7 +19,8 @@ public class ProtocolTests : GameTest
 	[Fact]
 	public void QueuedRequestArrivesDecodedWithATokenTheServerAccepts()
 	{
-		LogIn();
+		LogInAsGuest();
+		Server.Requests.Clear();
 		Send("user/setLocale", "locale=a b&c=d+e", "note");
 		var received = Server.Requests.Last("user/setLocale");
 		Assert.True(received.Success, received.Message);
@@ -46,7 +38,8 @@ public class ProtocolTests : GameTest
 	[Fact]
 	public void WithoutANonceTheGameGoesBackToLogIn()
 	{
-		LogIn();
+		LogInAsGuest();
+		Server.Requests.Clear();
 		// No token can be made: the request goes out with an empty token and the login page loads,
 		// where the saved guest logs in again and gets a new nonce.
 		UserData.Nonce = null;
@@ -61,7 +54,8 @@ public class ProtocolTests : GameTest
 	public void AesTextIsReadBothWays()
 	{
 		Server.EncryptReplies = true;
-		LogIn();
+		LogInAsGuest();
+		Server.Requests.Clear();
 		var player = Server.Players.Get(UserData.Uid);
 		// The encrypted login reply gave the session nonce; the encrypted queued reply reaches the listener parsed.
 		Assert.Equal(player.Nonce, UserData.Nonce);
