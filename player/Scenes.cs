@@ -1,5 +1,6 @@
 // The scene table: each scene name the game loads, with the project's MonoBehaviours that scene must hold for the code to run, on GameObjects named as the code looks them up.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
@@ -16,6 +17,19 @@ public static class Scenes
 		Engine.RegisterScene("HiddenPreloaderPage", () => Preloader(true));
 		Engine.RegisterScene("Preloader", () => Preloader(false));
 		Engine.RegisterScene("Lobby", Lobby);
+		// The other scenes the code loads; the jobs that play in them give them their objects.
+		foreach (string name in new[] { "WheelOfFortune", "wheel_of_fortune", "risk_game_new", "Odissey", "Dinner", "West", "Main_scene_new", "Lobby3Dtest", "UM_NotificationsExample" })
+		{
+			Engine.RegisterScene(name, Common);
+		}
+		for (int i = 0; i < SlotManager.SlotNames.Length; i++)
+		{
+			Engine.RegisterScene(SlotManager.SlotNames[i], Common);
+			for (int stage = 1; stage <= BonusStages[i]; stage++)
+			{
+				Engine.RegisterScene(SlotManager.SlotNames[i] + "BonusGame" + stage, Common);
+			}
+		}
 		Field("LobbyLevelLoader.ProgressBar", typeof(Slider));
 		Field("LobbyLevelStateManager.LevelIcon", typeof(Image));
 		Field("PreloaderController.ProgressBar", typeof(UISlider));
@@ -47,7 +61,6 @@ public static class Scenes
 		GameObject singletons = Add("Singletons", null, typeof(singletonOST));
 		FontsController fonts = Add("FontsController", singletons.transform, typeof(FontsController)).GetComponent<FontsController>();
 		fonts.PopupsJson = Data("Popups.json");
-		fonts.FacebookPostsAsset = Data("FacebookPosts.json");
 		Add("PopupsContainer", singletons.transform, typeof(PopupsContainer));
 		Add("GlobalTimer", singletons.transform, typeof(GlobalTimer), typeof(AppSuspensionHandler));
 		Add("NetworkRequests", null, typeof(NetworkRequests));
@@ -60,7 +73,7 @@ public static class Scenes
 	{
 		Common();
 		Add("ResourceInitializer", null, typeof(ResourceInitializer));
-		GameObject page = Add("LoginPage", null, typeof(LoginPage));
+		Add("LoginPage", null, typeof(LoginPage));
 		GameObject canvas = GameObject.Find("Canvas");
 		Add("GuestButton", canvas.transform, typeof(Image), typeof(Button)).SetActive(false);
 		Add("FacebookButton", canvas.transform, typeof(Image), typeof(Button)).SetActive(false);
@@ -78,6 +91,9 @@ public static class Scenes
 	/// <summary>Level at which each slot tile (slot id 1..13) unlocks, as the server stand-in counts it.</summary>
 	private static readonly int[] SlotLevels = { 1, 2, 4, 6, 8, 10, 12, 14, 16, 18, 20, 22, 24 };
 
+	/// <summary>Bonus stages of each slot (slot id 1..13), as the server stand-in serves their bundles.</summary>
+	private static readonly int[] BonusStages = { 3, 2, 1, 3, 3, 3, 3, 1, 1, 3, 1, 1, 1 };
+
 	/// <summary>The offers PopupsContainer.ActiveSalePopup knows.</summary>
 	private static readonly string[] Sales = { "Newcomer", "NFL", "Valentine", "Patrick", "Camelot", "Beerfest", "Gems" };
 
@@ -87,7 +103,7 @@ public static class Scenes
 		Transform canvas = GameObject.Find("Canvas").transform;
 		Lobby lobby = Add("Lobby", null, typeof(LobbyGui), typeof(Lobby)).GetComponent<Lobby>();
 		LobbyLevelLoaderManager manager = Add("Levels", canvas, typeof(RectTransform), typeof(LobbyLevelLoaderManager)).GetComponent<LobbyLevelLoaderManager>();
-		lobby.Levels = new System.Collections.Generic.List<LobbyLevelLoader>();
+		lobby.Levels = new List<LobbyLevelLoader>();
 		for (int i = 0; i < SlotManager.SlotNames.Length; i++)
 		{
 			GameObject tile = Add(SlotManager.SlotNames[i], manager.transform, typeof(Image), typeof(Button), typeof(LobbyLevelLoader));
@@ -102,10 +118,10 @@ public static class Scenes
 			level.StateManager = tile.GetComponentInChildren<LobbyLevelStateManager>(true);
 			lobby.Levels.Add(level);
 		}
-		lobby.LevelsWeb = new System.Collections.Generic.List<LobbyLevelLoader>();
+		lobby.LevelsWeb = new List<LobbyLevelLoader>();
 		Add("LobbyLocalizer", canvas, typeof(LobbyLocalizer));
 		// One sale tab per offer the server can run, each with its countdown, shown while its offer is active.
-		lobby.AllSales = new System.Collections.Generic.List<GameObject>();
+		lobby.AllSales = new List<GameObject>();
 		foreach (string sale in Sales)
 		{
 			GameObject tab = Add(sale + "SaleTab", canvas, typeof(Image), typeof(Button));
