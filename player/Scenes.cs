@@ -5,7 +5,7 @@ using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 
-public static class Scenes
+public static partial class Scenes
 {
 	/// <summary>Folder of the data files that ship with the game (src/Resources), found beside the program or up the tree.</summary>
 	public static string DataFolder = FindDataFolder();
@@ -41,7 +41,31 @@ public static class Scenes
 		Field("PopupsContainer.MaintenancePopup", typeof(MaintenancePopup), typeof(TweenScale));
 		// Every text asset of the scenes holds JSON texts; a blank one is an empty object.
 		Engine.PlaceholderFactory = (type, key) => type == typeof(TextAsset) ? new TextAsset("{}") : null;
+		// Each group of jobs fills its scenes and prefabs in its own file (Scenes.<Group>.cs); later ones may replace a scene registered above.
+		RegisterLobbyJobs();
+		RegisterShopJobs();
+		RegisterSocialJobs();
+		RegisterSlotJobs();
+		RegisterSlotMachines();
+		RegisterBonusStages();
+		RegisterMoreBonusStages();
+		RegisterCheats();
 	}
+
+	static partial void RegisterLobbyJobs();
+	static partial void RegisterShopJobs();
+	static partial void RegisterSocialJobs();
+	static partial void RegisterSlotJobs();
+	static partial void RegisterSlotMachines();
+	static partial void RegisterBonusStages();
+	static partial void RegisterMoreBonusStages();
+	static partial void RegisterCheats();
+
+	/// <summary>The objects each group of jobs adds to the Lobby scene.</summary>
+	static partial void FillLobbyJobs(Lobby lobby, Transform canvas);
+	static partial void FillLobbyShop(Lobby lobby, Transform canvas);
+	static partial void FillLobbySocial(Lobby lobby, Transform canvas);
+	static partial void FillLobbyCheats(Lobby lobby, Transform canvas);
 
 	/// <summary>A null serialized GameObject field (key "DeclaringType.field"), or a prefab, that the code uses with these components on it.</summary>
 	private static void Field(string key, params Type[] components)
@@ -129,6 +153,10 @@ public static class Scenes
 			tab.AddComponent<SalesTimer>().TimerFor = sale;
 			lobby.AllSales.Add(tab);
 		}
+		FillLobbyJobs(lobby, canvas);
+		FillLobbyShop(lobby, canvas);
+		FillLobbySocial(lobby, canvas);
+		FillLobbyCheats(lobby, canvas);
 	}
 
 	private static GameObject Add(string name, Transform parent, params Type[] components)
