@@ -11,7 +11,7 @@ public static class Program
 	{
 		Scenes.Register();
 		Commands.RealTime = true;
-		Engine.LoadScene(UserData.LoginPageName);
+		Engine.LoadScene(args.Length > 0 ? args[0] : UserData.LoginPageName);
 		Commands.Wait(StartSeconds);
 		Console.WriteLine("[player] ready: click Type.Method [args] | tap ObjectName | wait seconds | quit");
 		bool echo = Console.IsInputRedirected;

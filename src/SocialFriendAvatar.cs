@@ -42,11 +42,11 @@ public class SocialFriendAvatar : MonoBehaviour
                 if (ts.TotalHours >= 24.0)
                 {
                     this.UnlockSendGift(true);
+                    UserData.FriendCoinSent.Remove(this.FBID);
                 }
                 else
                 {
                     this.UnlockSendGift(false);
-                    UserData.FriendCoinSent.Remove(this.FBID);
                 }
             }
         }

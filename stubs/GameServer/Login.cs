@@ -1,4 +1,4 @@
-// Game-server stand-in: static files (version file, SlotInfo.json, blank bundles, server_api.md §10)
+// Game-server stand-in: static files (version file, SlotInfo.json, blank bundles and pictures, server_api.md §10)
 // and the direct login calls api/login/init, api/registration and api/registration/login (§3.3, §6.1, §6.2).
 using System;
 using System.Net;
@@ -60,6 +60,12 @@ namespace GameServer
 				}
 				body = "UnityFS blank bundle";
 				type = "application/octet-stream";
+			}
+			else if (file.EndsWith(".jpg", StringComparison.OrdinalIgnoreCase))
+			{
+				// A blank picture, e.g. a Facebook avatar when GAME_HOST sends every URL here.
+				body = "JFIF blank picture";
+				type = "image/jpeg";
 			}
 			else if (path.Length == 0)
 			{

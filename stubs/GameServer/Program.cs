@@ -1,5 +1,6 @@
 // Game-server stand-in: the console program. Options: --port N (default 5080), --maintenance,
-// --must-update, --encrypt-replies, --forever (ignore stdin); env GAME_SERVER_MAINTENANCE=1,
+// --must-update, --encrypt-replies, --forever (ignore stdin), --gift FROM:TO (a gift from one
+// Facebook id to another, waiting for TO's login; may repeat); env GAME_SERVER_MAINTENANCE=1,
 // GAME_SERVER_MUST_UPDATE=1. Runs until stdin closes or Ctrl-C.
 using System;
 using System.Threading;
@@ -15,6 +16,7 @@ namespace GameServer
 			bool maintenance = Environment.GetEnvironmentVariable("GAME_SERVER_MAINTENANCE") == "1";
 			bool mustUpdate = Environment.GetEnvironmentVariable("GAME_SERVER_MUST_UPDATE") == "1";
 			bool encrypt = false;
+			var gifts = new System.Collections.Generic.List<string[]>();
 			for (int i = 0; i < args.Length; i++)
 			{
 				switch (args[i])
@@ -38,12 +40,25 @@ namespace GameServer
 					case "--forever":
 						forever = true;
 						break;
+					case "--gift":
+						string[] pair = i + 1 < args.Length ? args[++i].Split(':') : new string[0];
+						if (pair.Length != 2)
+						{
+							Console.Error.WriteLine("usage: --gift FROM:TO (Facebook ids)");
+							return 2;
+						}
+						gifts.Add(pair);
+						break;
 					default:
 						Console.Error.WriteLine("unknown option " + args[i]);
 						return 2;
 				}
 			}
 			var server = new Server(port) { Maintenance = maintenance, MustUpdate = mustUpdate, EncryptReplies = encrypt };
+			foreach (string[] gift in gifts)
+			{
+				server.SendGift(gift[0], gift[1]);
+			}
 			server.Log = line =>
 			{
 				lock (Console.Out)

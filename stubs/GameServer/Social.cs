@@ -96,21 +96,27 @@ namespace GameServer
 			}
 			p.GiftsSent[friend] = Now;
 			p.AchievementCounters[4]++;
-			string sender = p.FacebookId ?? p.Id.ToString();
-			var target = Players.ByFacebook(friend);
-			if (target != null)
-			{
-				target.Gifts[target.NextGiftId++] = sender;
-			}
-			else
-			{
-				if (!_pendingGifts.ContainsKey(friend))
-				{
-					_pendingGifts[friend] = new List<string>();
-				}
-				_pendingGifts[friend].Add(sender);
-			}
+			SendGift(p.FacebookId ?? p.Id.ToString(), friend);
 			return new JObject { { "user_id", friend } };
+		}
+
+		/// <summary>A gift from a sender to a Facebook id: given at once to its player, or kept until that id logs in.</summary>
+		public void SendGift(string sender, string facebookId)
+		{
+			lock (Sync)
+			{
+				var target = Players.ByFacebook(facebookId);
+				if (target != null)
+				{
+					target.Gifts[target.NextGiftId++] = sender;
+					return;
+				}
+				if (!_pendingGifts.ContainsKey(facebookId))
+				{
+					_pendingGifts[facebookId] = new List<string>();
+				}
+				_pendingGifts[facebookId].Add(sender);
+			}
 		}
 
 		private JObject Invoice(Call call)

@@ -1,4 +1,4 @@
-// Stand-in for Stan's Assets GameCenterManager / GameCenterPlayerTemplate: Game Center is not available here, so Init answers at once with a failed ISN_Result and the player stays unauthenticated (Player is a blank template with empty Id, Alias and DisplayName, so callers can read it).
+// Stand-in for Stan's Assets GameCenterManager / GameCenterPlayerTemplate: Init authenticates the user of the setting GAME_SIGNIN (SignInSetting.cs: its id, first name and name) and answers at once; without it Init answers with a failed ISN_Result and the player stays unauthenticated (Player is then a blank template with empty Id, Alias and DisplayName, so callers can read it).
 using System;
 
 public class GameCenterPlayerTemplate
@@ -16,13 +16,7 @@ public static class GameCenterManager
 
 	private static readonly GameCenterPlayerTemplate _player = new GameCenterPlayerTemplate();
 
-	public static bool IsPlayerAuthenticated
-	{
-		get
-		{
-			return false;
-		}
-	}
+	public static bool IsPlayerAuthenticated { get; private set; }
 
 	public static GameCenterPlayerTemplate Player
 	{
@@ -34,11 +28,16 @@ public static class GameCenterManager
 
 	public static void Init()
 	{
-		Console.WriteLine("[gamecenter] authenticate: Game Center is not available, player not authenticated");
+		System.Collections.Generic.Dictionary<string, object> user = SignInSetting.User();
+		IsPlayerAuthenticated = user != null;
+		_player.Id = SignInSetting.Text(user, "id");
+		_player.Alias = SignInSetting.Text(user, "first_name");
+		_player.DisplayName = SignInSetting.Text(user, "name");
+		Console.WriteLine(user != null ? "[gamecenter] authenticate: player " + _player.DisplayName + " (" + _player.Id + ") authenticated" : "[gamecenter] authenticate: no player in " + SignInSetting.Name + ", player not authenticated");
 		Action<ISN_Result> handler = OnAuthFinished;
 		if (handler != null)
 		{
-			handler(new ISN_Result(false, "Game Center is not available"));
+			handler(user != null ? new ISN_Result(true) : new ISN_Result(false, "Game Center is not available"));
 		}
 	}
 
