@@ -258,6 +258,30 @@ public class SocialTests : GameTest, IDisposable
 	}
 
 	[Fact]
+	public void WithoutFacebookTheSocialPanelStaysEmptyAndInvitesGoNowhere()
+	{
+		LogInAsGuest();
+		Assert.Null(SocialPanel.Friends);
+		Assert.False(GameObject.Find("FriendsPanel").transform.GetChild(0).gameObject.activeSelf);
+		Do("tap InviteFriendsButton");
+		Do("wait 2");
+		Assert.Contains("[facebook] FB.AppRequest \"Check out this game!\"", Screen);
+		Assert.Empty(Server.Requests.Named("api/social/invoice"));
+	}
+
+	[Fact]
+	public void InvalidSessionSendsTheFacebookTokenAgain()
+	{
+		LogInWithFacebook();
+		Server.Fail("gift/list", "invalid session");
+		Do("tap GiftsButton");
+		Do("wait 3");
+		Assert.Equal(2, Server.Requests.Named("api/login/init").Count(r => r["ext_id"] == "1001" && r.Success));
+		Assert.False(FacebookSlot.LoginInProgress);
+		Assert.Equal("Lobby", Application.loadedLevelName);
+	}
+
+	[Fact]
 	public void InvitingFriendsPays250CoinsEach()
 	{
 		GameServer.Player player = LogInWithFacebook();
