@@ -14,17 +14,22 @@ public class SocialTests : GameTest, IDisposable
 
 	public SocialTests()
 	{
-		// Each test starts signed out, with no Game Center listeners left by earlier ones.
-		FB.LogOut();
-		typeof(GameCenterManager).GetField("OnAuthFinished", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
-		typeof(GameCenterManager).GetProperty("IsPlayerAuthenticated").SetValue(null, false);
+		SignOut();
 	}
 
 	public new void Dispose()
 	{
+		SignOut();
+		base.Dispose();
+	}
+
+	/// <summary>No sign-in setting, signed out of Facebook and Game Center, no Game Center listeners left by earlier tests.</summary>
+	private static void SignOut()
+	{
 		Environment.SetEnvironmentVariable(SignInSetting.Name, null);
 		FB.LogOut();
-		base.Dispose();
+		typeof(GameCenterManager).GetField("OnAuthFinished", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+		typeof(GameCenterManager).GetProperty("IsPlayerAuthenticated").SetValue(null, false);
 	}
 
 	private static void SignIn(string user)
