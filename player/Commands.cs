@@ -1,4 +1,4 @@
-// The player's commands: invoke a public method of a live component as its button or animation event would, tap a named object, let game time pass.
+// The player's commands: invoke a public method of a live component as its button or animation event would, tap a named object, type into an input field, let game time pass.
 using System;
 using System.Collections;
 using System.Diagnostics;
@@ -32,6 +32,12 @@ public static class Commands
 			if (words.Length > 1)
 			{
 				Tap(string.Join(" ", words.Skip(1).ToArray()));
+			}
+			break;
+		case "type":
+			if (words.Length > 1)
+			{
+				TypeText(words[1], string.Join(" ", words.Skip(2).ToArray()));
 			}
 			break;
 		case "wait":
@@ -105,6 +111,11 @@ public static class Commands
 		for (int i = 0; i < parameters.Length; i++)
 		{
 			values[i] = i < args.Length ? Convert(args[i], parameters[i].ParameterType) : parameters[i].DefaultValue;
+			if (values[i] == null && i < args.Length)
+			{
+				Console.WriteLine("[player] no active object: " + args[i]);
+				return;
+			}
 		}
 		object result = method.Invoke(component, values);
 		if (result is IEnumerator && component is MonoBehaviour)
@@ -142,6 +153,19 @@ public static class Commands
 		}
 	}
 
+	/// <summary>Types into the active input field of that name, as the player's keyboard would.</summary>
+	public static void TypeText(string name, string text)
+	{
+		GameObject go = GameObject.Find(name);
+		InputField input = go != null ? go.GetComponent<InputField>() : null;
+		if (input == null)
+		{
+			Console.WriteLine("[player] no active input field: " + name);
+			return;
+		}
+		input.text = text;
+	}
+
 	private static Type FindType(string name)
 	{
 		foreach (Assembly assembly in new[] { typeof(UserData).Assembly, typeof(GameObject).Assembly })
@@ -160,6 +184,12 @@ public static class Commands
 		if (type.IsEnum)
 		{
 			return Enum.Parse(type, text, true);
+		}
+		// An object argument (a button handing itself, a tile) is named: the active object of that name, or its component.
+		if (typeof(GameObject).IsAssignableFrom(type) || typeof(Component).IsAssignableFrom(type))
+		{
+			GameObject go = GameObject.Find(text);
+			return go == null || type == typeof(GameObject) ? (object)go : go.GetComponent(type);
 		}
 		return System.Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
 	}

@@ -25,8 +25,14 @@ public class ShopLocalizer : LocalizerBase
     public TextMeshProUGUI Request;
     public TextMeshProUGUI OfferEnds;
 
-    float[] _coefitients;
+    float[] _coefitients = new float[7];
     float[] _gemsCoefitients = new float[6] { 0f, .25f, .5f, 1f, 2f, 4f };
+
+    public override void Start()
+    {
+        base.Start();
+        SwitchLanguage();
+    }
 
     public override void SwitchLanguage()
     {

@@ -1,4 +1,5 @@
-// Own popup: buys 24-hour or lifetime access to a locked slot (showcase products slot_<id>_24h and slot_<id>) and records the slot bought, which the purchase validation then opens.
+// Own popup: shows the showcase's prices of 24-hour and lifetime access to a locked slot, buys one (showcase products slot_<id>_24h and slot_<id>) and records the slot bought, which the purchase validation then opens.
+using TMPro;
 using UnityEngine;
 
 public class UnlockSlotPopup : PopupBase
@@ -9,6 +10,23 @@ public class UnlockSlotPopup : PopupBase
 	public static int LastBoughtSlot = -1;
 
 	public int SlotIdToBuy;
+
+	public TextMeshProUGUI SimpleAccessPrice;
+	public TextMeshProUGUI LifetimeAccessPrice;
+
+	/// <summary>
+	/// The showcase lists slots 2..13 from index 0, prices in cents as its other products.
+	/// </summary>
+	public override void Start()
+	{
+		base.Start();
+		int index = SlotIdToBuy - 2;
+		if (ShowcaseManager.Slot24HPrices != null && index >= 0 && index < ShowcaseManager.Slot24HPrices.Length)
+		{
+			SimpleAccessPrice.text = (ShowcaseManager.Slot24HPrices[index] / 100f).ToString("C2", LocalizationSettings.CurrentLanguage.CultureInfo);
+			LifetimeAccessPrice.text = (ShowcaseManager.SlotLifetimePrices[index] / 100f).ToString("C2", LocalizationSettings.CurrentLanguage.CultureInfo);
+		}
+	}
 
 	public void SimpleAccessButton()
 	{

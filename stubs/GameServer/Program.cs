@@ -1,7 +1,10 @@
 // Game-server stand-in: the console program. Options: --port N (default 5080), --maintenance,
-// --must-update, --encrypt-replies, --forever (ignore stdin); env GAME_SERVER_MAINTENANCE=1,
+// --must-update, --encrypt-replies, --forever (ignore stdin), --offer NAME[:HOURS] (runs a sale,
+// e.g. newcomer, doublesale, gems; 48 h by default), --allslots HOURS; env GAME_SERVER_MAINTENANCE=1,
 // GAME_SERVER_MUST_UPDATE=1. Runs until stdin closes or Ctrl-C.
 using System;
+using System.Collections.Generic;
+using System.Globalization;
 using System.Threading;
 
 namespace GameServer
@@ -15,6 +18,8 @@ namespace GameServer
 			bool maintenance = Environment.GetEnvironmentVariable("GAME_SERVER_MAINTENANCE") == "1";
 			bool mustUpdate = Environment.GetEnvironmentVariable("GAME_SERVER_MUST_UPDATE") == "1";
 			bool encrypt = false;
+			var offers = new Dictionary<string, double>();
+			double allSlots = 0;
 			for (int i = 0; i < args.Length; i++)
 			{
 				switch (args[i])
@@ -38,12 +43,37 @@ namespace GameServer
 					case "--forever":
 						forever = true;
 						break;
+					case "--offer":
+						if (i + 1 >= args.Length)
+						{
+							Console.Error.WriteLine("usage: --offer NAME[:HOURS]");
+							return 2;
+						}
+						string[] offer = args[++i].Split(':');
+						double hours;
+						offers[offer[0]] = offer.Length > 1 && double.TryParse(offer[1], NumberStyles.Float, CultureInfo.InvariantCulture, out hours) ? hours : 48;
+						break;
+					case "--allslots":
+						if (i + 1 >= args.Length || !double.TryParse(args[++i], NumberStyles.Float, CultureInfo.InvariantCulture, out allSlots))
+						{
+							Console.Error.WriteLine("usage: --allslots HOURS");
+							return 2;
+						}
+						break;
 					default:
 						Console.Error.WriteLine("unknown option " + args[i]);
 						return 2;
 				}
 			}
 			var server = new Server(port) { Maintenance = maintenance, MustUpdate = mustUpdate, EncryptReplies = encrypt };
+			foreach (var offer in offers)
+			{
+				server.Offers[offer.Key] = server.Now.AddHours(offer.Value);
+			}
+			if (allSlots > 0)
+			{
+				server.AllSlotsFinish = server.Now.AddHours(allSlots);
+			}
 			server.Log = line =>
 			{
 				lock (Console.Out)

@@ -78,8 +78,8 @@ namespace GameServer
 			var slots = new JObject();
 			for (int slot = 2; slot <= 13; slot++)
 			{
-				slots["slot_" + slot + "_24h"] = new JObject { { "price", 5 + slot } };
-				slots["slot_" + slot] = new JObject { { "price", 20 + 5 * slot } };
+				slots["slot_" + slot + "_24h"] = new JObject { { "price", 99 + 20 * slot } };
+				slots["slot_" + slot] = new JObject { { "price", 299 + 100 * slot } };
 			}
 			var sale = new JObject();
 			foreach (string name in new[] { "newcomer", "patrick", "doublesale", "valentine", "nfl", "camelot", "beerfest", "gems" })
@@ -103,12 +103,21 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// shop/payment: plain fields system, responseData (the store's purchase JSON) and signature.
-		/// The product in responseData's productId is credited as the client credits it (§5.3).
+		/// shop/payment: plain fields system (android), responseData (the store's purchase JSON) and signature.
+		/// A purchase is taken only when it is signed, purchased (purchaseState 0), of a product the
+		/// showcase sells and with an order not seen before; its product is credited as the client credits it (§5.3).
 		/// </summary>
 		private JObject Payment(Call call)
 		{
 			var p = call.Player;
+			if (call.Arg("system") != "android")
+			{
+				throw new ServerFailure("unknown store");
+			}
+			if (string.IsNullOrEmpty(call.Arg("signature")))
+			{
+				throw new ServerFailure("purchase not signed");
+			}
 			string receipt = call.Arg("responseData", string.Empty);
 			JObject purchase;
 			try
@@ -119,18 +128,30 @@ namespace GameServer
 			{
 				throw new ServerFailure("wrong purchase data");
 			}
-			string product = (string)(purchase["productId"] ?? purchase["product_id"] ?? purchase["productID"]) ?? string.Empty;
+			string product = (string)purchase["productId"] ?? string.Empty;
 			string order = (string)purchase["orderId"] ?? string.Empty;
-			if (product.Length == 0)
+			if (!Sells(product) || order.Length == 0 || (int?)purchase["purchaseState"] != 0)
 			{
 				throw new ServerFailure("wrong purchase data");
 			}
-			if (order.Length > 0 && !p.Orders.Add(order))
+			if (!p.Orders.Add(order))
 			{
 				throw new ServerFailure("purchase already processed");
 			}
 			Credit(p, product);
 			return new JObject { { "product", product }, { "user_status", UserStatus(p) } };
+		}
+
+		/// <summary>The showcase's products (§5.3), the slot unlocks and the sale bundles 101-103.</summary>
+		private static bool Sells(string product)
+		{
+			int id;
+			if (product.StartsWith("slot_", StringComparison.Ordinal))
+			{
+				string rest = product.EndsWith("_24h", StringComparison.Ordinal) ? product.Substring(5, product.Length - 9) : product.Substring(5);
+				return int.TryParse(rest, out id) && id >= 2 && id <= 13;
+			}
+			return int.TryParse(product, out id) && ((id >= 23 && id <= 46) || (id >= 50 && id <= 55) || (id >= 101 && id <= 103));
 		}
 
 		private void Credit(Player p, string product)
