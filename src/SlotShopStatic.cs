@@ -82,7 +82,7 @@ public class SlotShopStatic
 
 		// Records whether the newcomer sale was active at purchase time, and resets the flag on
 		// every other purchase.
-		if (OffersManager.ActiveSaleName == "Newcomer")
+		if (OffersManager.ActiveSaleName == OffersLoader.salePrefix + "newcomer")
 		{
 			ShowcaseManager.IsBuyWhenNewkommerActive = true;
 		}
