@@ -110,6 +110,8 @@ public static partial class Scenes
 		Common();
 		PreloaderController preloader = Add("Preloader", null, typeof(PreloaderController)).GetComponent<PreloaderController>();
 		preloader.Hidden = hidden;
+		// The panel a slot's preloader picture goes in.
+		Add("Panel1", null);
 	}
 
 	/// <summary>Level at which each slot tile (slot id 1..13) unlocks, as the server stand-in counts it.</summary>
@@ -138,6 +140,7 @@ public static partial class Scenes
 			level.SlotID = i + 1;
 			level.LevelToUnlock = SlotLevels[i];
 			level.LobbyObject = lobby;
+			tile.GetComponent<Button>().onClick.AddListener(level.ClickLoadConditional);
 			level.Manager = manager;
 			level.StateManager = tile.GetComponentInChildren<LobbyLevelStateManager>(true);
 			lobby.Levels.Add(level);
