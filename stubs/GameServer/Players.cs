@@ -169,12 +169,15 @@ namespace GameServer
 			}
 		}
 
+		/// <summary>Coins a new player starts with.</summary>
+		public long StartBalance = 50000;
+
 		/// <summary>Adds a new player with the next free id.</summary>
 		public Player Create()
 		{
 			lock (_players)
 			{
-				var player = new Player { Id = _nextId++ };
+				var player = new Player { Id = _nextId++, Balance = StartBalance };
 				_players.Add(player);
 				return player;
 			}

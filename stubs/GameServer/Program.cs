@@ -1,6 +1,7 @@
 // Game-server stand-in: the console program. Options: --port N (default 5080), --maintenance,
 // --must-update, --encrypt-replies, --forever (ignore stdin), --offer NAME[:HOURS] (runs a sale,
-// e.g. newcomer, doublesale, gems; 48 h by default), --allslots HOURS; env GAME_SERVER_MAINTENANCE=1,
+// e.g. newcomer, doublesale, gems; 48 h by default), --allslots HOURS, --balance N (coins of new
+// players); env GAME_SERVER_MAINTENANCE=1,
 // GAME_SERVER_MUST_UPDATE=1. Runs until stdin closes or Ctrl-C.
 using System;
 using System.Collections.Generic;
@@ -20,6 +21,7 @@ namespace GameServer
 			bool encrypt = false;
 			var offers = new Dictionary<string, double>();
 			double allSlots = 0;
+			long balance = 50000;
 			for (int i = 0; i < args.Length; i++)
 			{
 				switch (args[i])
@@ -53,6 +55,13 @@ namespace GameServer
 						double hours;
 						offers[offer[0]] = offer.Length > 1 && double.TryParse(offer[1], NumberStyles.Float, CultureInfo.InvariantCulture, out hours) ? hours : 48;
 						break;
+					case "--balance":
+						if (i + 1 >= args.Length || !long.TryParse(args[++i], out balance))
+						{
+							Console.Error.WriteLine("usage: --balance N");
+							return 2;
+						}
+						break;
 					case "--allslots":
 						if (i + 1 >= args.Length || !double.TryParse(args[++i], NumberStyles.Float, CultureInfo.InvariantCulture, out allSlots))
 						{
@@ -66,6 +75,7 @@ namespace GameServer
 				}
 			}
 			var server = new Server(port) { Maintenance = maintenance, MustUpdate = mustUpdate, EncryptReplies = encrypt };
+			server.Players.StartBalance = balance;
 			foreach (var offer in offers)
 			{
 				server.Offers[offer.Key] = server.Now.AddHours(offer.Value);

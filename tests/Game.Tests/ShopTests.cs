@@ -251,6 +251,37 @@ public class ShopTests : GameTest
 	}
 
 	[Fact]
+	public void NotEnoughCoinsForTheBetLowersItOrLeadsToTheShop()
+	{
+		Server.Players.StartBalance = 90;
+		LogInAsGuest();
+		UserData.LoadedSlots.Add(1);
+		Do("tap farraoh");
+		Do("wait 6");
+		Do("tap GUI_Spin");
+		Assert.Contains("[label] Title: Not enough coins", Screen);
+		Assert.Empty(Server.Requests.Named("spin"));
+		Do("click NoEnoughCoinsPopups.LowerBetButton");
+		Do("wait 1");
+		Assert.Null(Live<NoEnoughCoinsPopups>());
+		Assert.Equal(90, UserData.TotalBet);
+		Assert.Equal(18, UserData.Lines);
+		Server.NextReels.Enqueue(new[] { new[] { 1, 2, 3 }, new[] { 4, 5, 6 }, new[] { 1, 2, 3 }, new[] { 4, 5, 6 }, new[] { 1, 2, 3 } });
+		Do("tap GUI_Spin");
+		Do("wait 8");
+		Assert.Equal("18", Server.Requests.Last("spin")["lines"]);
+		Assert.Equal(0, UserData.Balance);
+		Do("tap GUI_Spin");
+		Do("click NoEnoughCoinsPopups.BuyButton");
+		Do("wait 2");
+		BillingPays();
+		Do("click Shop.BuyItem Coins24");
+		Do("wait 2");
+		Assert.Equal(20000, UserData.Balance);
+		Assert.Contains("[label] GUI_BalanceLabel: 20,000", Screen);
+	}
+
+	[Fact]
 	public void NeedMoreGemsLeadsToTheShopsGemsTab()
 	{
 		LogInAsGuest();
