@@ -48,10 +48,17 @@ public static partial class Scenes
 		}
 	}
 
-	/// <summary>The lobby's top panel, where OffersLoader puts the running offer's tab.</summary>
+	/// <summary>The lobby's offers loader and its top panel, where the running offer's tab goes (unless the lobby jobs put them there already).</summary>
 	static partial void FillLobbyShop(Lobby lobby, Transform canvas)
 	{
-		Add("TopPanel", canvas, typeof(RectTransform)).tag = "TopPanel";
+		if (GameObject.FindWithTag("TopPanel") == null)
+		{
+			Add("TopPanel", canvas, typeof(RectTransform)).tag = "TopPanel";
+		}
+		if (UnityEngine.Object.FindObjectOfType<OffersLoader>() == null)
+		{
+			Add("OffersLoader", null, typeof(OffersLoader));
+		}
 	}
 
 	/// <summary>The shop: tabs coins (split 1 and 2), boosters (x5 with the all-types pack, x4, x3, x2), free, gems; each product a button whose ShopItem holds its id, with its price and count labels.</summary>

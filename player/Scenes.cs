@@ -87,7 +87,6 @@ public static partial class Scenes
 		fonts.PopupsJson = Data("Popups.json");
 		Add("PopupsContainer", singletons.transform, typeof(PopupsContainer));
 		Add("GlobalTimer", singletons.transform, typeof(GlobalTimer), typeof(AppSuspensionHandler));
-		Add("OffersLoader", singletons.transform, typeof(OffersLoader));
 		Add("NetworkRequests", null, typeof(NetworkRequests));
 		Add("Service", null, typeof(Service));
 		Add("AWSMobileController", null, typeof(AWSMobileController));

@@ -1,7 +1,7 @@
 // Game-server stand-in: the console program. Options: --port N (default 5080), --maintenance,
 // --must-update, --encrypt-replies, --forever (ignore stdin), --offer NAME[:HOURS] (runs a sale,
-// e.g. newcomer, doublesale, gems; 48 h by default), --allslots HOURS, --balance N (coins of new
-// players); env GAME_SERVER_MAINTENANCE=1,
+// e.g. newcomer, doublesale, gems; 48 h by default), --balance N (coins of new players);
+// env GAME_SERVER_MAINTENANCE=1,
 // GAME_SERVER_MUST_UPDATE=1. Runs until stdin closes or Ctrl-C.
 using System;
 using System.Collections.Generic;
@@ -20,7 +20,6 @@ namespace GameServer
 			bool mustUpdate = Environment.GetEnvironmentVariable("GAME_SERVER_MUST_UPDATE") == "1";
 			bool encrypt = false;
 			var offers = new Dictionary<string, double>();
-			double allSlots = 0;
 			long balance = 50000;
 			for (int i = 0; i < args.Length; i++)
 			{
@@ -62,13 +61,6 @@ namespace GameServer
 							return 2;
 						}
 						break;
-					case "--allslots":
-						if (i + 1 >= args.Length || !double.TryParse(args[++i], NumberStyles.Float, CultureInfo.InvariantCulture, out allSlots))
-						{
-							Console.Error.WriteLine("usage: --allslots HOURS");
-							return 2;
-						}
-						break;
 					default:
 						Console.Error.WriteLine("unknown option " + args[i]);
 						return 2;
@@ -79,10 +71,6 @@ namespace GameServer
 			foreach (var offer in offers)
 			{
 				server.Offers[offer.Key] = server.Now.AddHours(offer.Value);
-			}
-			if (allSlots > 0)
-			{
-				server.AllSlotsFinish = server.Now.AddHours(allSlots);
 			}
 			server.Log = line =>
 			{

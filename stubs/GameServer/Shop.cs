@@ -148,7 +148,11 @@ namespace GameServer
 			int id;
 			if (product.StartsWith("slot_", StringComparison.Ordinal))
 			{
-				string rest = product.EndsWith("_24h", StringComparison.Ordinal) ? product.Substring(5, product.Length - 9) : product.Substring(5);
+				string rest = product.Substring(5);
+				if (rest.EndsWith("_24h", StringComparison.Ordinal))
+				{
+					rest = rest.Substring(0, rest.Length - 4);
+				}
 				return int.TryParse(rest, out id) && id >= 2 && id <= 13;
 			}
 			return int.TryParse(product, out id) && ((id >= 23 && id <= 46) || (id >= 50 && id <= 55) || (id >= 101 && id <= 103));

@@ -238,13 +238,14 @@ public class ShopTests : GameTest
 		Server.AllSlotsFinish = Server.Now.AddSeconds(40);
 		LogInAsGuest();
 		Assert.True(OffersManager.AllSlotsOpen);
-		Assert.Contains("[label] AllSlotsOpen: All slots are open!", Screen);
+		Assert.NotNull(Live<FreeSlotsPopup>());
+		Assert.Matches(@"\[label\] Timer: 00:00:3\d", Screen);
 		Assert.False(Lobby.Instance.Levels[3].LockState);
 		Do("click FreeSlotsPopup.PlayButton");
 		Do("wait 40");
 		Do("click LobbyLevelLoader.LoadConditional");
 		Assert.False(OffersManager.AllSlotsOpen);
-		Assert.Contains("[label] Message: Free slots time is over.", Screen);
+		Assert.NotNull(Live<FreeSlotsTimeOverPopup>());
 		Do("click FreeSlotsTimeOverPopup.Hide");
 		Do("wait 3");
 		Assert.Equal("Preloader", Application.loadedLevelName);
