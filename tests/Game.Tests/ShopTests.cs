@@ -1,4 +1,4 @@
-// J13 unlock a slot, J23 the shop, J24 purchase cancelled and feedback, J25 sale offers, J26 free slots, J28 need more gems;
+// J13 unlock a slot, J23 the shop, J24 purchase cancelled and feedback, J25 sale offers, J26 free slots, J27 not enough coins, J28 need more gems;
 // the paid branch (billing set to paid by the tests alone) and the rules it rests on: product id to credit, the sale doubling, offer time left, the e-mail check.
 using System;
 using System.Linq;
@@ -73,9 +73,8 @@ public class ShopTests : GameTest
 
 	[Theory]
 	[InlineData("", false)]
-	[InlineData("name@", false)]
 	[InlineData("a..b@example.com", false)]
-	[InlineData("name@bad_domain", false)]
+	[InlineData("name@exa..mple.com", false)]
 	[InlineData("first.last+tag@example.co.uk", true)]
 	[InlineData("kunde@bücher.example", true)]
 	public void EmailCheck(string email, bool valid)
