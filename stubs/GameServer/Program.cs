@@ -1,8 +1,12 @@
 // Game-server stand-in: the console program. Options: --port N (default 5080), --maintenance,
 // --must-update, --encrypt-replies, --forever (ignore stdin), --gift FROM:TO (a gift from one
-// Facebook id to another, waiting for TO's login; may repeat); env GAME_SERVER_MAINTENANCE=1,
+// Facebook id to another, waiting for TO's login; may repeat), --offer NAME[:HOURS] (runs a sale,
+// e.g. newcomer, doublesale, gems; 48 h by default), --balance N (coins of new players);
+// env GAME_SERVER_MAINTENANCE=1,
 // GAME_SERVER_MUST_UPDATE=1. Runs until stdin closes or Ctrl-C.
 using System;
+using System.Collections.Generic;
+using System.Globalization;
 using System.Threading;
 
 namespace GameServer
@@ -16,7 +20,9 @@ namespace GameServer
 			bool maintenance = Environment.GetEnvironmentVariable("GAME_SERVER_MAINTENANCE") == "1";
 			bool mustUpdate = Environment.GetEnvironmentVariable("GAME_SERVER_MUST_UPDATE") == "1";
 			bool encrypt = false;
-			var gifts = new System.Collections.Generic.List<string[]>();
+			var gifts = new List<string[]>();
+			var offers = new Dictionary<string, double>();
+			long balance = 50000;
 			for (int i = 0; i < args.Length; i++)
 			{
 				switch (args[i])
@@ -49,6 +55,23 @@ namespace GameServer
 						}
 						gifts.Add(pair);
 						break;
+					case "--offer":
+						if (i + 1 >= args.Length)
+						{
+							Console.Error.WriteLine("usage: --offer NAME[:HOURS]");
+							return 2;
+						}
+						string[] offer = args[++i].Split(':');
+						double hours;
+						offers[offer[0]] = offer.Length > 1 && double.TryParse(offer[1], NumberStyles.Float, CultureInfo.InvariantCulture, out hours) ? hours : 48;
+						break;
+					case "--balance":
+						if (i + 1 >= args.Length || !long.TryParse(args[++i], out balance))
+						{
+							Console.Error.WriteLine("usage: --balance N");
+							return 2;
+						}
+						break;
 					default:
 						Console.Error.WriteLine("unknown option " + args[i]);
 						return 2;
@@ -58,6 +81,11 @@ namespace GameServer
 			foreach (string[] gift in gifts)
 			{
 				server.SendGift(gift[0], gift[1]);
+			}
+			server.Players.StartBalance = balance;
+			foreach (var offer in offers)
+			{
+				server.Offers[offer.Key] = server.Now.AddHours(offer.Value);
 			}
 			server.Log = line =>
 			{
