@@ -21,6 +21,8 @@ public static partial class Scenes
 		Engine.RegisterScene("miamiBonusGame1", BonusParts.Miami1);
 		Engine.RegisterScene("miamiBonusGame2", BonusParts.Miami2);
 		Engine.RegisterScene("miamiBonusGame3", BonusParts.Miami3);
+		// J87: the popup the slot shows when it comes back from a bonus game with a win.
+		Field("PopupsContainer.BonusGameEndPopup", typeof(BonusGameOverPopup), typeof(BonusGameCompleteLocalizer), typeof(TweenScale));
 	}
 
 	/// <summary>Builders of the bonus scenes; the helpers are shared by every bonus scene.</summary>

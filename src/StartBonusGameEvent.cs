@@ -11,7 +11,7 @@ public class StartBonusGameEvent : GameEvent {
     }
 
     public override IEnumerable NextFrame() {
-        PreloaderLevelName.LoadFromServerOrCache(GraphicsDrawerBase.Instance.SlotName);
+        PreloaderLevelName.LoadFromServerOrCache(GraphicsDrawerBase.Instance.SlotName, 1);
         yield return null;
         OnFinish();
         Debug.LogError("STARTBONUSGAME finish");

@@ -340,4 +340,55 @@ public class BonusTests : GameTest
 		Assert.Equal(0, UserData.CoinsWonInBonusGame);
 		AssertServerCredited(2600);
 	}
+
+	/// <summary>Opens farraoh from its lobby tile and spins (reels without a win) with the game's bonus cheat: the spin's reply makes the bonus game available.</summary>
+	private void TriggerFarraohBonus()
+	{
+		_player = LogInAsGuest();
+		Server.Random = _draws;
+		UserData.LoadedSlots.Add(1);
+		Do("tap farraoh");
+		Do("wait 6");
+		Server.NextReels.Enqueue(new[] { new[] { 1, 2, 3 }, new[] { 4, 5, 6 }, new[] { 7, 8, 9 }, new[] { 1, 2, 3 }, new[] { 4, 5, 6 } });
+		Do("click SlotGui.CheatBonusGame");
+		Do("wait 10");
+	}
+
+	[Fact]
+	public void SpinCarryingABonusGameOpensItsFirstStage()
+	{
+		TriggerFarraohBonus();
+		Assert.Equal("bonus_game", Server.Requests.Last("cheat/index")["name"]);
+		Assert.True(UserData.BonusGameAvailable);
+		Assert.Contains("[log] Screenshot finish", Screen);
+		AssertScene("farraohBonusGame1");
+		Assert.Equal(1, AWSMobileController.BonusGamesCount);
+		Assert.False(UserData.IsAutoSpin);
+		Assert.Equal(0, UserData.CoinsWonInBonusGame);
+		Assert.Equal(5 * 20, _player.Bonus.TotalBet);
+		Assert.NotNull(Server.Requests.Last("bonus/index"));
+	}
+
+	[Fact]
+	public void BonusWinIsPaidIntoTheSlotsBalanceWhenItsPopupCloses()
+	{
+		TriggerFarraohBonus();
+		_draws.Chance = 0;
+		Do("wait 1");
+		Do("tap pyramid1");
+		Do("wait 6");
+		Do("tap clickable_object2");
+		Do("wait 10");
+		AssertScene("farraoh");
+		int won = UserData.CoinsWonInBonusGame;
+		Assert.True(won > 0);
+		long balance = UserData.Balance;
+		Assert.Contains("[label] CoinsWonLabel: " + won.ToString("N0"), Screen);
+		Do("click BonusGameOverPopup.CloseButton");
+		Do("wait 2");
+		Assert.Equal(balance + won, UserData.Balance);
+		Assert.Equal(0, UserData.CoinsWonInBonusGame);
+		Assert.Contains("[label] GUI_BalanceLabel: " + UserData.Balance.ToString("N0"), Screen);
+		Assert.Equal(_player.Balance, UserData.Balance);
+	}
 }
