@@ -110,6 +110,8 @@ public static partial class Scenes
 		Common();
 		PreloaderController preloader = Add("Preloader", null, typeof(PreloaderController)).GetComponent<PreloaderController>();
 		preloader.Hidden = hidden;
+		// The panel the slot's preloader picture is put on.
+		Add("Panel1", null, typeof(RectTransform));
 	}
 
 	/// <summary>Level at which each slot tile (slot id 1..13) unlocks, as the server stand-in counts it.</summary>

@@ -1,5 +1,7 @@
 // Game-server stand-in: the console program. Options: --port N (default 5080), --maintenance,
-// --must-update, --encrypt-replies, --forever (ignore stdin); env GAME_SERVER_MAINTENANCE=1,
+// --must-update, --encrypt-replies, --forever (ignore stdin), --daily-ready (new players may spin the
+// daily wheel at once), --periodic-seconds N (hourly bonus period), --first-slot N (version file slotId),
+// --all-slots N (free-slots promotion for N seconds from the start); env GAME_SERVER_MAINTENANCE=1,
 // GAME_SERVER_MUST_UPDATE=1. Runs until stdin closes or Ctrl-C.
 using System;
 using System.Threading;
@@ -15,6 +17,10 @@ namespace GameServer
 			bool maintenance = Environment.GetEnvironmentVariable("GAME_SERVER_MAINTENANCE") == "1";
 			bool mustUpdate = Environment.GetEnvironmentVariable("GAME_SERVER_MUST_UPDATE") == "1";
 			bool encrypt = false;
+			bool dailyReady = false;
+			int periodic = 3600;
+			int firstSlot = -1;
+			int allSlots = 0;
 			for (int i = 0; i < args.Length; i++)
 			{
 				switch (args[i])
@@ -38,12 +44,28 @@ namespace GameServer
 					case "--forever":
 						forever = true;
 						break;
+					case "--daily-ready":
+						dailyReady = true;
+						break;
+					case "--periodic-seconds":
+						periodic = i + 1 < args.Length ? int.Parse(args[++i]) : periodic;
+						break;
+					case "--first-slot":
+						firstSlot = i + 1 < args.Length ? int.Parse(args[++i]) : firstSlot;
+						break;
+					case "--all-slots":
+						allSlots = i + 1 < args.Length ? int.Parse(args[++i]) : allSlots;
+						break;
 					default:
 						Console.Error.WriteLine("unknown option " + args[i]);
 						return 2;
 				}
 			}
-			var server = new Server(port) { Maintenance = maintenance, MustUpdate = mustUpdate, EncryptReplies = encrypt };
+			var server = new Server(port) { Maintenance = maintenance, MustUpdate = mustUpdate, EncryptReplies = encrypt, DailyReadyForNewPlayers = dailyReady, PeriodicSeconds = periodic, FirstSlot = firstSlot };
+			if (allSlots > 0)
+			{
+				server.AllSlotsFinish = server.Now.AddSeconds(allSlots);
+			}
 			server.Log = line =>
 			{
 				lock (Console.Out)
