@@ -45,7 +45,7 @@ public static partial class Scenes
 		Engine.RegisterPrefab("PopupsContainer.FreeSlotsPopup", go => Components(go, typeof(RectTransform), typeof(FreeSlotsPopup), typeof(FreeSlotsLocalizer), typeof(TweenScale)));
 		Engine.RegisterPrefab("PopupsContainer.FreeSlotsEndPopup", go => Components(go, typeof(RectTransform), typeof(FreeSlotsTimeOverPopup), typeof(FreeSlotsEndLocalizer), typeof(TweenScale)));
 		// A minimal need-more-gems popup for the paid wheel (J16); the shop's jobs give it its texts and buttons.
-		Engine.RegisterPrefab("PopupsContainer.NeedMoreGems", go => Components(go, typeof(RectTransform), typeof(NeedMoreGems), typeof(TweenScale)));
+		Engine.RegisterPrefab("PopupsContainer.NeedMoreGems", go => Components(go, typeof(RectTransform), typeof(NeedMoreGems), typeof(NeedMoreGemsLocalizer), typeof(TweenScale)));
 		Engine.RegisterPrefab("PopupsContainer.AchievementListPopup", AchievementListPopup);
 	}
 

@@ -431,6 +431,7 @@ namespace GameServer
 			}
 		}
 
+		/// <summary>Each entry carries the type's whole progress: the client shows it against the next level's value.</summary>
 		public static JArray List(Player p)
 		{
 			var list = new JArray();
@@ -440,7 +441,7 @@ namespace GameServer
 				{
 					list.Add(new JObject
 					{
-						{ "achieved", Math.Min(p.AchievementCounters[type], Values[type, level]) },
+						{ "achieved", p.AchievementCounters[type] },
 						{ "value", Values[type, level] },
 						{ "bonus", Bonus(type * 3 + level + 1) }
 					});
