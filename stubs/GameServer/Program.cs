@@ -1,7 +1,8 @@
 // Game-server stand-in: the console program. Options: --port N (default 5080), --maintenance,
 // --must-update, --encrypt-replies, --forever (ignore stdin), --daily-ready (new players may spin the
 // daily wheel at once), --periodic-seconds N (hourly bonus period), --first-slot N (version file slotId),
-// --all-slots N (free-slots promotion for N seconds from the start); env GAME_SERVER_MAINTENANCE=1,
+// --all-slots N (free-slots promotion for N seconds from the start), --offer NAME (that sale runs for two
+// hours); env GAME_SERVER_MAINTENANCE=1,
 // GAME_SERVER_MUST_UPDATE=1. Runs until stdin closes or Ctrl-C.
 using System;
 using System.Threading;
@@ -21,6 +22,7 @@ namespace GameServer
 			int periodic = 3600;
 			int firstSlot = -1;
 			int allSlots = 0;
+			string offer = null;
 			for (int i = 0; i < args.Length; i++)
 			{
 				switch (args[i])
@@ -53,6 +55,9 @@ namespace GameServer
 					case "--first-slot":
 						firstSlot = i + 1 < args.Length ? int.Parse(args[++i]) : firstSlot;
 						break;
+					case "--offer":
+						offer = i + 1 < args.Length ? args[++i] : offer;
+						break;
 					case "--all-slots":
 						allSlots = i + 1 < args.Length ? int.Parse(args[++i]) : allSlots;
 						break;
@@ -65,6 +70,10 @@ namespace GameServer
 			if (allSlots > 0)
 			{
 				server.AllSlotsFinish = server.Now.AddSeconds(allSlots);
+			}
+			if (offer != null)
+			{
+				server.Offers[offer] = server.Now.AddHours(2);
 			}
 			server.Log = line =>
 			{

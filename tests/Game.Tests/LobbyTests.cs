@@ -78,6 +78,7 @@ public class LobbyTests : GameTest
 		Assert.Equal("sale_newcomer", OffersManager.ActiveSaleName);
 		Assert.Contains(Server.Requests, r => r.Path.EndsWith("popups/sale_newcomer"));
 		Assert.Equal("sale_newcomer_tab(Clone)", GameObject.FindWithTag("TopPanel").transform.GetChild(0).name);
+		Assert.Contains("[label] SaleTabTimer: 01:59:", Screen);
 		Assert.Contains("[label] TimeRemaining: 00:00:00", Screen);
 	}
 
