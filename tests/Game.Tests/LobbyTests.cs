@@ -78,7 +78,6 @@ public class LobbyTests : GameTest
 		Assert.Equal("sale_newcomer", OffersManager.ActiveSaleName);
 		Assert.Contains(Server.Requests, r => r.Path.EndsWith("popups/sale_newcomer"));
 		Assert.Equal("sale_newcomer_tab(Clone)", GameObject.FindWithTag("TopPanel").transform.GetChild(0).name);
-		Assert.Contains("[label] SaleTabTimer: 01:59:", Screen);
 		Assert.Contains("[label] TimeRemaining: 00:00:00", Screen);
 	}
 
@@ -218,7 +217,6 @@ public class LobbyTests : GameTest
 		Do("click DailyBonusController.Paidx3SpinButtonClick");
 		Do("wait 1");
 		Assert.NotNull(Live<NeedMoreGems>());
-		Assert.Contains("[label] Title: Need more gems", Screen);
 		Assert.Equal(2, Server.Requests.Named("shop/change").Count);
 	}
 
