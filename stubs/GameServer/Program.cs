@@ -1,7 +1,9 @@
 // Game-server stand-in: the console program. Options: --port N (default 5080), --maintenance,
 // --must-update, --encrypt-replies, --forever (ignore stdin), --gift FROM:TO (a gift from one
 // Facebook id to another, waiting for TO's login; may repeat), --offer NAME[:HOURS] (runs a sale,
-// e.g. newcomer, doublesale, gems; 48 h by default), --balance N (coins of new players);
+// e.g. newcomer, doublesale, gems; 48 h by default), --balance N (coins of new players),
+// --daily-ready (new players may spin the daily wheel at once), --periodic-seconds N (hourly bonus
+// period), --first-slot N (version file slotId), --all-slots N (free-slots promotion for N seconds);
 // env GAME_SERVER_MAINTENANCE=1,
 // GAME_SERVER_MUST_UPDATE=1. Runs until stdin closes or Ctrl-C.
 using System;
@@ -23,6 +25,10 @@ namespace GameServer
 			var gifts = new List<string[]>();
 			var offers = new Dictionary<string, double>();
 			long balance = 50000;
+			bool dailyReady = false;
+			int periodic = 3600;
+			int firstSlot = -1;
+			int allSlots = 0;
 			for (int i = 0; i < args.Length; i++)
 			{
 				switch (args[i])
@@ -72,12 +78,24 @@ namespace GameServer
 							return 2;
 						}
 						break;
+					case "--daily-ready":
+						dailyReady = true;
+						break;
+					case "--periodic-seconds":
+						periodic = i + 1 < args.Length ? int.Parse(args[++i]) : periodic;
+						break;
+					case "--first-slot":
+						firstSlot = i + 1 < args.Length ? int.Parse(args[++i]) : firstSlot;
+						break;
+					case "--all-slots":
+						allSlots = i + 1 < args.Length ? int.Parse(args[++i]) : allSlots;
+						break;
 					default:
 						Console.Error.WriteLine("unknown option " + args[i]);
 						return 2;
 				}
 			}
-			var server = new Server(port) { Maintenance = maintenance, MustUpdate = mustUpdate, EncryptReplies = encrypt };
+			var server = new Server(port) { Maintenance = maintenance, MustUpdate = mustUpdate, EncryptReplies = encrypt, DailyReadyForNewPlayers = dailyReady, PeriodicSeconds = periodic, FirstSlot = firstSlot };
 			foreach (string[] gift in gifts)
 			{
 				server.SendGift(gift[0], gift[1]);
@@ -86,6 +104,10 @@ namespace GameServer
 			foreach (var offer in offers)
 			{
 				server.Offers[offer.Key] = server.Now.AddHours(offer.Value);
+			}
+			if (allSlots > 0)
+			{
+				server.AllSlotsFinish = server.Now.AddSeconds(allSlots);
 			}
 			server.Log = line =>
 			{
