@@ -122,6 +122,12 @@ public static class Commands
 			Console.WriteLine("[player] no active object: " + name);
 			return;
 		}
+		// The pointer goes down on the object's spot on screen, for scripts that read the mouse themselves.
+		Camera camera = Camera.main;
+		if (camera != null)
+		{
+			Input.Press(camera.WorldToScreenPoint(go.transform.position));
+		}
 		go.SendMessage("OnMouseDown", SendMessageOptions.DontRequireReceiver);
 		go.SendMessage("OnMouseUpAsButton", SendMessageOptions.DontRequireReceiver);
 		go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);

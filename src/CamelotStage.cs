@@ -38,7 +38,7 @@ public class CamelotStage : MonoBehaviour
     public GameObject[] Archers;
     public GameObject ArchBack;
     public GameObject[] Warriors;
-    private TextMeshProUGUI warriorWin;
+    public TextMeshProUGUI warriorWin;
 
     public GameObject topPanel;
     public GameObject bottomPanel;
@@ -289,6 +289,7 @@ public class CamelotStage : MonoBehaviour
                 }
             }
 
+            isDyingWarrior = obj.gameObject;
             StartCoroutine(Disappearing());
 
             for (int i = 0; i < Archers.Length; i++)
@@ -312,6 +313,7 @@ public class CamelotStage : MonoBehaviour
         tween.timeScale = 0;
         isDyingWarrior.gameObject.SetActive(false);
         canSelect = true;
+        NextStep();
     }
 
 

@@ -74,7 +74,8 @@ namespace GameServer
 			if (g == null || g.Over)
 			{
 				// No bonus running (a cheat or a replayed stage): start one at the last bet.
-				g = p.Bonus = new BonusGame { Slot = p.Slot, TotalBet = Math.Max(1, p.LastBet * p.LastLines) };
+				// Before any spin the client bets 5 on all lines, as it falls back to.
+				g = p.Bonus = new BonusGame { Slot = p.Slot, TotalBet = Math.Max(1, (p.LastBet > 0 ? p.LastBet : 5) * (p.LastLines > 0 ? p.LastLines : p.MaxLines)) };
 			}
 			int tb = g.TotalBet;
 			int win = 0;
@@ -229,20 +230,21 @@ namespace GameServer
 				}
 				case 9:
 				{
-					// Clovers: values are coins as shown; the multiplier clover raises the multiplier.
+					// Clovers: values are coins as shown; the multiplier clover (at most two) raises the
+					// multiplier and costs no pick, as the client goes on after it whatever the picks.
 					if (g.Step == 1)
 					{
 						g.Picks = 5;
 					}
-					g.Picks--;
 					string kind = "default";
 					int extra = 0;
 					long coins = 0;
 					double roll = Random.NextDouble();
-					if (roll < 0.15)
+					if (roll < 0.15 && g.Multiplier < 3)
 					{
 						kind = "multiplier";
 						g.Multiplier++;
+						g.Picks++;
 					}
 					else if (roll < 0.25)
 					{
@@ -254,6 +256,7 @@ namespace GameServer
 					{
 						coins = (long)Roll(2, 8) * tb * g.Multiplier;
 					}
+					g.Picks--;
 					Pay(p, g, coins);
 					data["win"] = Clamp(coins);
 					data["additional_multiplier"] = extra;
@@ -265,10 +268,11 @@ namespace GameServer
 					break;
 				}
 				case 11:
-					data["new"] = Roll(3, 6);
-					win = Roll(5, 25);
+					// Camelot: the first call only sends warriors; each later one follows a kill and pays
+					// for it. The client ends the game when a warrior reaches the wall; the next spin closes it here.
+					data["new"] = g.Step == 1 ? 3 : Roll(1, 3);
+					win = g.Step == 1 ? 0 : Roll(1, 5);
 					Pay(p, g, (long)win * tb);
-					g.Over = true;
 					break;
 				case 12:
 				{
@@ -288,14 +292,16 @@ namespace GameServer
 				}
 				case 13:
 				{
+					// Zombie: each reply arms the next shot (the client's weapons kill 1, 2, 3 or 5); the first
+					// spawns the back row at once, later ones when the weapon has been spun.
 					if (g.Step == 1)
 					{
-						g.Shots = Roll(4, 7);
+						g.Shots = Roll(3, 5);
 					}
-					int power = Roll(1, 4);
+					int power = new[] { 1, 2, 3, 5 }[Roll(0, 3)];
 					g.Units += power;
 					Pay(p, g, (long)power * tb);
-					g.NextStep = 1;
+					g.NextStep = g.Step == 1 ? 1 : 2;
 					data["additional_multiplier"] = 0;
 					data["weapon_power"] = power;
 					data["zombie_count"] = g.Step == 1 ? 6 : power;

@@ -73,6 +73,7 @@ namespace UnityEngine
 			unscaledDeltaTime = 0f;
 			realtimeSinceStartup = 0f;
 			frameCount = 0;
+			Input.s_PressFrame = -1;
 			fixedTime = 0f;
 			s_TimeScale = 1f;
 		}

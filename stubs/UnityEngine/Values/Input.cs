@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Input, KeyCode, Touch, TouchPhase and Cursor: nothing is ever pressed or touched (the player's input comes as commands).
+// Stand-in for UnityEngine.Input, KeyCode, Touch, TouchPhase and Cursor: nothing is touched; the mouse goes down only where the player taps (the player's input comes as commands).
 using System;
 
 namespace UnityEngine
@@ -110,7 +110,18 @@ namespace UnityEngine
 		public static bool multiTouchEnabled { get; set; }
 		public static bool simulateMouseWithTouches { get; set; }
 
-		public static Vector3 mousePosition { get { return Vector3.zero; } }
+		/// <summary>Where the player last tapped, in screen pixels.</summary>
+		public static Vector3 mousePosition { get; private set; }
+
+		/// <summary>The frame in which the left button goes down; it comes up in the next one.</summary>
+		internal static int s_PressFrame = -1;
+
+		/// <summary>The player's tap at a screen point: the left button goes down there in the next frame.</summary>
+		public static void Press(Vector3 screenPosition)
+		{
+			mousePosition = screenPosition;
+			s_PressFrame = Time.frameCount + 1;
+		}
 		public static Vector2 mouseScrollDelta { get { return Vector2.zero; } }
 		public static Vector3 acceleration { get { return Vector3.zero; } }
 		public static bool anyKey { get { return false; } }
@@ -127,8 +138,8 @@ namespace UnityEngine
 		}
 
 		public static bool GetMouseButton(int button) { return false; }
-		public static bool GetMouseButtonDown(int button) { return false; }
-		public static bool GetMouseButtonUp(int button) { return false; }
+		public static bool GetMouseButtonDown(int button) { return button == 0 && Time.frameCount == s_PressFrame; }
+		public static bool GetMouseButtonUp(int button) { return button == 0 && Time.frameCount == s_PressFrame + 1; }
 		public static bool GetKey(KeyCode key) { return false; }
 		public static bool GetKey(string name) { return false; }
 		public static bool GetKeyDown(KeyCode key) { return false; }
