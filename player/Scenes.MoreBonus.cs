@@ -63,7 +63,7 @@ public static partial class Scenes
 		Engine.ArrayLengths["ValentineStage1.Win"] = 6;
 		Engine.ArrayLengths["ValentineStage1.LoversStates"] = 3;
 		Engine.ArrayLengths["PatrickStage1.CloverLabels"] = 12;
-		Engine.ArrayLengths["BeerfestStage1.WinValues"] = 5;
+		Engine.ArrayLengths["BonusStage.WinValues"] = 5;
 		Engine.ArrayLengths["BeerfestStage1.ThreeBeers"] = 3;
 		Engine.ArrayLengths["BeerfestStage1.ProgressBeers"] = 9;
 		Engine.ArrayLengths["BeerfestStage1.Multipliers"] = 4;

@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
@@ -319,6 +320,7 @@ public class MoreBonusTests : GameTest
 		}
 		// The reply that said the game is over armed one more shot, and that shot asked for no other.
 		Assert.False((bool)Replies.Last()["user_status"]["games"]["zombie"]["available"]);
+		Assert.Equal(Replies.Count, Regex.Matches(Screen, "clickZombieBonus").Count);
 		int units = (int)Replies.Last()["user_status"]["games"]["zombie"]["balance"];
 		Assert.Equal(Replies.Sum(r => (int)r["weapon_power"]), units);
 		Assert.Contains("[label] TotalWin: " + (units * _bet).ToString("N0"), Screen);
