@@ -14,6 +14,10 @@ public static partial class Scenes
 		"PiratesStage3", "CamelotStage", "BeerfestStage1", "ZombieStage1"
 	};
 
+	/// <summary>The texts these stages' localizers read (English).</summary>
+	private const string MoreStageTexts = "{\"eng\":{\"TotalWinnigs\":\"Total winnings\",\"Collect\":\"Collect\",\"Hint1\":\"Pick one\",\"Hint1a\":\"Picks left: \",\"Hint1b\":\"\","
+		+ "\"Pick1\":\"Multiplier up\",\"Multiplier\":\"Multiplier\",\"Pick\":\"Picks\",\"GameOver\":\"Game over\"}}";
+
 	static partial void RegisterMoreBonusStages()
 	{
 		Engine.RegisterScene("christmasBonusGame1", ChristmasStage1Scene);
@@ -86,7 +90,7 @@ public static partial class Scenes
 		Common();
 		GameObject camera = Add("BonusCamera", null, typeof(Camera), typeof(ScreenshotCamera));
 		camera.tag = "MainCamera";
-		Add("BonusStageLocalizer", null, localizer ?? typeof(BonusStageLocalizer));
+		Add("BonusStageLocalizer", null, localizer ?? typeof(BonusStageLocalizer)).GetComponent<LocalizerBase>().Resources = new TextAsset(MoreStageTexts);
 		Add("Root", null);
 		return Add(root, null, typeof(AudioSource), typeof(T)).GetComponent<T>();
 	}

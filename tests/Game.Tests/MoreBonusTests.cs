@@ -77,6 +77,7 @@ public class MoreBonusTests : GameTest
 		Start(6, 1, 4);
 		Play("tap Boy0", "wait 8", "tap Boy1", "wait 8", "tap Boy2", "wait 8");
 		Assert.Equal(0, Win(1));
+		Assert.Contains("[label] WinLabels[1]: Collect", Screen);
 		Assert.Contains("[player] no active object: Boy2", Screen);
 		Assert.Equal("christmasBonusGame2", Application.loadedLevelName);
 		Assert.Equal(Win(0) * _bet, UserData.CoinsWonInBonusGame);
