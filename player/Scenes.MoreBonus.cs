@@ -62,7 +62,6 @@ public static partial class Scenes
 		{
 			Engine.ArrayLengths[key] = 5;
 		}
-		Engine.ArrayLengths["NFLStage2.Players"] = 3;
 		Engine.ArrayLengths["NFLStage2.Balls"] = 3;
 		Engine.ArrayLengths["ValentineStage1.Win"] = 6;
 		Engine.ArrayLengths["ValentineStage1.LoversStates"] = 3;
@@ -72,7 +71,6 @@ public static partial class Scenes
 		Engine.ArrayLengths["BeerfestStage1.ProgressBeers"] = 9;
 		Engine.ArrayLengths["BeerfestStage1.Multipliers"] = 4;
 		Engine.ArrayLengths["ZombieStage1.ZombieTypePrefab"] = 2;
-		Engine.ArrayLengths["ZombieStage1.ZombieBattlefield"] = 8;
 		Field("ChristmasStage1.SnowAnimPrefab", typeof(SpriteRenderer), typeof(AnimationDrawer));
 		Field("CamelotStage.Warriors", typeof(SpriteRenderer), typeof(AnimationDrawer));
 		Engine.RegisterPrefab("PatrickStage1.GoldCloverPanelPrefab", PatrickGoldCloverPanelPrefab);
