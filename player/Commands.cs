@@ -161,6 +161,12 @@ public static class Commands
 		{
 			return Enum.Parse(type, text, true);
 		}
+		if (typeof(Component).IsAssignableFrom(type))
+		{
+			// A component argument (as a button's event passes it) is named by its active object.
+			GameObject go = GameObject.Find(text);
+			return go != null ? go.GetComponent(type) : null;
+		}
 		return System.Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
 	}
 }
