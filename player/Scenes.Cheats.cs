@@ -12,6 +12,10 @@ public static partial class Scenes
 		Engine.RegisterScene(LegacyLobbyScene, LegacyLobby);
 		Engine.RegisterScene("Lobby3Dtest", Playtable);
 		Engine.RegisterScene("Main_scene_new", DemoBonusPick);
+		// The old lobby's stages: the slot scenes of odissey, dinner and west.
+		Engine.RegisterScene("Odissey", () => Slot(1));
+		Engine.RegisterScene("Dinner", () => Slot(2));
+		Engine.RegisterScene("West", () => Slot(3));
 		Engine.RegisterScene("UM_NotificationsExample", TestScreen);
 		// WebUIChanger.MobileButtonClick opens this prefab like the other popups.
 		Field("PopupsContainer.MobilePopup", typeof(RectTransform), typeof(TweenScale));

@@ -71,6 +71,7 @@ namespace GameServer
 		public bool ForceBonus;
 		public bool ForceSpecial;
 		public bool ForceFreeSpins;
+		public bool ForceRisk;
 
 		public int MaxBet { get { return Levels.MaxBet(Level); } }
 		public int MaxLines { get { return Levels.MaxLines; } }

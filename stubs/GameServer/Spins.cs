@@ -276,6 +276,12 @@ namespace GameServer
 			{
 				board = RandomBoard(slot);
 			}
+			if (p.ForceRisk)
+			{
+				// The risk cheat (cheat/index name=risk_game): a win on line 1, which the double-up then offers.
+				p.ForceRisk = false;
+				board[0][1] = board[1][1] = board[2][1] = 9;
+			}
 			var data = new JObject();
 			var result = new JObject();
 			var bonuses = new JObject { { "scatter", false }, { "free_spins", 0 } };

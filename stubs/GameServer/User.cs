@@ -101,7 +101,7 @@ namespace GameServer
 					p.ForceBonus = true;
 					break;
 				case "risk_game":
-					p.Risk = new RiskState { Pot = Math.Max(p.LastWin, 100) };
+					p.ForceRisk = true;
 					break;
 				case "free_spins":
 					p.FreeSpins += 5;

@@ -137,4 +137,76 @@ public class CheatTests : GameTest
 		Do("click WebUIChanger.MobileButtonClick");
 		Assert.True(PopupsManager.IsPopupShown);
 	}
+
+	/// <summary>Opens the slot as its scene loads; the next spins' reels win nothing but what a cheat forces.</summary>
+	private void Open(string slot)
+	{
+		for (int i = 0; i < 10; i++)
+		{
+			// Reels 0, 1 and 2 share no icon and hold no scatter, bonus or wild.
+			Server.NextReels.Enqueue(new[] { new[] { 1, 2, 3 }, new[] { 4, 5, 6 }, new[] { 7, 8, 9 }, new[] { 1, 2, 3 }, new[] { 4, 5, 6 } });
+		}
+		Do("click Application.LoadLevel " + slot);
+		Do("wait 3");
+	}
+
+	private GameServer.Player OpenSlot(string slot)
+	{
+		GameServer.Player player = LogInAsGuest();
+		Open(slot);
+		return player;
+	}
+
+	[Fact]
+	public void SlotCheatsGiveFreeSpinsTheRiskGameAndTheBonusGame()
+	{
+		OpenSlot("farraoh");
+		Do("click SlotGui.CheatRiskGame");
+		Do("wait 6");
+		Assert.True(UserData.RiskGameAvailable);
+		Assert.True(SlotGui.Instance.GUI_DoubleButton.gameObject.activeSelf);
+		Do("click SlotGui.CheatFreeSpins");
+		Do("wait 10");
+		Assert.Contains("[label] GUI_FreeSpinsCountLabel: 4", Screen);
+		Do("click SlotGui.CheatBonusGame");
+		Do("wait 12");
+		Assert.Equal("bonus_game", Server.Requests.Last("cheat/index")["name"]);
+		Assert.Equal(1, AWSMobileController.BonusGamesCount);
+	}
+
+	[Fact]
+	public void CamelotSpecialMechanicAddsFiveFreeSpinsAndSpins()
+	{
+		GameServer.Player player = OpenSlot("camelot");
+		Do("click CamelotSlot.SpecialMechanic");
+		Do("wait 6");
+		Assert.Equal(new[] { "api/cheat/addFreeSpins", "api/cheat/camelotSpecialMechanic", "api/spin" }, Server.Requests.Skip(Server.Requests.Count - 3).Select(r => r.Path));
+		Assert.Equal(9, player.FreeSpins);
+		Assert.Contains("[label] GUI_FreeSpinsCountLabel: 9", Screen);
+	}
+
+	[Fact]
+	public void MiamiBeerfestAndDinnerCheatsSendTheirCheatBeforeTheSpin()
+	{
+		LogInAsGuest();
+		foreach (string[] slot in new[] { new[] { "miami", "MiamiSlot", "miamiSpecialMechanic" }, new[] { "beerfest", "BeerfestSlot", "enableBonusGameBeer" }, new[] { "dinner", "DinnerSlot", "dinerSpecialMechanic" } })
+		{
+			Open(slot[0]);
+			int before = Server.Requests.Count;
+			Do("click " + slot[1] + ".Cheat");
+			Do("wait 4");
+			Assert.Equal(new[] { "api/cheat/" + slot[2], "api/spin" }, Server.Requests.Skip(before).Take(2).Select(r => r.Path));
+		}
+	}
+
+	[Fact]
+	public void DinnerCheatResetsTheStageWhenTheQueueIsBusy()
+	{
+		OpenSlot("dinner");
+		NetworkRequests.GlobalNetQueue.AddEvent(new NetworkRequestEvent(true, "user/status"));
+		Do("click DinnerSlot.Cheat");
+		Do("wait 2");
+		Assert.Empty(Server.Requests.Named("user/status"));
+		Assert.Equal("0", Server.Requests.Last("user/slot")["slot_id"]);
+	}
 }
