@@ -1,5 +1,4 @@
 // J92 developer cheats, J93 legacy and test screens.
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -25,7 +24,7 @@ public class CheatTests : GameTest
 		Assert.Contains("[label] GemsLabel: 1,010", Screen);
 		Assert.Equal(48, UserData.BoostersTotal);
 		Assert.Equal(2, player.Level);
-		Assert.Equal("user/status", Server.Requests.Last().Path.Replace("api/", string.Empty));
+		Assert.Equal("api/user/status", Server.Requests.Last().Path);
 	}
 
 	[Fact]
@@ -80,7 +79,7 @@ public class CheatTests : GameTest
 		Do("click Application.LoadLevel Main_scene_new");
 		Do("wait 2");
 		Assert.Equal("1", Server.Requests.Last("spin")["lines"]);
-		Assert.Equal("cheat/enableBonusGame", Server.Requests.Last().Path.Replace("api/", string.Empty));
+		Assert.Equal("api/cheat/enableBonusGame", Server.Requests.Last().Path);
 		Assert.True(player.ForceBonus);
 		Do("click touchDetectBonus.proceedNextLevel");
 		Assert.True(GameObject.Find("CollectButton").GetComponent<BoxCollider>().enabled);
