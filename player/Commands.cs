@@ -31,7 +31,15 @@ public static class Commands
 		case "tap":
 			if (words.Length > 1)
 			{
-				Tap(string.Join(" ", words.Skip(1).ToArray()));
+				try
+				{
+					Tap(string.Join(" ", words.Skip(1).ToArray()));
+				}
+				catch (Exception e)
+				{
+					// As Unity's event system does, an exception thrown by a tapped object's handler is logged and the game goes on.
+					UnityEngine.Debug.LogException(e);
+				}
 			}
 			break;
 		case "type":
@@ -117,7 +125,17 @@ public static class Commands
 				return;
 			}
 		}
-		object result = method.Invoke(component, values);
+		object result;
+		try
+		{
+			result = method.Invoke(component, values);
+		}
+		catch (TargetInvocationException e)
+		{
+			// As in Unity, an exception thrown by a button's handler is logged and the game goes on.
+			UnityEngine.Debug.LogException(e.InnerException ?? e);
+			return;
+		}
 		if (result is IEnumerator && component is MonoBehaviour)
 		{
 			((MonoBehaviour)component).StartCoroutine((IEnumerator)result);

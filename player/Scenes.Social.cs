@@ -36,6 +36,9 @@ public static partial class Scenes
 		screen.GCLoginBtn = Add("GCLoginBtn", canvas, typeof(Image), typeof(Button));
 		screen.GCLoginBtn.GetComponent<Button>().onClick.AddListener(screen.OnGCLogin);
 		Add("StartScreenLocalizer", canvas, typeof(StartScreenLocalizer));
+		StartScreenGui gui = Add("StartScreenGui", canvas, typeof(StartScreenGui)).GetComponent<StartScreenGui>();
+		gui.GuestLoginButton = screen.GuestLoginBtn;
+		gui.FacebookLoginButton = screen.FBLoginBtn;
 	}
 
 	private static void GiftsPopup(GameObject popup)
