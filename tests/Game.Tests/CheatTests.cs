@@ -95,7 +95,7 @@ public class CheatTests : GameTest
 		Do("click iosNativeTest.buy1mil");
 		Assert.Contains("[billing] purchase SLVdemo.coins1500000: cancelled", Screen);
 		Do("click iosNativeTest.iosTest2");
-		Assert.Contains("[label] iosOUT: alias:  DisplayName: ID: ", Screen);
+		Assert.Contains("[label] iosOUT: alias: " + GameCenterManager.Player.Alias + " DisplayName:" + GameCenterManager.Player.DisplayName + " ID: " + GameCenterManager.Player.Id, Screen);
 	}
 
 	[Fact]
