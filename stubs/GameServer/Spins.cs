@@ -217,6 +217,44 @@ namespace GameServer
 			return next;
 		}
 
+		/// <summary>The cheat's next spin (cheat/index name=special_mechanic): a board that carries the slot's feature where random reels alone may not.</summary>
+		private static void ForceFeature(int[][] board, int slot)
+		{
+			switch (slot)
+			{
+				case 6:
+				case 12:
+					// Christmas doors / Beerfest barrels: three icons 13 start the pick (bonus/special).
+					board[0][0] = 13;
+					board[2][1] = 13;
+					board[4][2] = 13;
+					break;
+				case 7:
+					// NFL: a run of 5s from the right on line 1 only.
+					board[0][1] = 8;
+					board[1][1] = 7;
+					board[2][1] = 5;
+					board[3][1] = 5;
+					board[4][1] = 5;
+					break;
+				case 8:
+				case 9:
+					// Valentine / Patrick: a wild in a run of 4s from the left on line 1.
+					board[0][1] = 4;
+					board[1][1] = 0;
+					board[2][1] = 4;
+					break;
+				case 10:
+					// Pirates: a run of 3s on line 1 and a wild on the top row to shoot the next icon.
+					board[0][1] = 3;
+					board[1][1] = 3;
+					board[2][1] = 6;
+					board[3][1] = 8;
+					board[4][0] = 0;
+					break;
+			}
+		}
+
 		private JObject Spin(Call call)
 		{
 			var p = call.Player;
@@ -281,6 +319,10 @@ namespace GameServer
 			var bonuses = new JObject { { "scatter", false }, { "free_spins", 0 } };
 			int[][] rails = board;
 			long coins = 0;
+			if (special)
+			{
+				ForceFeature(board, slot);
+			}
 
 			if (slot == 10)
 			{
@@ -289,8 +331,22 @@ namespace GameServer
 				var fallings = new JArray();
 				for (int step = 0; step < 8; step++)
 				{
+					// A wild on the board may shoot one plain icon and turn it wild (result/fallings[i]/wild_replaced).
+					JObject replaced = null;
+					if (CountIcon(rails, 0) > 0 && (special || Chance(0.3)))
+					{
+						rails = Copy(rails);
+						int reel = step == 0 && special ? 2 : Roll(0, 4);
+						int row = step == 0 && special ? 1 : Roll(0, 2);
+						if (rails[reel][row] != 0)
+						{
+							replaced = new JObject { { "icon", rails[reel][row] }, { "line", row }, { "rail", reel } };
+							rails[reel][row] = 0;
+						}
+						special = false;
+					}
 					var wins = Evaluate(rails, lines, bet, false);
-					if (wins.Count == 0)
+					if (wins.Count == 0 && replaced == null)
 					{
 						break;
 					}
@@ -301,7 +357,16 @@ namespace GameServer
 						coins += lineCoins;
 						lineObject[win.Line.ToString()] = LineJson(win, lineCoins);
 					}
-					fallings.Add(new JObject { { "rails", Grid(rails) }, { "lines", lineObject } });
+					var falling = new JObject { { "rails", Grid(rails) }, { "lines", lineObject } };
+					if (replaced != null)
+					{
+						falling["wild_replaced"] = replaced;
+					}
+					fallings.Add(falling);
+					if (wins.Count == 0)
+					{
+						break;
+					}
 					rails = Collapse(rails, wins, slot);
 				}
 				if (fallings.Count > 0)
