@@ -244,6 +244,12 @@ namespace GameServer
 					board[1][1] = 0;
 					board[2][1] = 4;
 					break;
+				case 13:
+					// Zombie: a run of 2s on line 1, which the virus keeps a run whatever it turns them into.
+					board[0][1] = 2;
+					board[1][1] = 2;
+					board[2][1] = 2;
+					break;
 				case 10:
 					// Pirates: a run of 3s on line 1 and a wild on the top row to shoot the next icon.
 					board[0][1] = 3;
@@ -423,10 +429,11 @@ namespace GameServer
 				}
 				else if (slot == 3 && (special || Chance(0.08)))
 				{
-					// Dinner: the reels stop on the ice-cream board, then one reel turns wild.
+					// Dinner: the reels stop on the ice-cream board, where one reel is all ice creams (8), and that reel turns wild.
+					int reel = Roll(1, 3);
+					board[reel] = new[] { 8, 8, 8 };
 					result["ice_creams"] = Grid(board);
 					rails = Copy(board);
-					int reel = Roll(1, 3);
 					rails[reel] = new[] { 0, 0, 0 };
 				}
 				else if (slot == 11 && (special || CountIcon(board, 13) > 0 || (free && CountIcon(board, 14) > 0)))
@@ -483,7 +490,7 @@ namespace GameServer
 						json["wild"] = new JObject { { "coins", Clamp(wild) } };
 						lineCoins = wild;
 					}
-					if (slot == 13 && before != null && Chance(0.5))
+					if (slot == 13 && before != null && (special || Chance(0.5)))
 					{
 						int multiplier = Roll(2, 3);
 						lineCoins *= multiplier;

@@ -1,6 +1,9 @@
 // J48-J59 the 13 slot machines and their special reel features: each slot's parser on made-up replies, and each feature played in its slot.
+using System;
 using System.Linq;
+using System.Threading;
 using SimpleJSON;
+using UnityEngine;
 using Xunit;
 
 public class SlotMachineTests : GameTest
@@ -20,6 +23,72 @@ public class SlotMachineTests : GameTest
 	private static string Line(int count, int coins, string more = "")
 	{
 		return "{\"count\":" + count + ",\"positions\":[2,2,2,2,2],\"list\":[4,4,4],\"coins\":" + coins + more + "}";
+	}
+
+	/// <summary>Logs in as a guest of level 30 with every achievement earned, and opens the slot from its lobby tile (already downloaded).</summary>
+	private GameServer.Player Open(string name)
+	{
+		GameServer.Player player = LogInAsGuest();
+		player.Level = 30;
+		for (int id = 1; id <= 27; id++)
+		{
+			player.AchievementsDone.Add(id);
+		}
+		Launch();
+		Do("wait 8");
+		UserData.LoadedSlots.Add(SlotManager.GetSlotIdByName(name));
+		Do("tap " + name);
+		Do("wait 6");
+		Assert.Equal(name, Application.loadedLevelName);
+		return player;
+	}
+
+	/// <summary>Spins with the game's special-mechanic cheat on this board, letting time pass until the condition holds (false after 20 s).</summary>
+	private bool SpecialSpin(int[][] board, Func<bool> seen)
+	{
+		Server.NextReels.Enqueue(board);
+		Do("click SlotGui.CheatSpecialMechanic");
+		for (int i = 0; i < 80; i++)
+		{
+			if (seen())
+			{
+				return true;
+			}
+			Do("wait 0.25");
+			// Some events count in real time.
+			Thread.Sleep(15);
+		}
+		return false;
+	}
+
+	private static int[][] Plain()
+	{
+		return new[] { new[] { 1, 2, 3 }, new[] { 4, 5, 6 }, new[] { 7, 8, 9 }, new[] { 1, 2, 3 }, new[] { 4, 5, 6 } };
+	}
+
+	/// <summary>The icon the reel shows on a row (0 = top).</summary>
+	private static int Shown(int reel, int row)
+	{
+		GraphicsDrawerBase drawer = GraphicsDrawerBase.Instance;
+		return drawer.ReelDrawers[reel].GetIconByNumber(drawer.InvertIconNum(row + 1)).IconId;
+	}
+
+	private JSONNode LastSpin()
+	{
+		return JSON.Parse(Server.Requests.Last("spin").Reply);
+	}
+
+	[Fact]
+	public void FarraohGhostIconsShowAndTurnIntoTheirIcons()
+	{
+		Open("farraoh");
+		Assert.True(SpecialSpin(Plain(), () => UserData.SpinOverFlag && Server.Requests.Named("spin").Count == 1));
+		JSONNode ghosts = LastSpin()["data"]["bonuses"]["ghost_icons"];
+		Assert.True(ghosts.Count > 0);
+		foreach (string reel in ((JSONClass)ghosts).Keys)
+		{
+			Assert.Equal(LastSpin()["data"]["rails"][reel][ghosts[reel].AsInt].AsInt, Shown(int.Parse(reel), ghosts[reel].AsInt));
+		}
 	}
 
 	[Fact]
