@@ -166,7 +166,9 @@ public static partial class Scenes
 		for (int r = 0; r < 5; r++)
 		{
 			drawer.WildFull[r] = Animated<WildDrawer>("WildFull" + (r + 1), drawer.SpecialMechanicRoot.transform);
-			drawer.WildFull[r].gameObject.AddComponent<WinGlow>();
+			WinGlow glow = drawer.WildFull[r].gameObject.AddComponent<WinGlow>();
+			glow.ActiveGlowStatic = None();
+			glow.ActiveGlowAnimated = None();
 			cuts[r] = new WildCutDrawer[3];
 			for (int n = 0; n < 3; n++)
 			{
@@ -184,6 +186,7 @@ public static partial class Scenes
 	private static void Miami(SlotScene scene)
 	{
 		ReplaceGlows(scene, typeof(MiamiWinGlow));
+		MiamiGraphicsDrawer graphics = (MiamiGraphicsDrawer)scene.Drawer;
 		foreach (ReelDrawerBase reel in scene.Reels)
 		{
 			MiamiReelDrawer miami = (MiamiReelDrawer)reel;
@@ -195,9 +198,15 @@ public static partial class Scenes
 			}
 			miami.WildLock = Animated<WildLockDrawer>("CopGirlLock" + (reel.Number + 1), reel.transform);
 			miami.WildLock.gameObject.AddComponent<MiamiWinGlow>();
-			miami.WildLock.gameObject.SetActive(false);
 			miami.GungsterLock = Animated<GungsterLockDrawer>("GangsterLock" + (reel.Number + 1), reel.transform);
 			miami.GungsterLock.gameObject.AddComponent<MiamiWinGlow>();
+			foreach (MiamiWinGlow glow in reel.GetComponentsInChildren<MiamiWinGlow>(true))
+			{
+				glow.MiamiGraphicsDrawer = graphics;
+				glow.ActiveGlowStatic = None();
+				glow.ActiveGlowAnimated = None();
+			}
+			miami.WildLock.gameObject.SetActive(false);
 			miami.GungsterLock.gameObject.SetActive(false);
 			miami.CutBG = Add("CutBG" + (reel.Number + 1), reel.transform, typeof(SpriteRenderer)).GetComponent<SpriteRenderer>();
 			miami.CutBG.gameObject.SetActive(false);

@@ -28,6 +28,8 @@ public class SlotMachineTests : GameTest
 	/// <summary>Logs in as a guest of level 30 with every achievement earned, and opens the slot from its lobby tile (already downloaded).</summary>
 	private GameServer.Player Open(string name)
 	{
+		// Fixed random reels: a feature spin does not also bring free spins or a bonus game by chance.
+		Server.Random = new System.Random(7);
 		GameServer.Player player = LogInAsGuest();
 		player.Level = 30;
 		for (int id = 1; id <= 27; id++)
@@ -43,22 +45,38 @@ public class SlotMachineTests : GameTest
 		return player;
 	}
 
-	/// <summary>Spins with the game's special-mechanic cheat on this board, letting time pass until the condition holds (false after 20 s).</summary>
-	private bool SpecialSpin(int[][] board, Func<bool> seen)
+	/// <summary>Spins with the game's special-mechanic cheat (the next spin carries the slot's feature) on this board.</summary>
+	private void SpecialSpin(int[][] board)
 	{
 		Server.NextReels.Enqueue(board);
 		Do("click SlotGui.CheatSpecialMechanic");
-		for (int i = 0; i < 80; i++)
+	}
+
+	/// <summary>Lets time pass until the condition holds; false after 40 s of game time.</summary>
+	private bool Until(Func<bool> condition)
+	{
+		for (int i = 0; i < 160; i++)
 		{
-			if (seen())
+			if (condition())
 			{
 				return true;
 			}
 			Do("wait 0.25");
-			// Some events count in real time.
-			Thread.Sleep(15);
+			// Some of the game's events count in real time.
+			Thread.Sleep(20);
 		}
 		return false;
+	}
+
+	private bool SpinOver()
+	{
+		return Until(() => UserData.SpinOverFlag && Server.Requests.Named("spin").Count > 0);
+	}
+
+	/// <summary>Whether the shown board is this [reel][row] grid.</summary>
+	private static bool Shows(JSONNode grid)
+	{
+		return Enumerable.Range(0, 15).All(cell => Shown(cell / 3, cell % 3) == grid[cell / 3][cell % 3].AsInt);
 	}
 
 	private static int[][] Plain()
@@ -82,13 +100,169 @@ public class SlotMachineTests : GameTest
 	public void FarraohGhostIconsShowAndTurnIntoTheirIcons()
 	{
 		Open("farraoh");
-		Assert.True(SpecialSpin(Plain(), () => UserData.SpinOverFlag && Server.Requests.Named("spin").Count == 1));
+		SpecialSpin(Plain());
+		Assert.True(SpinOver());
 		JSONNode ghosts = LastSpin()["data"]["bonuses"]["ghost_icons"];
 		Assert.True(ghosts.Count > 0);
 		foreach (string reel in ((JSONClass)ghosts).Keys)
 		{
-			Assert.Equal(LastSpin()["data"]["rails"][reel][ghosts[reel].AsInt].AsInt, Shown(int.Parse(reel), ghosts[reel].AsInt));
+			Assert.Equal(0, Shown(int.Parse(reel), ghosts[reel].AsInt));
 		}
+		Assert.True(Shows(LastSpin()["data"]["rails"]));
+	}
+
+	[Fact]
+	public void OdisseyRespinsLockTheWildsOnStillReelsThenClearThem()
+	{
+		Open("odissey");
+		OdisseyGraphicsDrawer drawer = (OdisseyGraphicsDrawer)GraphicsDrawerBase.Instance;
+		Func<bool> locked = () => drawer.StaticReels.Any(reel => reel.IconDrawers.Any(icon => icon.gameObject.activeSelf && icon.IconId == 0));
+		SpecialSpin(Plain());
+		Assert.True(Until(locked));
+		Assert.True(SpinOver());
+		Assert.True(LastSpin()["data"]["result"]["spins"].Count > 0);
+		Assert.False(locked());
+		Assert.True(Shows(LastSpin()["data"]["rails"]));
+	}
+
+	[Fact]
+	public void DinnerStopsOnTheIceCreamReelsAndShowsTheIceCreams()
+	{
+		Open("dinner");
+		int[] middle = { 3, 4, 5 };
+		SpecialSpin(new[] { new[] { 1, 4, 2 }, middle, middle, middle, new[] { 6, 7, 8 } });
+		Assert.True(Until(() => GraphicsDrawerBase.Instance.ReelDrawers.Any(reel => reel.IconDrawers.Any(icon => icon.IconId == 8 && icon.transform.GetChild(0).gameObject.activeSelf))));
+		Assert.True(SpinOver());
+		Assert.True(Shows(LastSpin()["data"]["result"]["ice_creams"]));
+	}
+
+	[Fact]
+	public void WestRespinsLockTheWildIconsUntilTheSpinIsOver()
+	{
+		Open("west");
+		WestGraphicsDrawer drawer = (WestGraphicsDrawer)GraphicsDrawerBase.Instance;
+		Func<bool> locked = () => drawer.FixedReels.Any(reel => reel.Any(cut => cut.IsActive));
+		int[][] board = Plain();
+		board[1][1] = 0;
+		SpecialSpin(board);
+		Assert.True(Until(locked));
+		Assert.True(drawer.FixedReels[1][1].IsActive);
+		Assert.True(SpinOver());
+		Assert.False(locked());
+	}
+
+	[Fact]
+	public void MiamiLocksTheCopGirlAndTheGangsterDuringRespins()
+	{
+		Open("miami");
+		MiamiReelDrawer[] reels = GraphicsDrawerBase.Instance.ReelDrawers.Cast<MiamiReelDrawer>().ToArray();
+		int[][] board = Plain();
+		board[0][0] = 0;
+		board[2][1] = 13;
+		SpecialSpin(board);
+		Assert.True(Until(() => reels[0].WildLock.gameObject.activeSelf && reels[2].GungsterLock.gameObject.activeSelf));
+		Assert.True(Until(() => reels[0].IsReelLocked && reels[2].IsReelLocked));
+		Assert.True(SpinOver());
+	}
+
+	[Fact]
+	public void ChristmasThreeDoorsAskForThePrizesAndATappedDoorAddsItsWin()
+	{
+		Open("christmas");
+		ChristmasGraphicsDrawer drawer = (ChristmasGraphicsDrawer)GraphicsDrawerBase.Instance;
+		SpecialSpin(Plain());
+		Assert.True(Until(() => drawer.Doors.Count == 3 && drawer.Doors.All(door => door.CanSelect)));
+		JSONNode prize = JSON.Parse(Server.Requests.Last("bonus/special").Reply)["data"];
+		int win = UserData.Win;
+		ChristmasIconDrawer tapped = drawer.Doors[1];
+		Do("tap " + tapped.name);
+		Assert.True(SpinOver());
+		Assert.Contains("[label] " + tapped.name + "Win: " + UserData.TotalBet * prize["win"].AsInt, Screen);
+		Assert.Equal(win + UserData.TotalBet * prize["win"].AsInt, UserData.Win);
+		Assert.Contains("[label] " + drawer.Doors[0].name + "Win: " + UserData.TotalBet * prize["other"][0].AsInt, Screen);
+		Assert.False(drawer.Doors.Any(door => door.CanSelect));
+	}
+
+	[Fact]
+	public void NflPaysARunFromTheRightOnItsReversedLine()
+	{
+		Open("nfl");
+		SpecialSpin(Plain());
+		Assert.True(SpinOver());
+		JSONNode line = LastSpin()["data"]["result"]["9001"];
+		Assert.Equal(3, line["count"].AsInt);
+		Assert.Equal(new[] { 9000 }, GameManager.CurrentSpinResult.winlineList);
+		Assert.Equal(new[] { true }, GameManager.CurrentSpinResult.invertStatus);
+		Assert.Contains("[label] WinLabelCurrentLine: " + line["coins"].AsInt, Screen);
+	}
+
+	[Fact]
+	public void ValentineShowsTheWildLineWinMultiplied()
+	{
+		Open("valentine");
+		SpecialSpin(Plain());
+		Assert.True(SpinOver());
+		JSONNode line = LastSpin()["data"]["result"]["1"];
+		Assert.True(line["wild"]["coins"].AsInt > line["coins"].AsInt);
+		Assert.Contains("[label] WinLabelCurrentLine: " + line["wild"]["coins"].AsInt, Screen);
+	}
+
+	[Fact]
+	public void PiratesWildShootsAnIconThenTheWinsFallWithTheirMultipliers()
+	{
+		Open("pirates");
+		PiratesSlot slot = (PiratesSlot)SlotBase.Instance;
+		SpecialSpin(Plain());
+		Assert.True(Until(() => GraphicsDrawerBase.Instance.ReelDrawers[2].IconDrawers.Cast<PiratesIconDrawer>().Any(icon => icon.CurrentWildAnimation != null && icon.IconId == 0)));
+		Assert.True(Until(() => slot.Multipliers[0].activeSelf));
+		Assert.True(SpinOver());
+		JSONNode fallings = LastSpin()["data"]["result"]["fallings"];
+		Assert.Equal(2, fallings[0]["wild_replaced"]["rail"].AsInt);
+		Assert.Equal(fallings.Count, GameManager.CurrentSpinResult.PiratesFallings);
+		Assert.True(Shows(LastSpin()["data"]["rails"]));
+	}
+
+	[Fact]
+	public void CamelotExcaliburDropsItsSwordAndRespins()
+	{
+		Open("camelot");
+		GameObject[] swords = GraphicsDrawerBase.Instance.ReelDrawers.Select(reel => reel.transform.Find("sword").gameObject).ToArray();
+		SpecialSpin(Plain());
+		Assert.True(Until(() => swords[2].activeSelf));
+		Assert.True(SpinOver());
+		Assert.True(GameManager.CurrentSpinResult.Respin);
+		// The sword stands over its reel, whose icons are cleared; the others show the respin.
+		Assert.True(swords[2].transform.parent.GetComponent<IconDrawerBase>() != null);
+		Assert.Equal(-1, Shown(2, 1));
+		Assert.Equal(LastSpin()["data"]["rails"][4][1].AsInt, Shown(4, 1));
+	}
+
+	[Fact]
+	public void BeerfestThreeBarrelsAskForThePrizesAndATappedBarrelAddsItsWin()
+	{
+		Open("beerfest");
+		BeerfestGraphicsDrawer drawer = (BeerfestGraphicsDrawer)GraphicsDrawerBase.Instance;
+		SpecialSpin(Plain());
+		Assert.True(Until(() => drawer.Barrels.Count == 3 && drawer.Barrels.All(barrel => barrel.CanSelect && barrel.TapMe.activeSelf)));
+		JSONNode prize = JSON.Parse(Server.Requests.Last("bonus/special").Reply)["data"];
+		int win = UserData.Win;
+		Do("tap " + drawer.Barrels[0].name);
+		Assert.True(SpinOver());
+		Assert.Contains("[label] " + drawer.Barrels[0].name + "Win: " + UserData.TotalBet * prize["win"].AsInt, Screen);
+		Assert.Equal(win + UserData.TotalBet * prize["win"].AsInt, UserData.Win);
+	}
+
+	[Fact]
+	public void ZombieVirusMutatesTheBoardAndLightsTheLineMultiplier()
+	{
+		Open("zombie");
+		SpecialSpin(Plain());
+		Assert.True(Until(() => GraphicsDrawerBase.Instance.LineMultiplier.Any(sign => sign.activeSelf)));
+		Assert.True(SpinOver());
+		JSONNode reply = LastSpin()["data"];
+		Assert.True(GraphicsDrawerBase.Instance.LineMultiplier[reply["result"]["1"]["virus"]["multiplier"].AsInt - 1].activeSelf);
+		Assert.True(Shows(reply["rails"]));
+		Assert.Contains("[label] WinLabelCurrentLine: " + reply["result"]["1"]["virus"]["coins"].AsInt, Screen);
 	}
 
 	[Fact]
