@@ -96,6 +96,20 @@ public static partial class Scenes
 		Field("PopupsContainer.FreeSpinsEndPopup", typeof(FreeSpinsEndPopup), typeof(FreeSpinsCompleteLocalizer), typeof(TweenScale));
 		Field("PopupsContainer.NewLocationPopup", typeof(NewLocationPopup), typeof(UnlockSlotLocalizer), typeof(TweenScale));
 		Field("PopupsContainer.AchievementPopup", typeof(Achievement), typeof(AchievementLocalizer), typeof(TweenScale));
+		// The paytable: three pages, the first one shown, and its texts.
+		Engine.RegisterPrefab("CustomSlotGui.PaytablePrefab", go =>
+		{
+			PaytableController paytable = go.AddComponent<PaytableController>();
+			go.AddComponent<PaytableLocalizer>().Resources = new TextAsset(PaytableTexts);
+			go.AddComponent<TweenScale>();
+			paytable.Pages = new GameObject[3];
+			for (int i = 0; i < 3; i++)
+			{
+				paytable.Pages[i] = Add("Page" + (i + 1), go.transform);
+				paytable.Pages[i].SetActive(i == 0);
+			}
+		});
+		Engine.RegisterScene("risk_game_new", RiskGame);
 		Field("FreeSpinsAnimation.DigitPrefab", typeof(SpriteRenderer));
 		Field("WinGlow.GlowAnimated", typeof(SpriteRenderer), typeof(AnimationDrawer));
 	}
@@ -123,6 +137,7 @@ public static partial class Scenes
 		{
 			GameObject reel = Add("Reel" + (r + 1), machine.transform, kind.Reel, typeof(Animation));
 			ReelDrawerBase drawer = (ReelDrawerBase)reel.GetComponent(kind.Reel);
+			drawer.ReelAnchor = Anchor(reel, drawer);
 			drawer.Number = r;
 			drawer.Speed = 1000f;
 			drawer.IconDrawers = new IconDrawerBase[kind.IconsPerReel];
@@ -147,6 +162,11 @@ public static partial class Scenes
 		Add("WinLabelCurrentLine", machine.transform, typeof(TextMeshPro)).SetActive(false);
 		// The celebrations over the machine: big win, five in a row, free spins and bonus game.
 		scene.Drawer.BigWinAnimation = Add("BigWinAnimation", machine.transform, typeof(BigWinAnimation));
+		// Tapping the big win while it counts up skips to the end.
+		GameObject bigWin = Add("BigWin", scene.Drawer.BigWinAnimation.transform, typeof(BoxCollider2D), typeof(BigWinPressed));
+		bigWin.SetActive(false);
+		scene.Drawer.BigWinAnimation.GetComponent<BigWinAnimation>().NotificationRoot = bigWin;
+		Add("GameCamera", null, typeof(Camera));
 		scene.Drawer.FiveInARowAnimation = Add("FiveInARowAnimation", machine.transform, typeof(FiveInARowAnimation));
 		scene.Drawer.FreeSpinsAnimation = Add("FreeSpinsAnimation", machine.transform, typeof(FreeSpinsAnimation));
 		scene.Drawer.BonusGameAnimation = Add("BonusGameAnimation", machine.transform, typeof(BonusGameAnimation));
@@ -200,6 +220,62 @@ public static partial class Scenes
 			own(scene);
 		}
 		return scene;
+	}
+
+	/// <summary>English texts of the paytable (its localizer reads them from its own text asset).</summary>
+	private const string PaytableTexts = "{\"eng\": {\"Paytable\": \"Paytable\", \"Bonus\": \"Bonus\", \"Scatter\": \"Scatter\", \"Wild\": \"Wild\", \"Special\": \"Special\", "
+		+ "\"BonusDescr\": \"3 bonus icons start the bonus game\", \"ScaterDescr\": \"Scatters pay anywhere\", \"FreeSpins\": \"free spins\", "
+		+ "\"WildDescr\": \"Wild stands in for every icon but bonus and scatter\", \"BackToGame\": \"Back to game\", \"Paylines\": \"Paylines\"}}";
+
+	/// <summary>English texts of the risk game (its localizer reads them from its own text asset).</summary>
+	private const string RiskTexts = "{\"eng\": {\"Total\": \"Total winnings\", \"Back\": \"Back\", \"GambleUp\": \"Gamble up to <N> times\", \"Red\": \"Red\", \"Black\": \"Black\", "
+		+ "\"TakeWin1\": \"Take\", \"TakeWin2\": \"win\"}}";
+
+	/// <summary>The risk (double-up) card game: its controller, buttons, stake labels, the four cards of the history and the camera that takes the picture on the way back.</summary>
+	private static void RiskGame()
+	{
+		Common();
+		Transform canvas = GameObject.Find("Canvas").transform;
+		RiscController risk = Add("RiscController", null, typeof(AudioSource), typeof(RiscController)).GetComponent<RiscController>();
+		risk.AudioSource = risk.GetComponent<AudioSource>();
+		foreach (string name in new[] { "RedButton", "BlackButton", "SpadeButton", "HeartButton", "DiamondButton", "ClubButton", "TakeWinButton", "BackButton" })
+		{
+			// Take-win shows once a guess is won; back is there until then.
+			Add(name, canvas, typeof(Image), typeof(Button)).SetActive(name != "TakeWinButton");
+		}
+		risk.ObjectsToDestroy = new List<GameObject>();
+		risk.OpenedCards = new GameObject[4];
+		for (int i = 0; i < 4; i++)
+		{
+			risk.OpenedCards[i] = Add("OpenedCard" + (i + 1), null, typeof(SpriteRenderer));
+		}
+		foreach (string name in new[] { "UpGlow", "DownGlow1", "DownGlow2" })
+		{
+			Add(name, canvas, typeof(Image), typeof(GUIAnimationDrawer)).SetActive(false);
+		}
+		Add("RiscLocalizer", canvas, typeof(RiscLocalizer)).GetComponent<RiscLocalizer>().Resources = new TextAsset(RiskTexts);
+		Add("ScreenshotCamera", null, typeof(Camera), typeof(ScreenshotCamera));
+	}
+
+	/// <summary>The anchor that plays the reel's start and stop animations, of the type its spin kind needs.</summary>
+	private static ReelAnchorBase Anchor(GameObject reel, ReelDrawerBase drawer)
+	{
+		GameObject anchor = Add("Anchor", reel.transform, typeof(Animation));
+		if (drawer is ReelDrawerSpinType2)
+		{
+			ReelAnchorType2 type2 = anchor.AddComponent<ReelAnchorType2>();
+			type2.ReelDrawer = (ReelDrawerSpinType2)drawer;
+			return type2;
+		}
+		if (drawer is ReelDrawerSpinType3)
+		{
+			ReelAnchorType3 type3 = anchor.AddComponent<ReelAnchorType3>();
+			type3.ReelDrawer = (ReelDrawerSpinType3)drawer;
+			return type3;
+		}
+		ReelAnchorType1 type1 = anchor.AddComponent<ReelAnchorType1>();
+		type1.ReelDrawer = drawer as ReelDrawerSpinType1;
+		return type1;
 	}
 
 	/// <summary>A reference the scene leaves empty (Unity's "None"): a destroyed object, which reads as null in the game's code and is not filled with a placeholder.</summary>

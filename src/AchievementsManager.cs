@@ -287,7 +287,7 @@ public static class AchievementsManager
     /// <param name="bonus">Achievement bonus.</param>
     public static void GenerateAchievment(int achievementNumber, int bonus)
     {
-        AchievementsType type = (AchievementsType) (achievementNumber / 3);
+        AchievementsType type = (AchievementsType) ((achievementNumber - 1) / 3);
         int level = achievementNumber - ((int) type * 3);
         var achieved = new AchievementListDescription
         {

@@ -411,8 +411,7 @@ namespace GameServer
 			return level == 0 ? 1000 : level == 1 ? 5000 : 25000;
 		}
 
-		/// <summary>Marks newly reached achievements. Ids with id % 3 == 0 (third level) crash the
-		/// client's popup, so they are recorded for the list but not queued for a spin reply.</summary>
+		/// <summary>Marks newly reached achievements, queues them for the next spin reply and pays their bonus.</summary>
 		public static void Check(Player p)
 		{
 			p.AchievementCounters[3] = p.Level;
@@ -422,7 +421,7 @@ namespace GameServer
 				for (int level = 0; level < 3; level++)
 				{
 					int id = type * 3 + level + 1;
-					if (p.AchievementCounters[type] >= Values[type, level] && p.AchievementsDone.Add(id) && id % 3 != 0)
+					if (p.AchievementCounters[type] >= Values[type, level] && p.AchievementsDone.Add(id))
 					{
 						p.PendingAchievements.Add(id);
 						p.Balance += Bonus(id);
