@@ -69,7 +69,7 @@ public static partial class Scenes
 	/// <summary>Additions run at the end of one slot's scene, by slot index.</summary>
 	public static readonly Dictionary<int, Action<SlotScene>> SlotFillersBySlot = new Dictionary<int, Action<SlotScene>>();
 
-	/// <summary>Pay lines the server deals (25): one line sprite each.</summary>
+	/// <summary>Pay lines of the server stand-in (25, of which a player plays up to 20): one line sprite each.</summary>
 	private const int SlotLines = 25;
 
 	/// <summary>The slot buttons SlotGui wires and locks: each an Image with a Button, named after its field.</summary>
@@ -89,8 +89,11 @@ public static partial class Scenes
 			Engine.RegisterScene(SlotManager.SlotNames[i], () => Slot(index));
 		}
 		Engine.ArrayLengths["GraphicsDrawerBase.WinLines"] = SlotLines;
+		// The glow put on a winning icon, and a digit of the big-win and free-spins counters.
 		Field("WinGlow.GlowStatic", typeof(SpriteRenderer));
+		Field("WinGlow.GlowAnimated", typeof(SpriteRenderer), typeof(AnimationDrawer));
 		Field("BigWinAnimation.DigitPrefab", typeof(SpriteRenderer));
+		Field("FreeSpinsAnimation.DigitPrefab", typeof(SpriteRenderer));
 		// The popups of a spin, each with its script, its localizer and the TweenScale that opens and closes it.
 		Field("PopupsContainer.LevelUpPopup", typeof(LevelUpPopup), typeof(LevelUpLocalizer), typeof(TweenScale));
 		Field("PopupsContainer.FreeSpinsEndPopup", typeof(FreeSpinsEndPopup), typeof(FreeSpinsCompleteLocalizer), typeof(TweenScale));
@@ -110,8 +113,6 @@ public static partial class Scenes
 			}
 		});
 		Engine.RegisterScene("risk_game_new", RiskGame);
-		Field("FreeSpinsAnimation.DigitPrefab", typeof(SpriteRenderer));
-		Field("WinGlow.GlowAnimated", typeof(SpriteRenderer), typeof(AnimationDrawer));
 	}
 
 	/// <summary>Builds the scene of slot <paramref name="index"/> from SlotKinds[index], then runs the fillers.</summary>
@@ -166,6 +167,7 @@ public static partial class Scenes
 		GameObject bigWin = Add("BigWin", scene.Drawer.BigWinAnimation.transform, typeof(BoxCollider2D), typeof(BigWinPressed));
 		bigWin.SetActive(false);
 		scene.Drawer.BigWinAnimation.GetComponent<BigWinAnimation>().NotificationRoot = bigWin;
+		// The camera BigWinPressed casts its ray from.
 		Add("GameCamera", null, typeof(Camera));
 		scene.Drawer.FiveInARowAnimation = Add("FiveInARowAnimation", machine.transform, typeof(FiveInARowAnimation));
 		scene.Drawer.FreeSpinsAnimation = Add("FreeSpinsAnimation", machine.transform, typeof(FreeSpinsAnimation));

@@ -104,6 +104,22 @@ public class SlotTests : GameTest
 	}
 
 	[Fact]
+	public void SpinWithoutAReplyRefundsTheBetAsksForTheStatusAndSpinsAgain()
+	{
+		GameServer.Player player = OpenFarraoh();
+		Server.Fail("spin", "invoice already sent");
+		Do("tap GUI_Spin");
+		Do("wait 2");
+		Assert.Equal(50000, UserData.Balance);
+		Assert.Empty(Server.Requests.Named("user/status"));
+		Do("wait 5");
+		Assert.Single(Server.Requests.Named("user/status"));
+		Assert.Equal(2, Spins);
+		Do("wait 8");
+		Assert.Equal(player.Balance, UserData.Balance);
+	}
+
+	[Fact]
 	public void BetAndLinesButtonsChangeWhatTheNextSpinSends()
 	{
 		OpenFarraoh();
