@@ -99,14 +99,12 @@ public static partial class Scenes
 		}
 	}
 
+	/// <summary>The start-roll clip of each reel's anchor tells the reel to roll when it ends, as its animation event does.</summary>
 	private static void RollingReels(SlotScene scene)
 	{
 		foreach (ReelDrawerBase reel in scene.Reels)
 		{
-			ReelAnchorType2 anchor = reel.gameObject.AddComponent<ReelAnchorType2>();
-			anchor.ReelDrawer = (ReelDrawerSpinType2)reel;
-			reel.ReelAnchor = anchor;
-			ClipEvent started = reel.gameObject.AddComponent<ClipEvent>();
+			ClipEvent started = reel.ReelAnchor.gameObject.AddComponent<ClipEvent>();
 			started.Clip = "Type2_StartRoll";
 			started.Function = "OnCompleteStartAnimation";
 		}
