@@ -447,6 +447,17 @@ namespace GameServer
 						{
 							board[2][1] = 13;
 						}
+						// The client takes one shield a reel (a second one on a reel breaks it): any other becomes a plain icon.
+						foreach (var reel in board)
+						{
+							for (int row = reel.ToList().IndexOf(14) + 1; row > 0 && row < 3; row++)
+							{
+								if (reel[row] == 14)
+								{
+									reel[row] = RandomIcon(slot, true);
+								}
+							}
+						}
 						rails = Copy(board);
 						int count = sword ? Roll(2, 4) : 0;
 						for (int i = 0; i < count; i++)
@@ -456,6 +467,17 @@ namespace GameServer
 							if (rails[reel][row] != 13)
 							{
 								rails[reel][row] = 0;
+							}
+						}
+						// During free spins the shields turn into wilds.
+						for (int reel = 0; reel < 5 && free; reel++)
+						{
+							for (int row = 0; row < 3; row++)
+							{
+								if (rails[reel][row] == 14)
+								{
+									rails[reel][row] = 0;
+								}
 							}
 						}
 						before = Grid(board);
