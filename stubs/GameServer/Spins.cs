@@ -217,6 +217,26 @@ namespace GameServer
 			return next;
 		}
 
+		/// <summary>The members of a spin's result: line numbers with their wild or virus, and the feature keys (fallings with their steps).</summary>
+		private static string Carried(JObject result)
+		{
+			var names = new List<string>();
+			foreach (var member in result.Properties())
+			{
+				string name = member.Name;
+				if (member.Value is JObject)
+				{
+					name += string.Concat(((JObject)member.Value).Properties().Where(k => k.Value is JObject).Select(k => "+" + k.Name));
+				}
+				else if (name == "fallings")
+				{
+					name += "[" + string.Join(" ", member.Value.Select(step => string.Join("+", ((JObject)step["lines"]).Properties().Select(k => k.Name)) + (step["wild_replaced"] != null ? "+wild_replaced" : string.Empty))) + "]";
+				}
+				names.Add(name);
+			}
+			return string.Join(",", names);
+		}
+
 		/// <summary>The cheat's next spin (cheat/index name=special_mechanic): a board that carries the slot's feature where random reels alone may not.</summary>
 		private static void ForceFeature(int[][] board, int slot)
 		{
@@ -573,6 +593,9 @@ namespace GameServer
 			data["bonuses"] = bonuses;
 			data["used_booster"] = boost > 1;
 			data["user_status"] = UserStatus(p, true, levelReward > 0, levelReward, earned);
+			// The console tells what the reels show and which of the slot's features the reply carries.
+			Say("spin slot " + slot + ": rails " + Grid(rails).ToString(Newtonsoft.Json.Formatting.None) + " win " + coins + " result " + Carried(result)
+				+ (bonuses["ghost_icons"] != null ? " ghost_icons " + bonuses["ghost_icons"].ToString(Newtonsoft.Json.Formatting.None) : string.Empty));
 			return data;
 		}
 	}
