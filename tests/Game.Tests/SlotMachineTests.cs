@@ -26,7 +26,7 @@ public class SlotMachineTests : GameTest
 	}
 
 	/// <summary>Logs in as a guest of level 30 with every achievement earned, and opens the slot from its lobby tile (already downloaded).</summary>
-	private GameServer.Player Open(string name)
+	private void Open(string name)
 	{
 		// Fixed random reels: a feature spin does not also bring free spins or a bonus game by chance.
 		Server.Random = new System.Random(7);
@@ -42,7 +42,6 @@ public class SlotMachineTests : GameTest
 		Do("tap " + name);
 		Do("wait 6");
 		Assert.Equal(name, Application.loadedLevelName);
-		return player;
 	}
 
 	/// <summary>Spins with the game's special-mechanic cheat (the next spin carries the slot's feature) on this board.</summary>
