@@ -173,18 +173,6 @@ public static partial class Scenes
 		scene.Drawer.FreeSpinsAnimation = Add("FreeSpinsAnimation", machine.transform, typeof(FreeSpinsAnimation));
 		scene.Drawer.BonusGameAnimation = Add("BonusGameAnimation", machine.transform, typeof(BonusGameAnimation));
 
-		// The slot logic and its sounds.
-		GameObject slot = Add("Slot", null, kind.Slot);
-		scene.Slot = (SlotBase)slot.GetComponent(kind.Slot);
-		scene.Slot.CanvasRoot = scene.Canvas.gameObject;
-		scene.Sounds = (SlotSoundManager)Add("SlotSounds", null, typeof(AudioSource), kind.Sounds).GetComponent(kind.Sounds);
-		scene.Slot.SlotSounds = scene.Sounds;
-		GameObject background = Add("BG", null, typeof(SpriteRenderer));
-		scene.Slot.DarkBG = Add("DarkBG", null, typeof(SpriteRenderer));
-		scene.Slot.DarkBG.SetActive(false);
-		scene.Slot.DarkBGCanvas = Add("DarkBGCanvas", scene.Canvas, typeof(Image));
-		scene.Slot.DarkBGCanvas.SetActive(false);
-
 		// The camera that takes the picture shown while a bonus game or the risk game loads.
 		Add("ScreenshotCamera", null, typeof(Camera), typeof(ScreenshotCamera));
 
@@ -192,8 +180,7 @@ public static partial class Scenes
 		GameObject gui = Add("SlotGui", scene.Canvas, typeof(SlotGui), typeof(XPBarController), typeof(CustomSlotGui));
 		scene.Gui = gui.GetComponent<SlotGui>();
 		scene.Custom = gui.GetComponent<CustomSlotGui>();
-		scene.Gui.BG = background;
-		scene.Slot.CustomGUI = scene.Custom;
+		scene.Gui.BG = Add("BG", null, typeof(SpriteRenderer));
 		Add("GUI_Spin", gui.transform, typeof(Image), typeof(Button), typeof(EventTrigger));
 		foreach (string name in SlotButtons)
 		{
@@ -211,6 +198,19 @@ public static partial class Scenes
 			tab.AddComponent<SalesTimer>().TimerFor = sale;
 			scene.Gui.AllSales.Add(tab);
 		}
+
+		// The slot logic and its sounds. It starts after the panel, so the risk game's win that
+		// SlotBase.Start shows is not cleared by SlotGui.Start setting the balance again.
+		GameObject slot = Add("Slot", null, kind.Slot);
+		scene.Slot = (SlotBase)slot.GetComponent(kind.Slot);
+		scene.Slot.CanvasRoot = scene.Canvas.gameObject;
+		scene.Slot.CustomGUI = scene.Custom;
+		scene.Sounds = (SlotSoundManager)Add("SlotSounds", null, typeof(AudioSource), kind.Sounds).GetComponent(kind.Sounds);
+		scene.Slot.SlotSounds = scene.Sounds;
+		scene.Slot.DarkBG = Add("DarkBG", null, typeof(SpriteRenderer));
+		scene.Slot.DarkBG.SetActive(false);
+		scene.Slot.DarkBGCanvas = Add("DarkBGCanvas", scene.Canvas, typeof(Image));
+		scene.Slot.DarkBGCanvas.SetActive(false);
 
 		foreach (Action<SlotScene> filler in SlotFillers)
 		{

@@ -436,7 +436,7 @@ public class SlotTests : GameTest
 		Do("wait 8");
 		Assert.Equal("true", Server.Requests.Last("bonus/risk")["return"]);
 		Assert.Equal("farraoh", Application.loadedLevelName);
-		Assert.Contains("[label] GUI_WinLabel: 100", Screen);
+		Assert.Equal(100, UserData.Win);
 		Assert.False(UserData.RiskGameAvailable);
 	}
 
