@@ -426,7 +426,7 @@ public class SlotTests : GameTest
 		Do("wait 2");
 		Assert.Equal("risk_game_new", Application.loadedLevelName);
 		Assert.Contains("[label] X2WinLabel: 100", Screen);
-		Server.Random = new System.Random(SeedFor('h'));
+		Server.Random = new NoLuck(SeedFor('h'));
 		Do("tap RedButton");
 		Do("wait 4");
 		Assert.Equal("red", Server.Requests.Last("bonus/risk")["bet"]);
@@ -447,7 +447,7 @@ public class SlotTests : GameTest
 		Spin(OneLine());
 		Do("tap GUI_DoubleButton");
 		Do("wait 2");
-		Server.Random = new System.Random(SeedFor('s'));
+		Server.Random = new NoLuck(SeedFor('s'));
 		Do("tap HeartButton");
 		Do("wait 8");
 		Assert.Equal("farraoh", Application.loadedLevelName);
