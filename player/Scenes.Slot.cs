@@ -139,6 +139,10 @@ public static partial class Scenes
 			GameObject reel = Add("Reel" + (r + 1), machine.transform, kind.Reel, typeof(Animation));
 			ReelDrawerBase drawer = (ReelDrawerBase)reel.GetComponent(kind.Reel);
 			drawer.ReelAnchor = Anchor(reel, drawer);
+			// The near-miss frame over the reel, shown while it keeps turning.
+			drawer.IntrigueObject = Add("Intrigue" + (r + 1), reel.transform);
+			drawer.IntrigueObject.SetActive(false);
+			drawer.IntrigueObjectScaled = drawer.IntrigueObject;
 			drawer.Number = r;
 			drawer.Speed = 1000f;
 			drawer.IconDrawers = new IconDrawerBase[kind.IconsPerReel];
@@ -162,16 +166,13 @@ public static partial class Scenes
 		scene.Drawer.LineMultiplier = new GameObject[0];
 		Add("WinLabelCurrentLine", machine.transform, typeof(TextMeshPro)).SetActive(false);
 		// The celebrations over the machine: big win, five in a row, free spins and bonus game.
-		scene.Drawer.BigWinAnimation = Add("BigWinAnimation", machine.transform, typeof(BigWinAnimation));
-		// Tapping the big win while it counts up skips to the end.
-		GameObject bigWin = Add("BigWin", scene.Drawer.BigWinAnimation.transform, typeof(BoxCollider2D), typeof(BigWinPressed));
-		bigWin.SetActive(false);
-		scene.Drawer.BigWinAnimation.GetComponent<BigWinAnimation>().NotificationRoot = bigWin;
+		// Each shows its hidden root while it plays; tapping the big win while it counts up skips to the end.
+		scene.Drawer.BigWinAnimation = Overlay(machine.transform, "BigWin", typeof(BigWinAnimation), typeof(BoxCollider2D), typeof(BigWinPressed));
 		// The camera BigWinPressed casts its ray from.
 		Add("GameCamera", null, typeof(Camera));
-		scene.Drawer.FiveInARowAnimation = Add("FiveInARowAnimation", machine.transform, typeof(FiveInARowAnimation));
-		scene.Drawer.FreeSpinsAnimation = Add("FreeSpinsAnimation", machine.transform, typeof(FreeSpinsAnimation));
-		scene.Drawer.BonusGameAnimation = Add("BonusGameAnimation", machine.transform, typeof(BonusGameAnimation));
+		scene.Drawer.FiveInARowAnimation = Overlay(machine.transform, "FiveInARow", typeof(FiveInARowAnimation));
+		scene.Drawer.FreeSpinsAnimation = Overlay(machine.transform, "FreeSpins", typeof(FreeSpinsAnimation));
+		scene.Drawer.BonusGameAnimation = Overlay(machine.transform, "BonusGame", typeof(BonusGameAnimation));
 
 		// The camera that takes the picture shown while a bonus game or the risk game loads.
 		Add("ScreenshotCamera", null, typeof(Camera), typeof(ScreenshotCamera));
@@ -257,6 +258,16 @@ public static partial class Scenes
 		}
 		Add("RiscLocalizer", canvas, typeof(RiscLocalizer)).GetComponent<RiscLocalizer>().Resources = new TextAsset(RiskTexts);
 		Add("ScreenshotCamera", null, typeof(Camera), typeof(ScreenshotCamera));
+	}
+
+	/// <summary>A celebration over the machine: its animation component, and its root (with the root's components) hidden until it plays.</summary>
+	private static GameObject Overlay(Transform machine, string name, Type animation, params Type[] root)
+	{
+		GameObject overlay = Add(name + "Animation", machine, animation);
+		GameObject shown = Add(name, overlay.transform, root);
+		shown.SetActive(false);
+		((NotificationAnimation)overlay.GetComponent(animation)).NotificationRoot = shown;
+		return overlay;
 	}
 
 	/// <summary>The anchor that plays the reel's start and stop animations, of the type its spin kind needs.</summary>

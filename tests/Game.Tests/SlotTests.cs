@@ -64,13 +64,14 @@ public class SlotTests : GameTest
 		return drawer.ReelDrawers[reel].GetIconByNumber(drawer.InvertIconNum(row + 1)).IconId;
 	}
 
-	/// <summary>Lets game time pass until the condition holds (at most the given seconds).</summary>
-	private void WaitUntil(Func<bool> condition, int seconds = 30)
+	/// <summary>Lets game time pass until the condition holds (at most the given seconds); whether it came to hold.</summary>
+	private bool WaitUntil(Func<bool> condition, int seconds = 30)
 	{
 		for (int i = 0; i < seconds * 4 && !condition(); i++)
 		{
 			Do("wait 0.25");
 		}
+		return condition();
 	}
 
 	private int Spins
@@ -248,10 +249,11 @@ public class SlotTests : GameTest
 	{
 		OpenFarraoh();
 		int[][] nines = Enumerable.Range(0, 5).Select(reel => new[] { 9, 9, 9 }).ToArray();
-		Spin(nines, 0);
 		FiveInARowAnimation five = GraphicsDrawerBase.Instance.FiveInARowAnimation.GetComponent<FiveInARowAnimation>();
-		WaitUntil(() => five.NotificationRoot.activeSelf);
-		WaitUntil(() => GameObject.Find("BigWin") != null);
+		Assert.False(five.NotificationRoot.activeSelf);
+		Spin(nines, 0);
+		Assert.True(WaitUntil(() => five.NotificationRoot.activeSelf));
+		Assert.True(WaitUntil(() => GameObject.Find("BigWin") != null));
 		Assert.False(five.NotificationRoot.activeSelf);
 		Do("tap BigWin");
 		Do("wait 3");
@@ -266,6 +268,10 @@ public class SlotTests : GameTest
 	public void TwoScattersOrBonusIconsOnTheFirstReelsMakeTheLastReelsIntrigue()
 	{
 		OpenFarraoh();
+		GameObject intrigue = GraphicsDrawerBase.Instance.ReelDrawers[3].IntrigueObject;
+		Spin(new[] { new[] { 11, 1, 7 }, new[] { 2, 11, 8 }, new[] { 3, 4, 9 }, new[] { 5, 6, 7 }, new[] { 6, 5, 8 } }, 0);
+		Assert.True(WaitUntil(() => intrigue.activeSelf));
+		Assert.True(WaitUntil(() => !intrigue.activeSelf));
 		SlotBase slot = SlotBase.Instance;
 		int[,] rails = new int[5, 5];
 		rails[1, 0] = 11;
