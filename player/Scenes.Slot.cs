@@ -69,7 +69,7 @@ public static partial class Scenes
 	/// <summary>Additions run at the end of one slot's scene, by slot index.</summary>
 	public static readonly Dictionary<int, Action<SlotScene>> SlotFillersBySlot = new Dictionary<int, Action<SlotScene>>();
 
-	/// <summary>Pay lines the server deals (25): one line sprite each.</summary>
+	/// <summary>Pay lines of the server stand-in (25, of which a player plays up to 20): one line sprite each.</summary>
 	private const int SlotLines = 25;
 
 	/// <summary>The slot buttons SlotGui wires and locks: each an Image with a Button, named after its field.</summary>
@@ -89,15 +89,30 @@ public static partial class Scenes
 			Engine.RegisterScene(SlotManager.SlotNames[i], () => Slot(index));
 		}
 		Engine.ArrayLengths["GraphicsDrawerBase.WinLines"] = SlotLines;
+		// The glow put on a winning icon, and a digit of the big-win and free-spins counters.
 		Field("WinGlow.GlowStatic", typeof(SpriteRenderer));
+		Field("WinGlow.GlowAnimated", typeof(SpriteRenderer), typeof(AnimationDrawer));
 		Field("BigWinAnimation.DigitPrefab", typeof(SpriteRenderer));
+		Field("FreeSpinsAnimation.DigitPrefab", typeof(SpriteRenderer));
 		// The popups of a spin, each with its script, its localizer and the TweenScale that opens and closes it.
 		Field("PopupsContainer.LevelUpPopup", typeof(LevelUpPopup), typeof(LevelUpLocalizer), typeof(TweenScale));
 		Field("PopupsContainer.FreeSpinsEndPopup", typeof(FreeSpinsEndPopup), typeof(FreeSpinsCompleteLocalizer), typeof(TweenScale));
 		Field("PopupsContainer.NewLocationPopup", typeof(NewLocationPopup), typeof(UnlockSlotLocalizer), typeof(TweenScale));
 		Field("PopupsContainer.AchievementPopup", typeof(Achievement), typeof(AchievementLocalizer), typeof(TweenScale));
-		Field("FreeSpinsAnimation.DigitPrefab", typeof(SpriteRenderer));
-		Field("WinGlow.GlowAnimated", typeof(SpriteRenderer), typeof(AnimationDrawer));
+		// The paytable: three pages, the first one shown, and its texts.
+		Engine.RegisterPrefab("CustomSlotGui.PaytablePrefab", go =>
+		{
+			PaytableController paytable = go.AddComponent<PaytableController>();
+			go.AddComponent<PaytableLocalizer>().Resources = new TextAsset(PaytableTexts);
+			go.AddComponent<TweenScale>();
+			paytable.Pages = new GameObject[3];
+			for (int i = 0; i < 3; i++)
+			{
+				paytable.Pages[i] = Add("Page" + (i + 1), go.transform);
+				paytable.Pages[i].SetActive(i == 0);
+			}
+		});
+		Engine.RegisterScene("risk_game_new", RiskGame);
 	}
 
 	/// <summary>Builds the scene of slot <paramref name="index"/> from SlotKinds[index], then runs the fillers.</summary>
@@ -123,6 +138,11 @@ public static partial class Scenes
 		{
 			GameObject reel = Add("Reel" + (r + 1), machine.transform, kind.Reel, typeof(Animation));
 			ReelDrawerBase drawer = (ReelDrawerBase)reel.GetComponent(kind.Reel);
+			drawer.ReelAnchor = Anchor(reel, drawer);
+			// The near-miss frame over the reel, shown while it keeps turning.
+			drawer.IntrigueObject = Add("Intrigue" + (r + 1), reel.transform);
+			drawer.IntrigueObject.SetActive(false);
+			drawer.IntrigueObjectScaled = drawer.IntrigueObject;
 			drawer.Number = r;
 			drawer.Speed = 1000f;
 			drawer.IconDrawers = new IconDrawerBase[kind.IconsPerReel];
@@ -146,22 +166,13 @@ public static partial class Scenes
 		scene.Drawer.LineMultiplier = new GameObject[0];
 		Add("WinLabelCurrentLine", machine.transform, typeof(TextMeshPro)).SetActive(false);
 		// The celebrations over the machine: big win, five in a row, free spins and bonus game.
-		scene.Drawer.BigWinAnimation = Add("BigWinAnimation", machine.transform, typeof(BigWinAnimation));
-		scene.Drawer.FiveInARowAnimation = Add("FiveInARowAnimation", machine.transform, typeof(FiveInARowAnimation));
-		scene.Drawer.FreeSpinsAnimation = Add("FreeSpinsAnimation", machine.transform, typeof(FreeSpinsAnimation));
-		scene.Drawer.BonusGameAnimation = Add("BonusGameAnimation", machine.transform, typeof(BonusGameAnimation));
-
-		// The slot logic and its sounds.
-		GameObject slot = Add("Slot", null, kind.Slot);
-		scene.Slot = (SlotBase)slot.GetComponent(kind.Slot);
-		scene.Slot.CanvasRoot = scene.Canvas.gameObject;
-		scene.Sounds = (SlotSoundManager)Add("SlotSounds", null, typeof(AudioSource), kind.Sounds).GetComponent(kind.Sounds);
-		scene.Slot.SlotSounds = scene.Sounds;
-		GameObject background = Add("BG", null, typeof(SpriteRenderer));
-		scene.Slot.DarkBG = Add("DarkBG", null, typeof(SpriteRenderer));
-		scene.Slot.DarkBG.SetActive(false);
-		scene.Slot.DarkBGCanvas = Add("DarkBGCanvas", scene.Canvas, typeof(Image));
-		scene.Slot.DarkBGCanvas.SetActive(false);
+		// Each shows its hidden root while it plays; tapping the big win while it counts up skips to the end.
+		scene.Drawer.BigWinAnimation = Overlay(machine.transform, "BigWin", typeof(BigWinAnimation), typeof(BoxCollider2D), typeof(BigWinPressed));
+		// The camera BigWinPressed casts its ray from.
+		Add("GameCamera", null, typeof(Camera));
+		scene.Drawer.FiveInARowAnimation = Overlay(machine.transform, "FiveInARow", typeof(FiveInARowAnimation));
+		scene.Drawer.FreeSpinsAnimation = Overlay(machine.transform, "FreeSpins", typeof(FreeSpinsAnimation));
+		scene.Drawer.BonusGameAnimation = Overlay(machine.transform, "BonusGame", typeof(BonusGameAnimation));
 
 		// The camera that takes the picture shown while a bonus game or the risk game loads.
 		Add("ScreenshotCamera", null, typeof(Camera), typeof(ScreenshotCamera));
@@ -170,8 +181,7 @@ public static partial class Scenes
 		GameObject gui = Add("SlotGui", scene.Canvas, typeof(SlotGui), typeof(XPBarController), typeof(CustomSlotGui));
 		scene.Gui = gui.GetComponent<SlotGui>();
 		scene.Custom = gui.GetComponent<CustomSlotGui>();
-		scene.Gui.BG = background;
-		scene.Slot.CustomGUI = scene.Custom;
+		scene.Gui.BG = Add("BG", null, typeof(SpriteRenderer));
 		Add("GUI_Spin", gui.transform, typeof(Image), typeof(Button), typeof(EventTrigger));
 		foreach (string name in SlotButtons)
 		{
@@ -190,6 +200,19 @@ public static partial class Scenes
 			scene.Gui.AllSales.Add(tab);
 		}
 
+		// The slot logic and its sounds. It starts after the panel, so the risk game's win that
+		// SlotBase.Start shows is not cleared by SlotGui.Start setting the balance again.
+		GameObject slot = Add("Slot", null, kind.Slot);
+		scene.Slot = (SlotBase)slot.GetComponent(kind.Slot);
+		scene.Slot.CanvasRoot = scene.Canvas.gameObject;
+		scene.Slot.CustomGUI = scene.Custom;
+		scene.Sounds = (SlotSoundManager)Add("SlotSounds", null, typeof(AudioSource), kind.Sounds).GetComponent(kind.Sounds);
+		scene.Slot.SlotSounds = scene.Sounds;
+		scene.Slot.DarkBG = Add("DarkBG", null, typeof(SpriteRenderer));
+		scene.Slot.DarkBG.SetActive(false);
+		scene.Slot.DarkBGCanvas = Add("DarkBGCanvas", scene.Canvas, typeof(Image));
+		scene.Slot.DarkBGCanvas.SetActive(false);
+
 		foreach (Action<SlotScene> filler in SlotFillers)
 		{
 			filler(scene);
@@ -200,6 +223,72 @@ public static partial class Scenes
 			own(scene);
 		}
 		return scene;
+	}
+
+	/// <summary>English texts of the paytable (its localizer reads them from its own text asset).</summary>
+	private const string PaytableTexts = "{\"eng\": {\"Paytable\": \"Paytable\", \"Bonus\": \"Bonus\", \"Scatter\": \"Scatter\", \"Wild\": \"Wild\", \"Special\": \"Special\", "
+		+ "\"BonusDescr\": \"3 bonus icons start the bonus game\", \"ScaterDescr\": \"Scatters pay anywhere\", \"FreeSpins\": \"free spins\", "
+		+ "\"WildDescr\": \"Wild stands in for every icon but bonus and scatter\", \"BackToGame\": \"Back to game\", \"Paylines\": \"Paylines\"}}";
+
+	/// <summary>English texts of the risk game (its localizer reads them from its own text asset).</summary>
+	private const string RiskTexts = "{\"eng\": {\"Total\": \"Total winnings\", \"Back\": \"Back\", \"GambleUp\": \"Gamble up to <N> times\", \"Red\": \"Red\", \"Black\": \"Black\", "
+		+ "\"TakeWin1\": \"Take\", \"TakeWin2\": \"win\"}}";
+
+	/// <summary>The risk (double-up) card game: its controller, buttons, stake labels, the four cards of the history and the camera that takes the picture on the way back.</summary>
+	private static void RiskGame()
+	{
+		Common();
+		Transform canvas = GameObject.Find("Canvas").transform;
+		RiscController risk = Add("RiscController", null, typeof(AudioSource), typeof(RiscController)).GetComponent<RiscController>();
+		risk.AudioSource = risk.GetComponent<AudioSource>();
+		foreach (string name in new[] { "RedButton", "BlackButton", "SpadeButton", "HeartButton", "DiamondButton", "ClubButton", "TakeWinButton", "BackButton" })
+		{
+			// Take-win shows once a guess is won; back is there until then.
+			Add(name, canvas, typeof(Image), typeof(Button)).SetActive(name != "TakeWinButton");
+		}
+		risk.ObjectsToDestroy = new List<GameObject>();
+		risk.OpenedCards = new GameObject[4];
+		for (int i = 0; i < 4; i++)
+		{
+			risk.OpenedCards[i] = Add("OpenedCard" + (i + 1), null, typeof(SpriteRenderer));
+		}
+		foreach (string name in new[] { "UpGlow", "DownGlow1", "DownGlow2" })
+		{
+			Add(name, canvas, typeof(Image), typeof(GUIAnimationDrawer)).SetActive(false);
+		}
+		Add("RiscLocalizer", canvas, typeof(RiscLocalizer)).GetComponent<RiscLocalizer>().Resources = new TextAsset(RiskTexts);
+		Add("ScreenshotCamera", null, typeof(Camera), typeof(ScreenshotCamera));
+	}
+
+	/// <summary>A celebration over the machine: its animation component, and its root (with the root's components) hidden until it plays.</summary>
+	private static GameObject Overlay(Transform machine, string name, Type animation, params Type[] root)
+	{
+		GameObject overlay = Add(name + "Animation", machine, animation);
+		GameObject shown = Add(name, overlay.transform, root);
+		shown.SetActive(false);
+		((NotificationAnimation)overlay.GetComponent(animation)).NotificationRoot = shown;
+		return overlay;
+	}
+
+	/// <summary>The anchor that plays the reel's start and stop animations, of the type its spin kind needs.</summary>
+	private static ReelAnchorBase Anchor(GameObject reel, ReelDrawerBase drawer)
+	{
+		GameObject anchor = Add("Anchor", reel.transform, typeof(Animation));
+		if (drawer is ReelDrawerSpinType2)
+		{
+			ReelAnchorType2 type2 = anchor.AddComponent<ReelAnchorType2>();
+			type2.ReelDrawer = (ReelDrawerSpinType2)drawer;
+			return type2;
+		}
+		if (drawer is ReelDrawerSpinType3)
+		{
+			ReelAnchorType3 type3 = anchor.AddComponent<ReelAnchorType3>();
+			type3.ReelDrawer = (ReelDrawerSpinType3)drawer;
+			return type3;
+		}
+		ReelAnchorType1 type1 = anchor.AddComponent<ReelAnchorType1>();
+		type1.ReelDrawer = drawer as ReelDrawerSpinType1;
+		return type1;
 	}
 
 	/// <summary>A reference the scene leaves empty (Unity's "None"): a destroyed object, which reads as null in the game's code and is not filled with a placeholder.</summary>

@@ -217,6 +217,70 @@ namespace GameServer
 			return next;
 		}
 
+		/// <summary>The members of a spin's result: line numbers with their wild or virus, and the feature keys (fallings with their steps).</summary>
+		private static string Carried(JObject result)
+		{
+			var names = new List<string>();
+			foreach (var member in result.Properties())
+			{
+				string name = member.Name;
+				if (member.Value is JObject)
+				{
+					name += string.Concat(((JObject)member.Value).Properties().Where(k => k.Value is JObject).Select(k => "+" + k.Name));
+				}
+				else if (name == "fallings")
+				{
+					name += "[" + string.Join(" ", member.Value.Select(step => string.Join("+", ((JObject)step["lines"]).Properties().Select(k => k.Name)) + (step["wild_replaced"] != null ? "+wild_replaced" : string.Empty))) + "]";
+				}
+				names.Add(name);
+			}
+			return string.Join(",", names);
+		}
+
+		/// <summary>The cheat's next spin (cheat/index name=special_mechanic): a board that carries the slot's feature where random reels alone may not.</summary>
+		private static void ForceFeature(int[][] board, int slot)
+		{
+			switch (slot)
+			{
+				case 6:
+				case 12:
+					// Christmas doors / Beerfest barrels: three icons 13 start the pick (bonus/special).
+					board[0][0] = 13;
+					board[2][1] = 13;
+					board[4][2] = 13;
+					break;
+				case 7:
+					// NFL: a run of 5s from the right on line 1 only.
+					board[0][1] = 8;
+					board[1][1] = 7;
+					board[2][1] = 5;
+					board[3][1] = 5;
+					board[4][1] = 5;
+					break;
+				case 8:
+				case 9:
+					// Valentine / Patrick: a wild in a run of 4s from the left on line 1.
+					board[0][1] = 4;
+					board[1][1] = 0;
+					board[2][1] = 4;
+					break;
+				case 13:
+					// Zombie: a run of 2s on line 1, which the virus keeps a run whatever it turns them into.
+					board[0][1] = 2;
+					board[1][1] = 2;
+					board[2][1] = 2;
+					break;
+				case 10:
+					// Pirates: a run of 3s on line 1 and a wild on the top row to shoot the next icon.
+					board[0][1] = 3;
+					board[1][1] = 3;
+					board[2][1] = 6;
+					board[3][1] = 8;
+					board[4][0] = 0;
+					break;
+			}
+		}
+
 		private JObject Spin(Call call)
 		{
 			var p = call.Player;
@@ -287,6 +351,10 @@ namespace GameServer
 			var bonuses = new JObject { { "scatter", false }, { "free_spins", 0 } };
 			int[][] rails = board;
 			long coins = 0;
+			if (special)
+			{
+				ForceFeature(board, slot);
+			}
 
 			if (slot == 10)
 			{
@@ -295,8 +363,22 @@ namespace GameServer
 				var fallings = new JArray();
 				for (int step = 0; step < 8; step++)
 				{
+					// A wild on the board may shoot one plain icon and turn it wild (result/fallings[i]/wild_replaced).
+					JObject replaced = null;
+					if (CountIcon(rails, 0) > 0 && (special || Chance(0.3)))
+					{
+						rails = Copy(rails);
+						int reel = step == 0 && special ? 2 : Roll(0, 4);
+						int row = step == 0 && special ? 1 : Roll(0, 2);
+						if (rails[reel][row] != 0)
+						{
+							replaced = new JObject { { "icon", rails[reel][row] }, { "line", row }, { "rail", reel } };
+							rails[reel][row] = 0;
+						}
+						special = false;
+					}
 					var wins = Evaluate(rails, lines, bet, false);
-					if (wins.Count == 0)
+					if (wins.Count == 0 && replaced == null)
 					{
 						break;
 					}
@@ -307,7 +389,16 @@ namespace GameServer
 						coins += lineCoins;
 						lineObject[win.Line.ToString()] = LineJson(win, lineCoins);
 					}
-					fallings.Add(new JObject { { "rails", Grid(rails) }, { "lines", lineObject } });
+					var falling = new JObject { { "rails", Grid(rails) }, { "lines", lineObject } };
+					if (replaced != null)
+					{
+						falling["wild_replaced"] = replaced;
+					}
+					fallings.Add(falling);
+					if (wins.Count == 0)
+					{
+						break;
+					}
 					rails = Collapse(rails, wins, slot);
 				}
 				if (fallings.Count > 0)
@@ -364,10 +455,11 @@ namespace GameServer
 				}
 				else if (slot == 3 && (special || Chance(0.08)))
 				{
-					// Dinner: the reels stop on the ice-cream board, then one reel turns wild.
+					// Dinner: the reels stop on the ice-cream board, where one reel is all ice creams (8), and that reel turns wild.
+					int reel = Roll(1, 3);
+					board[reel] = new[] { 8, 8, 8 };
 					result["ice_creams"] = Grid(board);
 					rails = Copy(board);
-					int reel = Roll(1, 3);
 					rails[reel] = new[] { 0, 0, 0 };
 				}
 				else if (slot == 11 && (special || CountIcon(board, 13) > 0 || (free && CountIcon(board, 14) > 0)))
@@ -381,6 +473,17 @@ namespace GameServer
 						{
 							board[2][1] = 13;
 						}
+						// The client takes one shield a reel (a second one on a reel breaks it): any other becomes a plain icon.
+						foreach (var reel in board)
+						{
+							for (int row = reel.ToList().IndexOf(14) + 1; row > 0 && row < 3; row++)
+							{
+								if (reel[row] == 14)
+								{
+									reel[row] = RandomIcon(slot, true);
+								}
+							}
+						}
 						rails = Copy(board);
 						int count = sword ? Roll(2, 4) : 0;
 						for (int i = 0; i < count; i++)
@@ -390,6 +493,17 @@ namespace GameServer
 							if (rails[reel][row] != 13)
 							{
 								rails[reel][row] = 0;
+							}
+						}
+						// During free spins the shields turn into wilds.
+						for (int reel = 0; reel < 5 && free; reel++)
+						{
+							for (int row = 0; row < 3; row++)
+							{
+								if (rails[reel][row] == 14)
+								{
+									rails[reel][row] = 0;
+								}
 							}
 						}
 						before = Grid(board);
@@ -424,7 +538,7 @@ namespace GameServer
 						json["wild"] = new JObject { { "coins", Clamp(wild) } };
 						lineCoins = wild;
 					}
-					if (slot == 13 && before != null && Chance(0.5))
+					if (slot == 13 && before != null && (special || Chance(0.5)))
 					{
 						int multiplier = Roll(2, 3);
 						lineCoins *= multiplier;
@@ -485,6 +599,9 @@ namespace GameServer
 			data["bonuses"] = bonuses;
 			data["used_booster"] = boost > 1;
 			data["user_status"] = UserStatus(p, true, levelReward > 0, levelReward, earned);
+			// The console tells what the reels show and which of the slot's features the reply carries.
+			Say("spin slot " + slot + ": rails " + Grid(rails).ToString(Newtonsoft.Json.Formatting.None) + " win " + coins + " result " + Carried(result)
+				+ (bonuses["ghost_icons"] != null ? " ghost_icons " + bonuses["ghost_icons"].ToString(Newtonsoft.Json.Formatting.None) : string.Empty));
 			return data;
 		}
 	}
