@@ -79,11 +79,6 @@ public static partial class Scenes
 		Button("OptionsButton", canvas, gui, "LobbyOptionsClick");
 		Button("AchievementsButton", canvas, gui, "LobbyAchivClick");
 		Button("LanguageButton", canvas, gui, "SwitchLanguage");
-		foreach (LobbyLevelLoader level in lobby.Levels)
-		{
-			// The tile's button calls its loader.
-			Wire(level.gameObject, level, "ClickLoadConditional");
-		}
 	}
 
 	/// <summary>The Options popup: login buttons with their labels as children, the sound / music / push toggles and the buttons of J19-J22.</summary>

@@ -120,8 +120,8 @@ public static partial class Scenes
 	/// <summary>Bonus stages of each slot (slot id 1..13), as the server stand-in serves their bundles.</summary>
 	private static readonly int[] BonusStages = { 3, 2, 1, 3, 3, 3, 3, 1, 1, 3, 1, 1, 1 };
 
-	/// <summary>The offers PopupsContainer.ActiveSalePopup knows.</summary>
-	private static readonly string[] Sales = { "Newcomer", "NFL", "Valentine", "Patrick", "Camelot", "Beerfest", "Gems" };
+	/// <summary>The sale names Lobby.CheckSales and SlotGui.CheckSales match against OffersManager.ActiveSaleName ("sale_" + the offer key).</summary>
+	private static readonly string[] Sales = { "sale_newcomer", "sale_nfl", "sale_valentine", "sale_patrick", "sale_camelot", "sale_beerfest", "sale_gems" };
 
 	private static void Lobby()
 	{
@@ -153,7 +153,10 @@ public static partial class Scenes
 		{
 			GameObject tab = Add(sale + "SaleTab", canvas, typeof(Image), typeof(Button));
 			tab.SetActive(false);
-			tab.AddComponent<SalesTimer>().TimerFor = sale;
+			SalesTimer timer = tab.AddComponent<SalesTimer>();
+			timer.TimerFor = sale;
+			timer.Timer = Label(sale + "Timer", tab.transform);
+			tab.GetComponent<Button>().onClick.AddListener(timer.ShowPromotion);
 			lobby.AllSales.Add(tab);
 		}
 		FillLobbyJobs(lobby, canvas);

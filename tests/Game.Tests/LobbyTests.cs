@@ -78,6 +78,7 @@ public class LobbyTests : GameTest
 		Assert.Equal("sale_newcomer", OffersManager.ActiveSaleName);
 		Assert.Contains(Server.Requests, r => r.Path.EndsWith("popups/sale_newcomer"));
 		Assert.Equal("sale_newcomer_tab(Clone)", GameObject.FindWithTag("TopPanel").transform.GetChild(0).name);
+		Assert.Equal(new[] { "sale_newcomer" }, Lobby.Instance.AllSales.Where(t => t.activeSelf).Select(t => t.GetComponent<SalesTimer>().TimerFor));
 		Assert.Contains("[label] TimeRemaining: 00:00:00", Screen);
 	}
 
@@ -111,6 +112,7 @@ public class LobbyTests : GameTest
 		Do("tap farraoh");
 		Do("wait 1");
 		Assert.Contains("[label] DownloadQuestion: Download?", Screen);
+		Assert.Single(UnityEngine.Object.FindObjectsOfType<DownloadPopup>());
 		Do("click DownloadPopup.DownloadButton");
 		Do("wait 3");
 		Assert.Contains(Server.Requests, r => r.Path.EndsWith("farraoh/SlotInfo.json"));
