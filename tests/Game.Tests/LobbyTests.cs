@@ -350,5 +350,8 @@ public class LobbyTests : GameTest
 		Assert.Contains("[label] Message: The free slots time is over.", Screen);
 		Assert.False(OffersManager.AllSlotsOpen);
 		Assert.Null(UserData.LastUserStatus);
+		Do("click FreeSlotsTimeOverPopup.Hide");
+		Do("wait 3");
+		Assert.Equal("Preloader", Application.loadedLevelName);
 	}
 }

@@ -1,4 +1,4 @@
-// J13 unlock a slot, J23 the shop, J24 purchase cancelled and feedback, J25 sale offers, J26 free slots, J27 not enough coins, J28 need more gems;
+// J13 unlock a slot, J23 the shop, J24 purchase cancelled and feedback, J25 sale offers, J27 not enough coins, J28 need more gems;
 // the paid branch (billing set to paid by the tests alone) and the rules it rests on: product id to credit, the sale doubling, offer time left, the e-mail check.
 using System;
 using System.Linq;
@@ -229,25 +229,6 @@ public class ShopTests : GameTest
 		Assert.Equal("timer error", OffersManager.TimeLeft());
 		OffersManager.SaleTTE = string.Empty;
 		Assert.Equal(string.Empty, OffersManager.TimeLeft());
-	}
-
-	[Fact]
-	public void FreeSlotsPromotionOpensEverySlotUntilItsTimeIsOverThenLeavesTheLobby()
-	{
-		Server.AllSlotsFinish = Server.Now.AddSeconds(40);
-		LogInAsGuest();
-		Assert.True(OffersManager.AllSlotsOpen);
-		Assert.NotNull(Live<FreeSlotsPopup>());
-		Assert.Matches(@"\[label\] Timer: 00:00:3\d", Screen);
-		Assert.False(Lobby.Instance.Levels[3].LockState);
-		Do("click FreeSlotsPopup.PlayButton");
-		Do("wait 40");
-		Do("click LobbyLevelLoader.LoadConditional");
-		Assert.False(OffersManager.AllSlotsOpen);
-		Assert.NotNull(Live<FreeSlotsTimeOverPopup>());
-		Do("click FreeSlotsTimeOverPopup.Hide");
-		Do("wait 3");
-		Assert.Equal("Preloader", Application.loadedLevelName);
 	}
 
 	[Fact]

@@ -180,9 +180,7 @@ public class SocialTests : GameTest, IDisposable
 	public void OptionsLogOutOfFacebookLogsInAsGuest()
 	{
 		GameServer.Player facebook = LogInWithFacebook();
-		GameObject options = new GameObject("OptionsPopup");
-		options.SetActive(false);
-		options.AddComponent<OptionsGui>();
+		Do("click LobbyGui.LobbyOptionsClick");
 		Do("click OptionsGui.facebookLoginButtonClick");
 		Do("wait 12");
 		Assert.False(FB.IsLoggedIn);
@@ -196,9 +194,9 @@ public class SocialTests : GameTest, IDisposable
 	{
 		SignIn(Ann);
 		LogInAsGuest();
-		GameObject shop = new GameObject("ShopPopup");
-		shop.SetActive(false);
-		shop.AddComponent<Shop>();
+		Do("click LobbyGui.LobbyShopClick");
+		Do("wait 2");
+		Do("click Shop.TabFreeClick");
 		Do("click Shop.FreeFacebookConnectClick");
 		Assert.Equal(1, UserData.LoginType);
 		Do("wait 12");
@@ -210,11 +208,15 @@ public class SocialTests : GameTest, IDisposable
 	public void NotEnoughCoinsAsksFacebookFriendsForHelp()
 	{
 		LogInWithFacebook();
-		new GameObject("NotEnoughCoinsPopup", typeof(NoEnoughCoinsPopups), typeof(TweenScale));
+		UserData.LoadedSlots.Add(1);
+		Do("tap farraoh");
+		Do("wait 6");
+		UserData.Balance = 0;
+		Do("tap GUI_Spin");
 		Do("click NoEnoughCoinsPopups.AskHelpForFriendsButton");
 		Assert.Contains("[facebook] FB.AppRequest \"Help me earn some coins!\"", Screen);
 		Assert.Contains("[facebook] request sent to 1002,1003", Screen);
-		Assert.Equal("Lobby", Application.loadedLevelName);
+		Assert.Equal("farraoh", Application.loadedLevelName);
 	}
 
 	[Fact]
