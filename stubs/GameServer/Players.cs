@@ -403,10 +403,11 @@ namespace GameServer
 	{
 		// Counters: 0 boosters used, 1 spins, 2 big wins, 3 level, 4 gifts sent and invites,
 		// 5 max-bet spins, 6 risk guesses, 7 bonus games, 8 slots played.
+		// The values of each level are those of the client's own table (AchievementsManager.AchievementsList), which its popup shows.
 		public static readonly int[,] Values =
 		{
-			{ 5, 25, 100 }, { 100, 1000, 10000 }, { 5, 50, 500 }, { 5, 20, 50 }, { 5, 25, 100 },
-			{ 25, 250, 2500 }, { 10, 100, 1000 }, { 3, 30, 300 }, { 2, 5, 13 }
+			{ 10, 50, 500 }, { 50, 1000, 50000 }, { 2500, 50000, 1000000 }, { 10, 100, 1000 }, { 15, 100, 1000 },
+			{ 50, 250, 5000 }, { 5, 100, 1000 }, { 25, 250, 5000 }, { 2, 5, 25 }
 		};
 
 		public static int Bonus(int id)

@@ -185,6 +185,17 @@ public class CheatTests : GameTest
 	}
 
 	[Fact]
+	public void PiratesBigWinCheatShowsTheBigWin()
+	{
+		OpenSlot("pirates");
+		Do("tap GUI_Spin");
+		Do("wait 8");
+		Do("click PiratesSlot.ShowBigWin");
+		Do("wait 14");
+		Assert.Equal(1, AWSMobileController.BigWinsCount);
+	}
+
+	[Fact]
 	public void MiamiBeerfestAndDinnerCheatsSendTheirCheatBeforeTheSpin()
 	{
 		LogInAsGuest();

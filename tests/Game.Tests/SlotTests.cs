@@ -360,7 +360,7 @@ public class SlotTests : GameTest
 		GameServer.Player player = OpenFarraoh();
 		player.AchievementsDone.Add(1);
 		player.AchievementsDone.Add(2);
-		player.AchievementCounters[0] = 100;
+		player.AchievementCounters[0] = 500;
 		Spin(NoWin(), 4);
 		Assert.Contains("[label] AchievementName: Booster fan", Screen);
 		Assert.Contains("[label] Message: Use 500 boosters", Screen);
