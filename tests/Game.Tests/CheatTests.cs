@@ -140,6 +140,8 @@ public class CheatTests : GameTest
 	/// <summary>Opens the slot as its scene loads; the next spins' reels win nothing but what a cheat forces.</summary>
 	private void Open(string slot)
 	{
+		// The server's other draws (a slot's chance features) come from a fixed seed.
+		Server.Random = new System.Random(1);
 		for (int i = 0; i < 10; i++)
 		{
 			// Reels 0, 1 and 2 share no icon and hold no scatter, bonus or wild.
