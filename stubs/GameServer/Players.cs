@@ -410,10 +410,16 @@ namespace GameServer
 			{ 50, 250, 5000 }, { 5, 100, 1000 }, { 25, 250, 5000 }, { 2, 5, 25 }
 		};
 
+		/// <summary>The coins of each level, as the client's table has them (the popup shows them and adds them to the balance).</summary>
+		public static readonly int[,] Coins =
+		{
+			{ 1000, 5000, 10000 }, { 100, 1000, 10000 }, { 500, 2500, 10000 }, { 200, 1000, 5000 }, { 200, 1000, 5000 },
+			{ 500, 2000, 10000 }, { 500, 2500, 10000 }, { 250, 1500, 4000 }, { 300, 1500, 15000 }
+		};
+
 		public static int Bonus(int id)
 		{
-			int level = (id - 1) % 3;
-			return level == 0 ? 1000 : level == 1 ? 5000 : 25000;
+			return Coins[(id - 1) / 3, (id - 1) % 3];
 		}
 
 		/// <summary>Marks newly reached achievements, queues them for the next spin reply and pays their bonus.</summary>

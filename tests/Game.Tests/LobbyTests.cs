@@ -250,7 +250,7 @@ public class LobbyTests : GameTest
 		Assert.Equal("user/achievments", Server.Requests.Last().Path.Substring(4));
 		Assert.Contains("[label] Name2: Spinner", Screen);
 		Assert.Contains("[label] Progress2: 150/1,000", Screen);
-		Assert.Contains("[label] Reward2: 5,000", Screen);
+		Assert.Contains("[label] Reward2: 1,000", Screen);
 		AchievementsListItem spinner = Live<AchievementsList>().AchievementsItems[1];
 		Assert.True(spinner.Stars[0].gameObject.activeSelf);
 		Assert.False(spinner.Stars[1].gameObject.activeSelf);

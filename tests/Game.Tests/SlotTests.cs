@@ -369,6 +369,8 @@ public class SlotTests : GameTest
 		Do("click Achievement.Hide");
 		Do("wait 1");
 		Assert.Equal(balance + 10000, UserData.Balance);
+		// The server paid the same coins for the achievement it counted at the same level.
+		Assert.Equal(player.Balance, UserData.Balance);
 		Assert.False(PopupsManager.IsPopupShown);
 	}
 
