@@ -403,16 +403,23 @@ namespace GameServer
 	{
 		// Counters: 0 boosters used, 1 spins, 2 big wins, 3 level, 4 gifts sent and invites,
 		// 5 max-bet spins, 6 risk guesses, 7 bonus games, 8 slots played.
+		// The values of each level are those of the client's own table (AchievementsManager.AchievementsList), which its popup shows.
 		public static readonly int[,] Values =
 		{
-			{ 5, 25, 100 }, { 100, 1000, 10000 }, { 5, 50, 500 }, { 5, 20, 50 }, { 5, 25, 100 },
-			{ 25, 250, 2500 }, { 10, 100, 1000 }, { 3, 30, 300 }, { 2, 5, 13 }
+			{ 10, 50, 500 }, { 50, 1000, 50000 }, { 2500, 50000, 1000000 }, { 10, 100, 1000 }, { 15, 100, 1000 },
+			{ 50, 250, 5000 }, { 5, 100, 1000 }, { 25, 250, 5000 }, { 2, 5, 25 }
+		};
+
+		/// <summary>The coins of each level, as the client's table has them (the popup shows them and adds them to the balance).</summary>
+		public static readonly int[,] Coins =
+		{
+			{ 1000, 5000, 10000 }, { 100, 1000, 10000 }, { 500, 2500, 10000 }, { 200, 1000, 5000 }, { 200, 1000, 5000 },
+			{ 500, 2000, 10000 }, { 500, 2500, 10000 }, { 250, 1500, 4000 }, { 300, 1500, 15000 }
 		};
 
 		public static int Bonus(int id)
 		{
-			int level = (id - 1) % 3;
-			return level == 0 ? 1000 : level == 1 ? 5000 : 25000;
+			return Coins[(id - 1) / 3, (id - 1) % 3];
 		}
 
 		/// <summary>Marks newly reached achievements, queues them for the next spin reply and pays their bonus.</summary>

@@ -140,6 +140,8 @@ public class CheatTests : GameTest
 	/// <summary>Opens the slot as its scene loads; the next spins' reels win nothing but what a cheat forces.</summary>
 	private void Open(string slot)
 	{
+		// The server's other draws (a slot's chance features) come from a fixed seed.
+		Server.Random = new System.Random(1);
 		for (int i = 0; i < 10; i++)
 		{
 			// Reels 0, 1 and 2 share no icon and hold no scatter, bonus or wild.
@@ -182,6 +184,17 @@ public class CheatTests : GameTest
 		Assert.Equal(new[] { "api/cheat/addFreeSpins", "api/cheat/camelotSpecialMechanic", "api/spin" }, Server.Requests.Skip(Server.Requests.Count - 3).Select(r => r.Path));
 		Assert.Equal(9, player.FreeSpins);
 		Assert.Contains("[label] GUI_FreeSpinsCountLabel: 9", Screen);
+	}
+
+	[Fact]
+	public void PiratesBigWinCheatShowsTheBigWin()
+	{
+		OpenSlot("pirates");
+		Do("tap GUI_Spin");
+		Do("wait 8");
+		Do("click PiratesSlot.ShowBigWin");
+		Do("wait 14");
+		Assert.Equal(1, AWSMobileController.BigWinsCount);
 	}
 
 	[Fact]

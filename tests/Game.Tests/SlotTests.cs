@@ -360,7 +360,7 @@ public class SlotTests : GameTest
 		GameServer.Player player = OpenFarraoh();
 		player.AchievementsDone.Add(1);
 		player.AchievementsDone.Add(2);
-		player.AchievementCounters[0] = 100;
+		player.AchievementCounters[0] = 500;
 		Spin(NoWin(), 4);
 		Assert.Contains("[label] AchievementName: Booster fan", Screen);
 		Assert.Contains("[label] Message: Use 500 boosters", Screen);
@@ -369,6 +369,8 @@ public class SlotTests : GameTest
 		Do("click Achievement.Hide");
 		Do("wait 1");
 		Assert.Equal(balance + 10000, UserData.Balance);
+		// The server paid the same coins for the achievement it counted at the same level.
+		Assert.Equal(player.Balance, UserData.Balance);
 		Assert.False(PopupsManager.IsPopupShown);
 	}
 
