@@ -191,14 +191,6 @@ public static partial class Scenes
 		return wheel;
 	}
 
-	private static void Components(GameObject go, params Type[] components)
-	{
-		foreach (Type type in components)
-		{
-			go.AddComponent(type);
-		}
-	}
-
 	private static TextMeshProUGUI Label(string name, Transform parent)
 	{
 		return Add(name, parent, typeof(RectTransform), typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>();

@@ -70,13 +70,15 @@ public static partial class Scenes
 	/// <summary>A null serialized GameObject field (key "DeclaringType.field"), or a prefab, that the code uses with these components on it.</summary>
 	private static void Field(string key, params Type[] components)
 	{
-		Engine.RegisterPrefab(key, go =>
+		Engine.RegisterPrefab(key, go => Components(go, components));
+	}
+
+	private static void Components(GameObject go, params Type[] components)
+	{
+		foreach (Type type in components)
 		{
-			foreach (Type type in components)
-			{
-				go.AddComponent(type);
-			}
-		});
+			go.AddComponent(type);
+		}
 	}
 
 	/// <summary>Objects every scene of the game carries: the ones that keep themselves across scene loads, and the popup and font resources under a singletonOST root.</summary>

@@ -57,6 +57,13 @@ public abstract class GameTest : IDisposable
 		return Server.Players.All.Single();
 	}
 
+	/// <summary>The icon a slot's reel shows on a row (0 = top) once stopped.</summary>
+	protected static int Shown(int reel, int row)
+	{
+		GraphicsDrawerBase drawer = GraphicsDrawerBase.Instance;
+		return drawer.ReelDrawers[reel].GetIconByNumber(drawer.InvertIconNum(row + 1)).IconId;
+	}
+
 	/// <summary>One player command: click Type.Method, tap Name, wait N.</summary>
 	protected void Do(string command)
 	{

@@ -83,13 +83,6 @@ public class SlotMachineTests : GameTest
 		return new[] { new[] { 1, 2, 3 }, new[] { 4, 5, 6 }, new[] { 7, 8, 9 }, new[] { 1, 2, 3 }, new[] { 4, 5, 6 } };
 	}
 
-	/// <summary>The icon the reel shows on a row (0 = top).</summary>
-	private static int Shown(int reel, int row)
-	{
-		GraphicsDrawerBase drawer = GraphicsDrawerBase.Instance;
-		return drawer.ReelDrawers[reel].GetIconByNumber(drawer.InvertIconNum(row + 1)).IconId;
-	}
-
 	private JSONNode LastSpin()
 	{
 		return JSON.Parse(Server.Requests.Last("spin").Reply);

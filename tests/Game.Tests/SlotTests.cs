@@ -57,13 +57,6 @@ public class SlotTests : GameTest
 		return new[] { new[] { 1, 4, 7 }, new[] { 2, 5, 8 }, new[] { 3, 6, 9 }, new[] { 1, 4, 7 }, new[] { 2, 5, 8 } };
 	}
 
-	/// <summary>The icon the reel shows on a row (0 = top) once stopped.</summary>
-	private static int Shown(int reel, int row)
-	{
-		GraphicsDrawerBase drawer = GraphicsDrawerBase.Instance;
-		return drawer.ReelDrawers[reel].GetIconByNumber(drawer.InvertIconNum(row + 1)).IconId;
-	}
-
 	/// <summary>Lets game time pass until the condition holds (at most the given seconds); whether it came to hold.</summary>
 	private bool WaitUntil(Func<bool> condition, int seconds = 30)
 	{
