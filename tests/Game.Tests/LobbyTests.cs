@@ -354,4 +354,19 @@ public class LobbyTests : GameTest
 		Do("wait 3");
 		Assert.Equal("Preloader", Application.loadedLevelName);
 	}
+
+	[Fact]
+	public void GermanPickedOnTheLoginPageShowsGermanLobbyLabels()
+	{
+		Launch();
+		Do("click LoginPage.SelectLanguageButtonClick");
+		Do("wait 1");
+		Do("click SelectLanguagePopup.SelectLanguage 2");
+		Assert.Contains("[label] Guest: Als Gast spielen", Screen);
+		Do("click LoginPage.GuestButtonClick");
+		Do("wait 8");
+		Assert.Contains("[label] FreeCoins: Gratis-Münzen", Screen);
+		Assert.Contains("[label] DailyBonus: Tagesbonus", Screen);
+		Assert.Contains("[label] Sale[0]: Angebot", Screen);
+	}
 }
