@@ -91,19 +91,26 @@ public static partial class Scenes
 		Add("GlobalTimer", singletons.transform, typeof(GlobalTimer), typeof(AppSuspensionHandler));
 		Add("NetworkRequests", null, typeof(NetworkRequests));
 		Add("Service", null, typeof(Service));
-		Add("AWSMobileController", null, typeof(AWSMobileController));
 		Add("Canvas", null, typeof(Canvas));
 	}
 
 	private static void LoginPage()
 	{
 		Common();
+		// Kept across scene loads; OnPostLoginEven initialises it in this flow only.
+		Add("AWSMobileController", null, typeof(AWSMobileController));
 		Add("ResourceInitializer", null, typeof(ResourceInitializer));
-		Add("LoginPage", null, typeof(LoginPage));
+		LoginPage page = Add("LoginPage", null, typeof(LoginPage)).GetComponent<LoginPage>();
 		GameObject canvas = GameObject.Find("Canvas");
-		Add("GuestButton", canvas.transform, typeof(Image), typeof(Button)).SetActive(false);
-		Add("FacebookButton", canvas.transform, typeof(Image), typeof(Button)).SetActive(false);
-		Add("GameCenterButton", canvas.transform, typeof(Image), typeof(Button)).SetActive(false);
+		page.GuestButton = Add("GuestButton", canvas.transform, typeof(Image), typeof(Button));
+		page.GuestButton.SetActive(false);
+		page.GuestButton.GetComponent<Button>().onClick.AddListener(page.GuestButtonClick);
+		page.FacebookButton = Add("FacebookButton", canvas.transform, typeof(Image), typeof(Button));
+		page.FacebookButton.SetActive(false);
+		page.FacebookButton.GetComponent<Button>().onClick.AddListener(page.FacebookButtonClick);
+		page.GameCenterButton = Add("GameCenterButton", canvas.transform, typeof(Image), typeof(Button));
+		page.GameCenterButton.SetActive(false);
+		page.GameCenterButton.GetComponent<Button>().onClick.AddListener(page.GameCenterButtonClick);
 		Add("StartScreenLocalizer", canvas.transform, typeof(StartScreenLocalizer));
 	}
 

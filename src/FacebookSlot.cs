@@ -31,14 +31,39 @@ public static class FacebookSlot
 	public static bool CloneGuest;
 
 	/// <summary>
-	/// On the login page the Facebook login flow is queued there, as its Facebook button does.
-	/// Anywhere else Facebook becomes the saved login type and the login page is loaded, whose
-	/// start queues the same flow for that type.
+	/// From the legacy start screen (caller 2) the player signs in with Facebook and is registered
+	/// or logged in as "fb", as GameCenterSlot.StartGuestLogin does for guests; a declined sign-in
+	/// reloads the screen. On the login page the Facebook login flow is queued there, as its
+	/// Facebook button does. Anywhere else Facebook becomes the saved login type and the login
+	/// page is loaded, whose start queues the same flow for that type.
 	/// </summary>
 	public static void StartFBLogin(int caller)
 	{
 		FacebookSlot.LoginInProgress = true;
-		if (LoginPage.Instance != null && LoginPage.Instance.LocalEventsQueue != null)
+		if (caller == 2)
+		{
+			FB.Init(delegate
+			{
+				FB.LogInWithReadPermissions("email,public_profile,user_friends,user_birthday,user_location", delegate(FBResult result)
+				{
+					if (!FB.IsLoggedIn)
+					{
+						UserData.LoginType = -1;
+						UserData.SaveUserData(UserData.Uid, string.Empty);
+						Application.LoadLevel(Application.loadedLevelName);
+					}
+					else if (UserData.RegisteredLoginTypes.Contains(1))
+					{
+						StaticCoroutine.DoCoroutine(GameCenterSlot.LoginUser(UserData.GetUserHash(FB.UserId, false), "fb", true));
+					}
+					else
+					{
+						StaticCoroutine.DoCoroutine(GameCenterSlot.RegisterUser(UserData.GetUserHash(FB.UserId, false), "fb"));
+					}
+				});
+			});
+		}
+		else if (LoginPage.Instance != null && LoginPage.Instance.LocalEventsQueue != null)
 		{
 			LoginPage.Instance.LocalEventsQueue.AddEvent(new LoginPageSpace.FacebookLoginEvent());
 			LoginPage.Instance.LocalEventsQueue.AddEvent(new LoginPageSpace.OnPostLoginEven());

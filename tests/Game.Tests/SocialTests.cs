@@ -346,4 +346,39 @@ public class SocialTests : GameTest, IDisposable
 		Assert.Equal(UserData.Balance, player.Balance);
 		Assert.Empty(player.Gifts);
 	}
+
+	/// <summary>From the legacy start screen, taps a login button; once in the lobby, opens the shop.</summary>
+	private void LogInFromTheStartScreenAndOpenTheShop(string button)
+	{
+		Engine.LoadScene("StartScreen");
+		typeof(PopupsManager).TypeInitializer.Invoke(null, null);
+		Do("wait 3");
+		Do("tap " + button);
+		Do("wait 10");
+		Assert.Equal("Lobby", Application.loadedLevelName);
+		Do("click LobbyGui.LobbyShopClick");
+		Do("wait 2");
+	}
+
+	[Fact]
+	public void LegacyStartScreenGuestReachesALobbyThatSendsTheLocaleAndAShopWithPrices()
+	{
+		LogInFromTheStartScreenAndOpenTheShop("GuestLoginBtn");
+		Assert.True(Server.Requests.Last("user/setLocale").Success);
+		Assert.Contains("[label] Coins24Price: $1.99", Screen);
+	}
+
+	[Fact]
+	public void LegacyStartScreenFacebookSignInRegistersAsFbAndReachesALobbyThatSendsTheLocaleAndAShopWithPrices()
+	{
+		SignIn(Ann);
+		LogInFromTheStartScreenAndOpenTheShop("FBLoginBtn");
+		GameServer.ServerRequest registration = Server.Requests.Last("api/registration");
+		Assert.Equal("fb", registration["acc_type"]);
+		Assert.Equal("1001", registration["fb_id"]);
+		Assert.Equal(Server.Players.All.Single(p => p.FacebookId == "1001").Id, UserData.Uid);
+		Assert.Equal(1, UserData.LoginType);
+		Assert.True(Server.Requests.Last("user/setLocale").Success);
+		Assert.Contains("[label] Coins24Price: $1.99", Screen);
+	}
 }
