@@ -47,17 +47,6 @@ public static partial class Scenes
 		// A minimal need-more-gems popup for the paid wheel (J16); the shop's jobs give it its texts and buttons.
 		Engine.RegisterPrefab("PopupsContainer.NeedMoreGems", go => Components(go, typeof(RectTransform), typeof(NeedMoreGems), typeof(NeedMoreGemsLocalizer), typeof(TweenScale)));
 		Engine.RegisterPrefab("PopupsContainer.AchievementListPopup", AchievementListPopup);
-		// The sale tab in each offer's bundle (OffersLoader puts it on the top panel): the offer's countdown.
-		foreach (string offer in new[] { "newcomer", "doublesale", "nfl", "valentine", "patrick", "pirates", "camelot", "beerfest", "gems" })
-		{
-			string sale = OffersLoader.salePrefix + offer;
-			Engine.RegisterPrefab(sale + "_tab", go =>
-			{
-				SalesTimer timer = go.AddComponent<SalesTimer>();
-				timer.TimerFor = sale;
-				timer.Timer = Label("SaleTabTimer", go.transform);
-			});
-		}
 	}
 
 	static partial void FillLobbyJobs(Lobby lobby, Transform canvas)
