@@ -29,7 +29,7 @@ public class LobbyTests : GameTest
 		Do("wait 1");
 		Do("click SelectLanguagePopup.SelectLanguage 1");
 		Assert.Contains("[label] Guest: Jouer en invité", Screen);
-		Do("click LoginPage.GuestButtonClick");
+		Do("tap GuestButton");
 		Do("wait 8");
 		Assert.Equal("fre", Server.Requests.Last("login/init")["locale"]);
 		Assert.Equal("fre", File.ReadAllText(Path.Combine(DataPath, "Language.dat")));
