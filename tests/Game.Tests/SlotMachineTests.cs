@@ -238,8 +238,8 @@ public class SlotMachineTests : GameTest
 		board[3][1] = 14;
 		Server.NextReels.Enqueue(board);
 		Do("click CamelotSlot.SpecialMechanic");
-		// The shields on the reels turn into the reply's wilds before the next free spin.
-		Assert.True(Until(() => Server.Requests.Named("spin").Count == 1 && GameManager.CurrentSpinResult.CamelotShields && Shown(3, 1) == 0 && Shown(0, 0) == 0));
+		// The shields on the stopped reels turn into the reply's wilds before the next free spin.
+		Assert.True(Until(() => Server.Requests.Named("spin").Count == 1 && GameManager.CurrentSpinResult.CamelotShields && !GraphicsDrawerBase.Instance.IsReelsRotating() && Shown(3, 1) == 0 && Shown(0, 0) == 0));
 		JSONNode spin = LastSpin()["data"]["result"]["spins"];
 		Assert.Equal(14, spin[3][1].AsInt);
 		Assert.Equal(1, Enumerable.Range(0, 3).Count(row => spin[0][row].AsInt == 14));
