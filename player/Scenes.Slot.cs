@@ -165,6 +165,12 @@ public static partial class Scenes
 		// Line multipliers belong to the slots that have them.
 		scene.Drawer.LineMultiplier = new GameObject[0];
 		Add("WinLabelCurrentLine", machine.transform, typeof(TextMeshPro)).SetActive(false);
+		// The number at the end of each pay line, dimmed or hidden while another line wins: a sprite, on Christmas a text.
+		Type lineNumber = kind.Drawer == typeof(ChristmasGraphicsDrawer) ? typeof(Text) : typeof(SpriteRenderer);
+		for (int n = 1; n <= SlotLines; n++)
+		{
+			Add("LineNumber" + n, machine.transform, lineNumber);
+		}
 		// The celebrations over the machine: big win, five in a row, free spins and bonus game.
 		// Each shows its hidden root while it plays; tapping the big win while it counts up skips to the end.
 		scene.Drawer.BigWinAnimation = Overlay(machine.transform, "BigWin", typeof(BigWinAnimation), typeof(BoxCollider2D), typeof(BigWinPressed));

@@ -176,6 +176,17 @@ public class SlotMachineTests : GameTest
 	}
 
 	[Fact]
+	public void ChristmasWinningSpinLightsItsLineAndWithThreeBonusIconsOpensTheBonus()
+	{
+		Open("christmas");
+		Server.NextReels.Enqueue(new[] { new[] { 12, 4, 1 }, new[] { 2, 4, 12 }, new[] { 12, 4, 3 }, new[] { 5, 6, 7 }, new[] { 8, 9, 1 } });
+		Do("tap GUI_Spin");
+		Assert.True(Until(() => Application.loadedLevelName == "christmasBonusGame1"));
+		Assert.Contains("[label] WinLabelCurrentLine: " + LastSpin()["data"]["result"]["1"]["coins"].AsInt, Screen);
+		Assert.DoesNotContain("Exception", Screen);
+	}
+
+	[Fact]
 	public void NflPaysARunFromTheRightOnItsReversedLine()
 	{
 		Open("nfl");
