@@ -352,24 +352,24 @@ namespace GameServer
 			g.Step = 0;
 		}
 
-		/// <summary>Christmas doors / Beerfest barrels: a multiplier of the spin's total bet and the other values.</summary>
+		/// <summary>Christmas doors / Beerfest barrels: the multiplier of the total bet the spin drew and paid, and the other values.</summary>
 		private JObject BonusSpecial(Call call)
 		{
 			var p = call.Player;
 			if (p.SpecialIcons < 3)
 			{
+				// No spin drew a prize: one at the last bet, paid here.
 				p.SpecialIcons = 3;
-				p.SpecialBet = Math.Max(1, p.LastBet * p.LastLines);
+				p.SpecialWin = Roll(2, 10);
+				p.Balance += (long)p.SpecialWin * Math.Max(1, p.LastBet * p.LastLines);
 			}
-			int win = Roll(2, 10);
 			var other = new JArray();
 			for (int i = 1; i < p.SpecialIcons; i++)
 			{
 				other.Add(Roll(1, 10));
 			}
-			p.Balance += (long)win * p.SpecialBet;
 			p.SpecialIcons = 0;
-			return new JObject { { "win", win }, { "other", other }, { "user_status", UserStatus(p) } };
+			return new JObject { { "win", p.SpecialWin }, { "other", other }, { "user_status", UserStatus(p) } };
 		}
 
 		/// <summary>Double-up: red/black doubles, a suit (s h d c) quadruples, a miss loses the stake.</summary>

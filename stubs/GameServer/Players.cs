@@ -51,9 +51,9 @@ namespace GameServer
 
 		public RiskState Risk;
 		public BonusGame Bonus;
-		/// <summary>Icons 13 of the last Christmas/Beerfest spin, for bonus/special (0 = none).</summary>
+		/// <summary>Icons 13 of the last Christmas/Beerfest spin, for bonus/special (0 = none), and the prize that spin drew and paid, in total bets.</summary>
 		public int SpecialIcons;
-		public int SpecialBet;
+		public int SpecialWin;
 		public List<string> Cards = new List<string> { "h10", "sK", "d7", "cA" };
 
 		public int[] AchievementCounters = new int[9];

@@ -567,14 +567,17 @@ namespace GameServer
 				p.AchievementCounters[7]++;
 			}
 			p.ForceBonus = false;
+			long prize = 0;
 			if ((slot == 6 || slot == 12) && CountIcon(rails, 13) >= 3)
 			{
+				// The door or barrel the player opens pays with this spin, in its balance and last win; bonus/special tells the multiplier.
 				p.SpecialIcons = CountIcon(rails, 13);
-				p.SpecialBet = totalBet;
+				p.SpecialWin = Roll(2, 10);
+				prize = (long)p.SpecialWin * totalBet;
 			}
 
-			p.Balance += coins;
-			p.LastWin = coins;
+			p.Balance += coins + prize;
+			p.LastWin = coins + prize;
 			if (coins > (long)totalBet * 5)
 			{
 				p.AchievementCounters[2]++;

@@ -271,6 +271,32 @@ public class SlotMachineTests : GameTest
 		Assert.Equal(win + UserData.TotalBet * prize["win"].AsInt, UserData.Win);
 	}
 
+	/// <summary>Taps the first of the picks the feature spin shows, then waits until the spin's balance is shown: the server's.</summary>
+	private void PickAndSeeTheServersBalance(Func<IconDrawerBase[]> picks)
+	{
+		SpecialSpin(Plain());
+		Assert.True(Until(() => picks().Length == 3));
+		Do("tap " + picks()[0].name);
+		long balance = Server.Players.All.Single().Balance;
+		Assert.True(Until(() => UserData.Balance == balance));
+		Assert.Contains("[label] GUI_BalanceLabel: " + balance.ToString("N0"), Screen);
+	}
+
+	[Fact]
+	public void ChristmasDoorAndBeerfestBarrelPrizesComeWithTheSpinIntoTheBalance()
+	{
+		Open("christmas");
+		ChristmasGraphicsDrawer christmas = (ChristmasGraphicsDrawer)GraphicsDrawerBase.Instance;
+		PickAndSeeTheServersBalance(() => christmas.Doors.Where(door => door.CanSelect).ToArray());
+		Do("tap GUI_Lobby");
+		Do("wait 5");
+		UserData.LoadedSlots.Add(SlotManager.GetSlotIdByName("beerfest"));
+		Do("tap beerfest");
+		Do("wait 6");
+		BeerfestGraphicsDrawer beerfest = (BeerfestGraphicsDrawer)GraphicsDrawerBase.Instance;
+		PickAndSeeTheServersBalance(() => beerfest.Barrels.Where(barrel => barrel.CanSelect && barrel.TapMe.activeSelf).ToArray());
+	}
+
 	[Fact]
 	public void ZombieVirusMutatesTheBoardAndLightsTheLineMultiplier()
 	{
