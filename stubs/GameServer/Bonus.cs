@@ -313,14 +313,14 @@ namespace GameServer
 					break;
 				}
 				default:
-					// Farraoh, West, Pirates: stage 1 pick, stage 2 (zero goes back), stage 3.
+					// Farraoh, West, Pirates: stage 1 pick, stages 2 and 3 (a zero goes back).
 					if (g.Stage == 2)
 					{
 						win = Chance(0.3) ? 0 : Roll(5, 25);
 					}
 					else
 					{
-						win = Roll(g.Stage == 1 ? 5 : 10, g.Stage == 1 ? 20 : 30);
+						win = g.Stage == 3 && Chance(0.3) ? 0 : Roll(g.Stage == 1 ? 5 : 10, g.Stage == 1 ? 20 : 30);
 					}
 					data["other"] = Others(5, 30);
 					Pay(p, g, (long)win * tb);

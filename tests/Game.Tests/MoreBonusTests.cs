@@ -255,7 +255,7 @@ public class MoreBonusTests : GameTest
 	[Fact]
 	public void PiratesCaveAddsItsWinAndReturnsToTheSlot()
 	{
-		Start(10, 3, 1, 3200);
+		Start(10, 3, 2, 3200);
 		Play("tap Cave2", "wait 10");
 		Assert.Contains("[label] CurrentWin: " + (Win(0) * _bet).ToString("N0"), Screen);
 		Assert.Equal("pirates", Application.loadedLevelName);
