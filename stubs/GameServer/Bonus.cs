@@ -313,14 +313,14 @@ namespace GameServer
 					break;
 				}
 				default:
-					// Farraoh, West, Pirates: stage 1 pick, stage 2 (zero goes back), stage 3.
+					// Farraoh, West, Pirates: stage 1 pick, stages 2 and 3 (a zero goes back).
 					if (g.Stage == 2)
 					{
 						win = Chance(0.3) ? 0 : Roll(5, 25);
 					}
 					else
 					{
-						win = Roll(g.Stage == 1 ? 5 : 10, g.Stage == 1 ? 20 : 30);
+						win = g.Stage == 3 && Chance(0.3) ? 0 : Roll(g.Stage == 1 ? 5 : 10, g.Stage == 1 ? 20 : 30);
 					}
 					data["other"] = Others(5, 30);
 					Pay(p, g, (long)win * tb);
@@ -352,24 +352,24 @@ namespace GameServer
 			g.Step = 0;
 		}
 
-		/// <summary>Christmas doors / Beerfest barrels: a multiplier of the spin's total bet and the other values.</summary>
+		/// <summary>Christmas doors / Beerfest barrels: the multiplier of the total bet the spin drew and paid, and the other values.</summary>
 		private JObject BonusSpecial(Call call)
 		{
 			var p = call.Player;
 			if (p.SpecialIcons < 3)
 			{
+				// No spin drew a prize: one at the last bet, paid here.
 				p.SpecialIcons = 3;
-				p.SpecialBet = Math.Max(1, p.LastBet * p.LastLines);
+				p.SpecialWin = Roll(2, 10);
+				p.Balance += (long)p.SpecialWin * Math.Max(1, p.LastBet * p.LastLines);
 			}
-			int win = Roll(2, 10);
 			var other = new JArray();
 			for (int i = 1; i < p.SpecialIcons; i++)
 			{
 				other.Add(Roll(1, 10));
 			}
-			p.Balance += (long)win * p.SpecialBet;
 			p.SpecialIcons = 0;
-			return new JObject { { "win", win }, { "other", other }, { "user_status", UserStatus(p) } };
+			return new JObject { { "win", p.SpecialWin }, { "other", other }, { "user_status", UserStatus(p) } };
 		}
 
 		/// <summary>Double-up: red/black doubles, a suit (s h d c) quadruples, a miss loses the stake.</summary>

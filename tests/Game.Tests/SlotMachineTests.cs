@@ -176,6 +176,17 @@ public class SlotMachineTests : GameTest
 	}
 
 	[Fact]
+	public void ChristmasWinningSpinLightsItsLineAndWithThreeBonusIconsOpensTheBonus()
+	{
+		Open("christmas");
+		Server.NextReels.Enqueue(new[] { new[] { 12, 4, 1 }, new[] { 2, 4, 12 }, new[] { 12, 4, 3 }, new[] { 5, 6, 7 }, new[] { 8, 9, 1 } });
+		Do("tap GUI_Spin");
+		Assert.True(Until(() => Application.loadedLevelName == "christmasBonusGame1"));
+		Assert.Contains("[label] WinLabelCurrentLine: " + LastSpin()["data"]["result"]["1"]["coins"].AsInt, Screen);
+		Assert.DoesNotContain("Exception", Screen);
+	}
+
+	[Fact]
 	public void NflPaysARunFromTheRightOnItsReversedLine()
 	{
 		Open("nfl");
@@ -238,8 +249,8 @@ public class SlotMachineTests : GameTest
 		board[3][1] = 14;
 		Server.NextReels.Enqueue(board);
 		Do("click CamelotSlot.SpecialMechanic");
-		// The shields on the reels turn into the reply's wilds before the next free spin.
-		Assert.True(Until(() => Server.Requests.Named("spin").Count == 1 && GameManager.CurrentSpinResult.CamelotShields && Shown(3, 1) == 0 && Shown(0, 0) == 0));
+		// The shields on the stopped reels turn into the reply's wilds before the next free spin.
+		Assert.True(Until(() => Server.Requests.Named("spin").Count == 1 && GameManager.CurrentSpinResult.CamelotShields && !GraphicsDrawerBase.Instance.IsReelsRotating() && Shown(3, 1) == 0 && Shown(0, 0) == 0));
 		JSONNode spin = LastSpin()["data"]["result"]["spins"];
 		Assert.Equal(14, spin[3][1].AsInt);
 		Assert.Equal(1, Enumerable.Range(0, 3).Count(row => spin[0][row].AsInt == 14));
@@ -258,6 +269,32 @@ public class SlotMachineTests : GameTest
 		Assert.True(SpinOver());
 		Assert.Contains("[label] " + drawer.Barrels[0].name + "Win: " + UserData.TotalBet * prize["win"].AsInt, Screen);
 		Assert.Equal(win + UserData.TotalBet * prize["win"].AsInt, UserData.Win);
+	}
+
+	/// <summary>Taps the first of the picks the feature spin shows, then waits until the spin's balance is shown: the server's.</summary>
+	private void PickAndSeeTheServersBalance(Func<IconDrawerBase[]> picks)
+	{
+		SpecialSpin(Plain());
+		Assert.True(Until(() => picks().Length == 3));
+		Do("tap " + picks()[0].name);
+		long balance = Server.Players.All.Single().Balance;
+		Assert.True(Until(() => UserData.Balance == balance));
+		Assert.Contains("[label] GUI_BalanceLabel: " + balance.ToString("N0"), Screen);
+	}
+
+	[Fact]
+	public void ChristmasDoorAndBeerfestBarrelPrizesComeWithTheSpinIntoTheBalance()
+	{
+		Open("christmas");
+		ChristmasGraphicsDrawer christmas = (ChristmasGraphicsDrawer)GraphicsDrawerBase.Instance;
+		PickAndSeeTheServersBalance(() => christmas.Doors.Where(door => door.CanSelect).ToArray());
+		Do("tap GUI_Lobby");
+		Do("wait 5");
+		UserData.LoadedSlots.Add(SlotManager.GetSlotIdByName("beerfest"));
+		Do("tap beerfest");
+		Do("wait 6");
+		BeerfestGraphicsDrawer beerfest = (BeerfestGraphicsDrawer)GraphicsDrawerBase.Instance;
+		PickAndSeeTheServersBalance(() => beerfest.Barrels.Where(barrel => barrel.CanSelect && barrel.TapMe.activeSelf).ToArray());
 	}
 
 	[Fact]
