@@ -397,7 +397,7 @@ public class SpinResult {
         for(int i = 0; i < n["data"]["user_status"]["slots"].Count; i++){
             UserData.Slots[i] = n["data"]["user_status"]["slots"][i].AsInt;
         }
-        if (lastSlots != null && UserData.Slots.GetLength(0) > lastSlots.GetLength(0) && !UserData.Slots.Contains(UserData.Slots.Last()))
+        if (lastSlots != null && UserData.Slots.GetLength(0) > lastSlots.GetLength(0) && !lastSlots.Contains(UserData.Slots.Last()))
         {
             UserData.UnlockSlots.Add(UserData.Slots.Last<int>());
         }
@@ -647,7 +647,7 @@ public class SpinResult {
             UserData.Slots[i] = n["data"]["user_status"]["slots"][i].AsInt;
         }
         
-        if (lastSlots != null && UserData.Slots.GetLength(0) > lastSlots.GetLength(0) && !UserData.Slots.Contains(UserData.Slots.Last()))
+        if (lastSlots != null && UserData.Slots.GetLength(0) > lastSlots.GetLength(0) && !lastSlots.Contains(UserData.Slots.Last()))
         {
             UserData.UnlockSlots.Add(UserData.Slots.Last<int>());
         }
@@ -1007,7 +1007,7 @@ public class SpinResult {
             UserData.Slots[i] = n["data"]["user_status"]["slots"][i].AsInt;
         }
 
-        if (lastSlots != null && UserData.Slots.GetLength(0) > lastSlots.GetLength(0) && !UserData.Slots.Contains(UserData.Slots.Last()))
+        if (lastSlots != null && UserData.Slots.GetLength(0) > lastSlots.GetLength(0) && !lastSlots.Contains(UserData.Slots.Last()))
         {
             UserData.UnlockSlots.Add(UserData.Slots.Last<int>());
         }
@@ -1173,7 +1173,7 @@ public class SpinResult {
 			UserData.Slots[i] = n["data"]["user_status"]["slots"][i].AsInt;
 		}
 
-		if (lastSlots != null && UserData.Slots.GetLength(0) > lastSlots.GetLength(0) && !UserData.Slots.Contains(UserData.Slots.Last()))
+		if (lastSlots != null && UserData.Slots.GetLength(0) > lastSlots.GetLength(0) && !lastSlots.Contains(UserData.Slots.Last()))
 		{
 			UserData.UnlockSlots.Add(UserData.Slots.Last<int>());
 		}

@@ -381,20 +381,6 @@ public class SlotTests : GameTest
 	}
 
 	[Fact]
-	public void NewLocationPopupOpensTheUnlockedSlot()
-	{
-		// Unreachable from play: SpinResult.Parse never adds to UnlockSlots (its condition cannot hold).
-		OpenFarraoh();
-		UserData.UnlockSlots.Add(2);
-		Spin(NoWin(), 4);
-		NewLocationPopup popup = UnityEngine.Object.FindObjectOfType<NewLocationPopup>();
-		Assert.Equal(1, popup.LocationId);
-		Do("click NewLocationPopup.PlayButton");
-		Do("wait 8");
-		Assert.Equal("odissey", Application.loadedLevelName);
-	}
-
-	[Fact]
 	public void PaytableTurnsItsThreePagesAndCloses()
 	{
 		OpenFarraoh();
@@ -532,5 +518,23 @@ public class SlotTests : GameTest
 		Assert.False(risk.BackButton.gameObject.activeSelf);
 		risk.LoadSlot();
 		Assert.Equal(400, SpinResult.LastWin);
+	}
+
+	[Fact]
+	public void LevelUpThatOpensASlotShowsTheNewLocationPopupWhosePlayOpensIt()
+	{
+		OpenFarraoh(p =>
+		{
+			p.Points = 120;
+			UserData.Points = 120;
+		});
+		Spin(NoWin());
+		Do("click LevelUpPopup.CloseButton");
+		Do("wait 2");
+		Assert.Contains("[label] Title: New location unlocked", Screen);
+		Assert.Equal(1, UnityEngine.Object.FindObjectOfType<NewLocationPopup>().LocationId);
+		Do("click NewLocationPopup.PlayButton");
+		Do("wait 8");
+		Assert.Equal("odissey", Application.loadedLevelName);
 	}
 }
