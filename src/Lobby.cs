@@ -177,7 +177,20 @@ public class Lobby : MonoBehaviour {
     }
 
     public void resultProcesser(SimpleJSON.JSONNode requestResult)
-    { }
+    {
+        if (requestResult == null)
+        {
+            ExceptionsHandler.UserStatusException();
+            return;
+        }
+        if (requestResult["data"]["status"] != null)
+        {
+            UserData.UserStatusResultHandler(requestResult);
+            UserData.Slots = UserData.AvailableStages;
+            UserData.PreviousSlots = new List<int>(UserData.Slots);
+            InitGUI();
+        }
+    }
 
     public void UnlockLock(int level)
     {

@@ -530,7 +530,23 @@ public class UserData {
 
     public static void EraseUserData()
     {
-
+        File.Delete(Application.persistentDataPath + "/playerData.dat");
+        PushTokenSent = false;
+        SavedGuestUid = 0;
+        AssignedFBid = 0;
+        FbMergeWasMade = false;
+        AppRated = false;
+        LoadedSlots = new List<int>();
+        RegisteredLoginTypes = new List<int>();
+        MusicOn = true;
+        SoundOn = true;
+        LoginType = -1;
+        _saveVersion = "1.0.9";
+        FreeCoinsLastClickTime = DateTime.MinValue;
+        FriendCoinSent = new Dictionary<string, DateTime>();
+        IsSetLocaleFirstRun = false;
+        NotFirstLoad = false;
+        LobbyCamPos = Vector2.zero;
     }
 
     /// <summary>

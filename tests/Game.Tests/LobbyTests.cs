@@ -1,5 +1,5 @@
 // The lobby's jobs: J7 language, J10 lobby, J11 download, J12 open a slot, J14 hourly bonus, J15/J16 daily wheel, J17 achievements,
-// J18-J22 the Options popup, J26 free slots; and the rules they rest on (tile states, bonus timer, wheel lookup, setLocale).
+// J18-J22 the Options popup, J26 free slots, J92 the lobby's level cheat and deleting the save; and the rules they rest on (tile states, bonus timer, wheel lookup, setLocale).
 using System;
 using System.IO;
 using System.Linq;
@@ -353,5 +353,29 @@ public class LobbyTests : GameTest
 		Do("click FreeSlotsTimeOverPopup.Hide");
 		Do("wait 3");
 		Assert.Equal("Preloader", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void CheatLevelRaisesTheLevelAndOpensTheNextSlotInTheLobby()
+	{
+		GameServer.Player player = LogInAsGuest();
+		Do("click LobbyGui.CheatLevelClick");
+		Do("wait 3");
+		Assert.EndsWith("[label] LevelTag: 2", Screen.Trim());
+		Assert.Contains("[label] PointsLabel: " + player.Points + "/" + player.NextLevelPoints, Screen);
+		Assert.Equal(new[] { 1, 2 }, UserData.Slots);
+		Assert.Equal(LobbyLevelStateManager.LobbyLevelStates.Download, Tile(2));
+	}
+
+	[Fact]
+	public void DeletedSaveLeavesTheNextStartOnTheLoginButtons()
+	{
+		LogInAsGuest();
+		Do("click LobbyGui.DeleteSaveClick");
+		Assert.False(File.Exists(Path.Combine(DataPath, "playerData.dat")));
+		Launch();
+		Do("wait 8");
+		Assert.Single(Server.Requests.Named("login/init"));
+		Assert.Equal("LoginPage", Application.loadedLevelName);
 	}
 }
