@@ -1,4 +1,4 @@
-// J13 unlock a slot, J23 the shop, J24 purchase cancelled and feedback, J25 sale offers, J27 not enough coins, J28 need more gems;
+// J13 unlock a slot, J23 the shop, J24 purchase cancelled and feedback, J25 sale offers, J27 not enough coins, J28 need more gems, J21 rating from the free tab;
 // the paid branch (billing set to paid by the tests alone) and the rules it rests on: product id to credit, the sale doubling, offer time left, the e-mail check.
 using System;
 using System.Linq;
@@ -276,5 +276,19 @@ public class ShopTests : GameTest
 		Assert.True(finished);
 		Assert.Null(Live<NeedMoreGems>());
 		Assert.True(Shop.Instance.Tabs[4].activeSelf);
+	}
+
+	[Fact]
+	public void FreeTabRateAsksForTheRatingAndSavesItRated()
+	{
+		LogInAsGuest();
+		Do("click LobbyGui.LobbyShopClick");
+		Do("wait 2");
+		Do("click Shop.TabFreeClick");
+		Do("click Shop.FreeRateUsClick");
+		Assert.Contains("[popup] Rate us: Rate our app!", Screen);
+		UserData.AppRated = false;
+		UserData.LoadUserData();
+		Assert.True(UserData.AppRated);
 	}
 }
