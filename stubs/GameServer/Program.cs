@@ -3,7 +3,8 @@
 // Facebook id to another, waiting for TO's login; may repeat), --offer NAME[:HOURS] (runs a sale,
 // e.g. newcomer, doublesale, gems; 48 h by default), --balance N (coins of new players),
 // --daily-ready (new players may spin the daily wheel at once), --periodic-seconds N (hourly bonus
-// period), --first-slot N (version file slotId), --all-slots N (free-slots promotion for N seconds);
+// period), --first-slot N (version file slotId), --all-slots N (free-slots promotion for N seconds),
+// --session-seconds N (a nonce older than N seconds is answered "unauthorized request");
 // env GAME_SERVER_MAINTENANCE=1,
 // GAME_SERVER_MUST_UPDATE=1. Runs until stdin closes or Ctrl-C.
 using System;
@@ -29,6 +30,7 @@ namespace GameServer
 			int periodic = 3600;
 			int firstSlot = -1;
 			int allSlots = 0;
+			int sessionSeconds = 0;
 			for (int i = 0; i < args.Length; i++)
 			{
 				switch (args[i])
@@ -90,12 +92,15 @@ namespace GameServer
 					case "--all-slots":
 						allSlots = i + 1 < args.Length ? int.Parse(args[++i]) : allSlots;
 						break;
+					case "--session-seconds":
+						sessionSeconds = i + 1 < args.Length ? int.Parse(args[++i]) : sessionSeconds;
+						break;
 					default:
 						Console.Error.WriteLine("unknown option " + args[i]);
 						return 2;
 				}
 			}
-			var server = new Server(port) { Maintenance = maintenance, MustUpdate = mustUpdate, EncryptReplies = encrypt, DailyReadyForNewPlayers = dailyReady, PeriodicSeconds = periodic, FirstSlot = firstSlot };
+			var server = new Server(port) { Maintenance = maintenance, MustUpdate = mustUpdate, EncryptReplies = encrypt, DailyReadyForNewPlayers = dailyReady, PeriodicSeconds = periodic, FirstSlot = firstSlot, SessionSeconds = sessionSeconds };
 			foreach (string[] gift in gifts)
 			{
 				server.SendGift(gift[0], gift[1]);

@@ -172,6 +172,9 @@ namespace GameServer
 		public bool EncryptReplies;
 		/// <summary>Check uid, nonce and hash inside the token; a bad token gets "unauthorized request".</summary>
 		public bool CheckTokens = true;
+		/// <summary>Seconds a nonce stays valid; an older one gets "unauthorized request" (0: it never expires).</summary>
+		public int SessionSeconds;
+		private readonly Dictionary<string, DateTime> _nonceTimes = new Dictionary<string, DateTime>();
 		/// <summary>New players may spin the daily wheel at once (time_left 0 opens it after login).</summary>
 		public bool DailyReadyForNewPlayers;
 		public int PeriodicSeconds = 3600;
@@ -460,6 +463,10 @@ namespace GameServer
 				throw new ServerFailure("unauthorized request");
 			}
 			if (plain.Length < 32 || player.Nonce == null || plain.Substring(32) != player.Nonce)
+			{
+				throw new ServerFailure("unauthorized request");
+			}
+			if (SessionSeconds > 0 && (Now - _nonceTimes[player.Nonce]).TotalSeconds > SessionSeconds)
 			{
 				throw new ServerFailure("unauthorized request");
 			}
