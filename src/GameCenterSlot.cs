@@ -280,6 +280,8 @@ public static class GameCenterSlot
 				"ver=" + UserData.BuildVersion
 			});
 		}
+		req.ResponceReseived += GameCenterSlot.LoginUserNewHandler;
+		NetworkRequests.GlobalNetQueue.AddEvent(req);
 	}
 
 	public static void RelogOnError(string reason)

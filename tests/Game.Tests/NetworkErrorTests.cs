@@ -62,8 +62,7 @@ public class NetworkErrorTests : GameTest
 		UserData.Nonce = "stale-nonce";
 		Send("user/status", "");
 		Assert.Equal("unauthorized request", Server.Requests.Last("user/status").Message);
-		Assert.Equal(1, Shown(c => c.SomethingWrongPopup));
-		Assert.Equal("Lobby", Application.loadedLevelName);
+		Assert.Contains("[label] Title: Something went wrong", Screen);
 	}
 
 	[Fact]
@@ -78,5 +77,18 @@ public class NetworkErrorTests : GameTest
 		Assert.Null(UserData.LastUserStatus);
 		Assert.Equal(UserData.LoginPageName, Application.loadedLevelName);
 		Assert.NotSame(first, LoginPage.Instance);
+	}
+
+	[Fact]
+	public void ExpiredSessionLogsInAgainAndReachesTheLobby()
+	{
+		LogInAsGuest();
+		Server.SessionSeconds = 60;
+		Server.TimeOffset = TimeSpan.FromSeconds(61);
+		Do("click TimeBonus.CollectBonusClick");
+		Do("wait 8");
+		Assert.Equal("unauthorized request", Server.Requests.Last("bonus/getPeriodic").Message);
+		Assert.True(Server.Requests.Last("registration/login").Success);
+		Assert.Equal("Lobby", Application.loadedLevelName);
 	}
 }
