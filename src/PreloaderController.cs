@@ -116,17 +116,14 @@ public class PreloaderController : MonoBehaviour
         {
             if (UserData.LastUserStatus == null)
             {
-                if (!UserData.IsLoginPagePresent)
-                {
-                    nre = new NetworkRequestEvent(true, "user/status", new string[] { string.Empty });
-                    nre.ResponceReseived += UserStatusResultHandler;
-                    NetworkRequests.GlobalNetQueue.CurrentEvent.IsActive = false;
-                    NetworkRequests.GlobalNetQueue.AddEvent(nre);
+                nre = new NetworkRequestEvent(true, "user/status", new string[] { string.Empty });
+                nre.ResponceReseived += UserStatusResultHandler;
+                NetworkRequests.GlobalNetQueue.CurrentEvent.IsActive = false;
+                NetworkRequests.GlobalNetQueue.AddEvent(nre);
 
-                    NetworkRequestEvent nreS = new NetworkRequestEvent(true, "shop/showcase");
-                    nreS.ResponceReseived += ShowcaseManager.ShowcaseHandler;
-                    NetworkRequests.GlobalNetQueue.AddEvent(nreS);
-                }
+                NetworkRequestEvent nreS = new NetworkRequestEvent(true, "shop/showcase");
+                nreS.ResponceReseived += ShowcaseManager.ShowcaseHandler;
+                NetworkRequests.GlobalNetQueue.AddEvent(nreS);
 
 
             }

@@ -352,6 +352,26 @@ public class LobbyTests : GameTest
 		Assert.Null(UserData.LastUserStatus);
 		Do("click FreeSlotsTimeOverPopup.Hide");
 		Do("wait 3");
-		Assert.Equal("Preloader", Application.loadedLevelName);
+		Assert.Equal("Lobby", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void FreeSlotsEndInASlotGoesBackToTheLobby()
+	{
+		Server.AllSlotsFinish = DateTime.UtcNow.AddSeconds(12);
+		LogInAsGuest();
+		Do("click FreeSlotsPopup.PlayButton");
+		Do("tap odissey");
+		Do("click DownloadPopup.DownloadButton");
+		Do("wait 2");
+		Do("tap odissey");
+		Do("wait 6");
+		Do("click SlotGui.OnSpinButtonPress");
+		Do("wait 1");
+		Assert.Contains("[label] Message: The free slots time is over.", Screen);
+		Do("click FreeSlotsTimeOverPopup.Hide");
+		Do("wait 4");
+		Assert.Equal("Lobby", Application.loadedLevelName);
+		Assert.Single(Server.Requests.Named("user/status"));
 	}
 }

@@ -277,4 +277,22 @@ public class ShopTests : GameTest
 		Assert.Null(Live<NeedMoreGems>());
 		Assert.True(Shop.Instance.Tabs[4].activeSelf);
 	}
+
+	[Fact]
+	public void AfterAPaidPurchaseInASlotTheLobbyLoadsTheNewStatus()
+	{
+		LogInAsGuest();
+		UserData.LoadedSlots.Add(1);
+		Do("tap farraoh");
+		Do("wait 6");
+		Do("click SlotGui.ShopCoinsClick");
+		Do("wait 2");
+		BillingPays();
+		Do("click Shop.BuyItem Coins25");
+		Do("wait 2");
+		Do("click SlotGui.BackToLobbyClick");
+		Do("wait 4");
+		Assert.Equal("Lobby", Application.loadedLevelName);
+		Assert.Contains("[label] CoinsLabel: 110,000", Screen);
+	}
 }
