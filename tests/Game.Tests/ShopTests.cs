@@ -291,4 +291,22 @@ public class ShopTests : GameTest
 		UserData.LoadUserData();
 		Assert.True(UserData.AppRated);
 	}
+
+	[Fact]
+	public void AfterAPaidPurchaseInASlotTheLobbyLoadsTheNewStatus()
+	{
+		LogInAsGuest();
+		UserData.LoadedSlots.Add(1);
+		Do("tap farraoh");
+		Do("wait 6");
+		Do("click SlotGui.ShopCoinsClick");
+		Do("wait 2");
+		BillingPays();
+		Do("click Shop.BuyItem Coins25");
+		Do("wait 2");
+		Do("click SlotGui.BackToLobbyClick");
+		Do("wait 4");
+		Assert.Equal("Lobby", Application.loadedLevelName);
+		Assert.Contains("[label] CoinsLabel: 110,000", Screen);
+	}
 }
