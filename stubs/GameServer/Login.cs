@@ -150,7 +150,7 @@ namespace GameServer
 				builder.Append(letters[Random.Next(letters.Length)]);
 			}
 			p.Nonce = builder.ToString();
-			_nonceTimes[p.Nonce] = Now;
+			p.NonceTime = Now;
 			p.Bonus = null;
 			p.Risk = null;
 			p.SpecialIcons = 0;

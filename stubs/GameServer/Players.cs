@@ -17,6 +17,8 @@ namespace GameServer
 		public string Locale = "eng";
 		public string DeviceToken;
 		public string Nonce;
+		/// <summary>When the nonce was dealt; SessionSeconds counts from here.</summary>
+		public DateTime NonceTime;
 		/// <summary>User hashes the token may carry (udid, md5 of the Facebook id).</summary>
 		public HashSet<string> Hashes = new HashSet<string>();
 		public bool IsNew = true;

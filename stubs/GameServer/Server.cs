@@ -174,7 +174,6 @@ namespace GameServer
 		public bool CheckTokens = true;
 		/// <summary>Seconds a nonce stays valid; an older one gets "unauthorized request" (0: it never expires).</summary>
 		public int SessionSeconds;
-		private readonly Dictionary<string, DateTime> _nonceTimes = new Dictionary<string, DateTime>();
 		/// <summary>New players may spin the daily wheel at once (time_left 0 opens it after login).</summary>
 		public bool DailyReadyForNewPlayers;
 		public int PeriodicSeconds = 3600;
@@ -466,7 +465,7 @@ namespace GameServer
 			{
 				throw new ServerFailure("unauthorized request");
 			}
-			if (SessionSeconds > 0 && (Now - _nonceTimes[player.Nonce]).TotalSeconds > SessionSeconds)
+			if (SessionSeconds > 0 && (Now - player.NonceTime).TotalSeconds > SessionSeconds)
 			{
 				throw new ServerFailure("unauthorized request");
 			}
