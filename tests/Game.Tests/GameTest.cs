@@ -29,6 +29,9 @@ public abstract class GameTest : IDisposable
 		DataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
 		Engine.PersistentDataPath = DataPath;
 		Server = new Server();
+		// Every run draws the same: a feature the server draws at random (a farraoh ghost wild) must not turn a dealt board into a win in one run of ten.
+		Server.Random = new System.Random(1);
+		UnityEngine.Random.InitState(1);
 		Server.Start();
 		Engine.GameHost = Server.BaseUrl.TrimEnd('/');
 	}
