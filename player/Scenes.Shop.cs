@@ -7,7 +7,7 @@ using UnityEngine.UI;
 public static partial class Scenes
 {
 	/// <summary>The offers the server stand-in can run; their bundles hold the assets sale_&lt;name&gt; (popup) and sale_&lt;name&gt;_tab.</summary>
-	private static readonly string[] Offers = { "newcomer", "doublesale", "patrick", "valentine", "nfl", "camelot", "beerfest", "gems" };
+	private static readonly string[] Offers = { "newcomer", "doublesale", "patrick", "pirates", "valentine", "nfl", "camelot", "beerfest", "gems" };
 
 	/// <summary>Shop product ids in the order ShowcaseManager indexes them (coins [0..6], gems [0..5], boosters [0..3] per type).</summary>
 	private static readonly string[] CoinIds = { "24", "25", "26", "27", "28", "23", "29" };
@@ -42,7 +42,7 @@ public static partial class Scenes
 				go.AddComponent<RectTransform>();
 				go.AddComponent<Image>();
 				go.AddComponent<Button>();
-				go.AddComponent<SalesTimer>().TimerFor = OffersLoader.salePrefix + offer;
+				SaleTab(go, OffersLoader.salePrefix + offer);
 				go.AddComponent<SaleTabLocalizer>();
 			});
 		}

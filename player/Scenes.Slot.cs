@@ -202,9 +202,12 @@ public static partial class Scenes
 		{
 			GameObject tab = Add(sale + "SaleTab", gui.transform, typeof(Image), typeof(Button));
 			tab.SetActive(false);
-			tab.AddComponent<SalesTimer>().TimerFor = sale;
+			SaleTab(tab, sale);
 			scene.Gui.AllSales.Add(tab);
 		}
+		// The top panel the offers loader puts the running offer's tab on.
+		Add("TopPanel", gui.transform, typeof(RectTransform)).tag = "TopPanel";
+		Add("OffersLoader", null, typeof(OffersLoader));
 
 		// The slot logic and its sounds. It starts after the panel, so the risk game's win that
 		// SlotBase.Start shows is not cleared by SlotGui.Start setting the balance again.

@@ -162,16 +162,22 @@ public static partial class Scenes
 		{
 			GameObject tab = Add(sale + "SaleTab", canvas, typeof(Image), typeof(Button));
 			tab.SetActive(false);
-			SalesTimer timer = tab.AddComponent<SalesTimer>();
-			timer.TimerFor = sale;
-			timer.Timer = Label(sale + "Timer", tab.transform);
-			tab.GetComponent<Button>().onClick.AddListener(timer.ShowPromotion);
+			SaleTab(tab, sale);
 			lobby.AllSales.Add(tab);
 		}
 		FillLobbyJobs(lobby, canvas);
 		FillLobbyShop(lobby, canvas);
 		FillLobbySocial(lobby, canvas);
 		FillLobbyCheats(lobby, canvas);
+	}
+
+	/// <summary>A sale tab's countdown label, and its click that shows the running sale's popup again.</summary>
+	private static void SaleTab(GameObject tab, string sale)
+	{
+		SalesTimer timer = tab.AddComponent<SalesTimer>();
+		timer.TimerFor = sale;
+		timer.Timer = Label(tab.name + "Timer", tab.transform);
+		Wire(tab, timer, "ShowPromotion");
 	}
 
 	private static GameObject Add(string name, Transform parent, params Type[] components)

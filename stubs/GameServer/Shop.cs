@@ -82,7 +82,7 @@ namespace GameServer
 				slots["slot_" + slot] = new JObject { { "price", 299 + 100 * slot } };
 			}
 			var sale = new JObject();
-			foreach (string name in new[] { "newcomer", "patrick", "doublesale", "valentine", "nfl", "camelot", "beerfest", "gems" })
+			foreach (string name in new[] { "newcomer", "patrick", "pirates", "doublesale", "valentine", "nfl", "camelot", "beerfest", "gems" })
 			{
 				sale["sale_" + name] = new JObject { { "price", 499 } };
 			}

@@ -1,4 +1,4 @@
-// J13 unlock a slot, J23 the shop, J24 purchase cancelled and feedback, J25 sale offers, J27 not enough coins, J28 need more gems, J21 rating from the free tab;
+// J13 unlock a slot, J23 the shop, J24 purchase cancelled and feedback, J25 sale offers (their tabs in the lobby and a slot), J27 not enough coins, J28 need more gems, J21 rating from the free tab;
 // the paid branch (billing set to paid by the tests alone) and the rules it rests on: product id to credit, the sale doubling, offer time left, the e-mail check.
 using System;
 using System.Linq;
@@ -178,7 +178,7 @@ public class ShopTests : GameTest
 		Assert.Equal("sale_newcomer", OffersManager.ActiveSaleName);
 		Assert.Contains("[label] Price: $4.99", Screen);
 		Assert.Matches(@"\[label\] CanvasTimer: (01:59:\d\d|02:00:00)", Screen);
-		Assert.Matches(@"\[label\] Timer: (01:59:\d\d|02:00:00)", Screen);
+		Assert.Matches(@"\[label\] sale_newcomer_tabTimer: (01:59:\d\d|02:00:00)", Screen);
 		Assert.NotNull(GameObject.FindWithTag("TopPanel").GetComponentInChildren<SalesTimer>());
 		Do("click SalesPopup.Hide");
 		Do("wait 1");
@@ -188,6 +188,41 @@ public class ShopTests : GameTest
 		Do("wait 2");
 		Assert.Single(Server.Requests.Named("shop/showcase"));
 		Assert.True(Shop.Instance.OfferElements[0].activeSelf);
+	}
+
+	[Fact]
+	public void HiddenDoubleSaleOpensAgainFromTheOffersTabInTheLobbyAndInASlot()
+	{
+		Server.Offers["doublesale"] = Server.Now.AddHours(2);
+		LogInAsGuest();
+		Do("click SalesPopup.Hide");
+		Do("wait 1");
+		Assert.Null(Live<SalesPopup>());
+		Do("tap sale_doublesale_tab(Clone)");
+		Assert.NotNull(Live<SalesPopup>());
+		Do("click SalesPopup.Hide");
+		Do("wait 1");
+		UserData.LoadedSlots.Add(1);
+		Do("tap farraoh");
+		Do("wait 6");
+		int lobbyEnd = Screen.IndexOf("[scene] farraoh");
+		Assert.Matches(@"\[label\] sale_doublesale_tabTimer: 01:59:\d\d", Screen.Substring(lobbyEnd));
+		Assert.Null(Live<SalesPopup>());
+		Do("tap sale_doublesale_tab(Clone)");
+		Assert.NotNull(Live<SalesPopup>());
+	}
+
+	[Fact]
+	public void PiratesSaleShowsItsPriceAndItsOfferBuysProduct101()
+	{
+		Server.Offers["pirates"] = Server.Now.AddHours(2);
+		LogInAsGuest();
+		Assert.Equal("sale_pirates", OffersManager.ActiveSaleName);
+		Assert.Contains("[label] Price: $4.99", Screen);
+		Do("click SalesPopup.PiratesSpecialOffer");
+		Do("wait 2");
+		Assert.Contains("[billing] purchase 101: cancelled", Screen);
+		Assert.NotNull(Live<PurchaseCancelledPopup>());
 	}
 
 	[Fact]
