@@ -12,6 +12,7 @@ public class Achievement : PopupBase
     public GameObject FBShare, OkButton;
     public GameObject[] Stars;
     private int _level;
+    private bool _hiding;
     public GameEvent GameEvent;
 
     public override void Start()
@@ -53,6 +54,9 @@ public class Achievement : PopupBase
 
     public void Hide()
     {
+        if (_hiding)
+            return;
+        _hiding = true;
 
         EventDelegate timerCallback = new EventDelegate(() =>
         {
