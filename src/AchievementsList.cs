@@ -27,7 +27,7 @@ public class AchievementsList : PopupBase
             AchievementsItems[i].AchievementDescription.font = FontsController.Instance.Fonts[FontsController.FontNumber];
         }
 
-        for (int j = 0; j < AchievementsItems.Length; j++)
+        for (int j = 0; j < AchievementsItems.Length && j < achievementListDescriptions.Length; j++)
         {
             for (int k = 0; k < 3; k++)
             {
@@ -77,7 +77,7 @@ public class AchievementsList : PopupBase
 
     public void ScrollDown()
     {
-        if (AchievementsScrollRect.velocity.x == 0)
+        if (AchievementsScrollRect.velocity.y == 0)
         {
             AchievementsScrollRect.velocity = new Vector2(0, ScrollAmount);
         }
@@ -85,7 +85,7 @@ public class AchievementsList : PopupBase
 
     public void ScrollUp()
     {
-        if (AchievementsScrollRect.velocity.x == 0)
+        if (AchievementsScrollRect.velocity.y == 0)
         {
             AchievementsScrollRect.velocity = new Vector2(0, -ScrollAmount);
         }
