@@ -53,6 +53,11 @@ public class AppSuspensionHandler : MonoBehaviour {
         }
     }
 
+    private void OnDestroy () {
+        IOSNativeAppEvents.OnApplicationDidBecomeActive -= OnApplicationDidBecomeActive;
+        IOSNativeAppEvents.OnApplicationDidEnterBackground -= OnApplicationDidEnterBackground;
+    }
+
     void OnApplicationResume (bool st) {
         if (!UserData.SoundOn) {
             AudioListener.pause = true;
