@@ -85,10 +85,12 @@ namespace Assets.Src.Core
                 if ((TextsNodeCommon[LocalizationSettings.GetStringLanguage()] as SimpleJSON.JSONClass).m_Dict.ContainsKey(kvp.Key))
                 {
                     var findStr = (string)(TextsNodeCommon[LocalizationSettings.GetStringLanguage()][kvp.Key]);
+                    ((TextMeshPro)kvp.Value.GetValue(this)).text = findStr;
                 }
                 else
                 {
                     var findStr = (string)(TextsNode[LocalizationSettings.GetStringLanguage()][kvp.Key]);
+                    ((TextMeshPro)kvp.Value.GetValue(this)).text = findStr;
                 }
             }
         }
