@@ -66,6 +66,7 @@ public class BeerfestIconDrawer : IconDrawerBase
 
   void ShowWinLabel()
   {
+    AnimationDrawer.EndEvent -= ShowWinLabel;
     WinValue1.text = BeerfestGraphicsDrawer.BonusWinValue.ToString();
     UserData.Win += BeerfestGraphicsDrawer.BonusWinValue;
     UserData.TotalWin += BeerfestGraphicsDrawer.BonusWinValue;
@@ -121,6 +122,7 @@ public class BeerfestIconDrawer : IconDrawerBase
     {
       if (BeerfestGraphicsDrawer.Barrels[i] != null)
       {
+        BeerfestGraphicsDrawer.Barrels[i].AnimationDrawer.EndEvent -= ShowOtherLabels;
         if (!BeerfestGraphicsDrawer.Barrels[i].IsPlayed)
         {
           BeerfestIconDrawer icon = BeerfestGraphicsDrawer.Barrels[i];
