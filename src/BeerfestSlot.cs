@@ -116,7 +116,7 @@ public class BeerfestSlot : SlotBase
     else
     {
       _beerfestGraphicsDrawer.BonusWinArray = new int[_beerfestGraphicsDrawer.BarrelsCounter - 1];
-      for (int i = 0; i < size; i++)
+      for (int i = 0; i < size && i < _beerfestGraphicsDrawer.BarrelsCounter - 1; i++)
       {
         _beerfestGraphicsDrawer.BonusWinArray[i] = UserData.TotalBet * result["data"]["other"][i].AsInt;
       }
@@ -165,10 +165,12 @@ public class BeerfestSlot : SlotBase
   public void Cheat1()
   {
     UserData.Win = 0;
+    _spinBetTaken = false;
     if (!UserData.FreeSpinsActive && UserData.BoosterActivate == string.Empty)
     {
       iTween.Stop(gameObject);
       UserData.Balance -= UserData.TotalBet;
+      _spinBetTaken = true;
     }
     DebugConsole.LogWarning("StartSpinClick Balance = " + UserData.Balance);
     UserData.TotalWin = 0;
