@@ -36,6 +36,7 @@ public class BeerfestStage1 : BonusStage
 
     private int _step = 0;
     private bool _responced;
+    private bool _beersReady;
     private int _multiplier = 0;
     private int _currentMultiplier = 0;
 
@@ -111,6 +112,10 @@ public class BeerfestStage1 : BonusStage
         _totalWin += _currentWin;
 
         _responced = true;
+        if (_beersReady)
+        {
+            ActivateColliders(true);
+        }
 
         _currentMultiplier = node["data"]["saturation"].AsInt;
         _multiplier += _currentMultiplier;
@@ -168,6 +173,7 @@ public class BeerfestStage1 : BonusStage
         var timer1 = Timer.CreateTimer("Timer");
         timer1.AddAction(() =>
                          {
+                             _beersReady = true;
                              if (_responced)
                              {
                                  ActivateColliders(true);
@@ -434,6 +440,7 @@ public class BeerfestStage1 : BonusStage
 
         _step++;
         _responced = false;
+        _beersReady = false;
 
         var extractEvent = new NetworkRequestEvent(true, "bonus/index");
         extractEvent.ResponceReseived += ResultHandler;
