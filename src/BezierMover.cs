@@ -129,6 +129,7 @@ public class BezierMover : MonoBehaviour
 	/// <param name="isLocal">If set to <c>true</c> is local.</param>
 	public void BezierMoveTo(Vector3 targetPoint,int wayPoints,float normalDirrection,float coef,bool isLocal,float dxp = 0.05f)
 	{
+		IsLocal = isLocal;
 		Dx = dxp;
 		if(Dx == 0f)
 			Dx = 0.05f;
@@ -187,13 +188,21 @@ public class BezierMover : MonoBehaviour
 	private static Vector3 FindAnchor(float a, float b,float c,Vector3 startPoint,float dx,float dst)
 	{
 		Vector3 vectorPoint = startPoint;
-		// Walks along the line from the midpoint in x steps of dx until the distance reaches dst,
+		// Walks along the line from the midpoint in x steps of dx (y steps when the line is
+		// vertical) until the distance reaches dst,
 		// overshooting by at most one step; for y = 2, midpoint (0,2), dx 0.05 and dst 0.4 it
 		// stops near (0.4, 2).
 		while (Distance(startPoint, vectorPoint) < dst)
 		{
-			vectorPoint.x += dx;
-			vectorPoint.y = -(a * vectorPoint.x + c) / b;
+			if (b == 0f)
+			{
+				vectorPoint.y += dx;
+			}
+			else
+			{
+				vectorPoint.x += dx;
+				vectorPoint.y = -(a * vectorPoint.x + c) / b;
+			}
 		}
 
 		return vectorPoint;
