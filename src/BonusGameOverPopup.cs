@@ -78,6 +78,7 @@ public class BonusGameOverPopup : PopupBase
             if (GameManager.CurrentDarkBGCanvas != null) GameManager.CurrentDarkBGCanvas.SetActive(false);
             PopupsManager.IsPopupShown = false;
             UserData.Balance += CoinsWon;
+            CoinsWon = 0;
             Destroy(gameObject);
         });
         gameObject.GetComponent<TweenScale>().onFinished.Add(del);
