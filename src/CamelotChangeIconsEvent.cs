@@ -61,6 +61,7 @@ public class CamelotChangeIconsEvent : GameEvent {
             yield return null;
         }
         foreach (var changeIcon in _changeIcons) {
+            _changeIndex = _targetRails[changeIcon.Key, changeIcon.Value];
             var raw = GraphicsDrawerBase.Instance.InvertIconNum(changeIcon.Value + 1);
             foreach (var icon in GraphicsDrawerBase.Instance.ReelDrawers[changeIcon.Key].IconDrawers) {
                 if (icon.Number == raw) {
