@@ -62,7 +62,7 @@ public class CamelotSlot : SlotBase
       VisualEventsQueue.AddEvent(new SpinEvent(2f, SpinResult.rails));
       VisualEventsQueue.AddEvent(new InterruptCamelotRespin(swordIconHelper));
       List<CamelotSwordIconHelper> swordIconHelper2 = FindSwordIcon(SpinResult.rails);
-      if (swordIconHelper.Count != 0)
+      if (swordIconHelper2.Count != 0)
       {
         VisualEventsQueue.AddEvent(new CamelotSwordIconEvent(swordIconHelper2));
         VisualEventsQueue.AddEvent(new InterruptCamelotRespin(swordIconHelper2));
