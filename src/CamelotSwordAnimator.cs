@@ -16,6 +16,7 @@ public class CamelotSwordAnimator : MonoBehaviour
 	
 	public IEnumerator PlayAnimation()
 	{
+		var playId = ++_playId;
 		_cachedParent = gameObject.transform.parent;
 		gameObject.SetActive(true);
 		_animator.enabled = true;
@@ -32,10 +33,12 @@ public class CamelotSwordAnimator : MonoBehaviour
 		// Waiting 1.33 seconds outlasts the 0.76-second tween, so the shine starts only after the
 		// sword settles.
 		yield return new WaitForSeconds(1.33f);
+		if (playId != _playId) yield break;
 		Shine.loop = false;
 		Shine.gameObject.SetActive(true);
 		Shine.Play();
 		yield return new WaitForSeconds(1.30f);
+		if (playId != _playId) yield break;
 		Shine.gameObject.SetActive(false);
 		_animator.enabled = false;
 	}
@@ -68,7 +71,7 @@ public class CamelotSwordAnimator : MonoBehaviour
 
 	public void ReverseAnimation()
 	{
-		StopCoroutine(PlayAnimation());
+		_playId++;
 		gameObject.SetActive(false);
 	}
 
@@ -77,4 +80,5 @@ public class CamelotSwordAnimator : MonoBehaviour
 	private GameObject _shadowSword;
 	private GameObject _regularSword;
 	private Vector3 _startPosition;
+	private int _playId;
 }
