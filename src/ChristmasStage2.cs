@@ -144,11 +144,11 @@ public class ChristmasStage2 : MonoBehaviour
             if (i != _selectIndex)
             {
                 var index = indexes.GetRandomElement();
-                var result = indexes[index];
+                var result = _otherValues[indexes[index]];
                 indexes.RemoveAt(index);
 
 
-                if (result == 0 || result == 1)
+                if (result <= UserData.TotalBet)
                 {
                     WinLabels[i].font = FontsController.Instance.Fonts[FontsController.FontNumber];
                     WinLabels[i].text =
@@ -160,7 +160,7 @@ public class ChristmasStage2 : MonoBehaviour
                 }
                 else
                 {
-                    WinLabels[i].text = (result * UserData.TotalBet).ToString("N0",
+                    WinLabels[i].text = result.ToString("N0",
                                             LocalizationSettings.CurrentLanguage.CultureInfo);
                 }
                 WinLabels[i].color = Color.gray;
