@@ -54,6 +54,11 @@ public class ComicsEventsQueue
         }
         else    
         {
+          if(!CurrentEvents[i].IsActive && !CurrentEvents[i].IsComplete)
+          {
+            addEvents.Add(StartNextVisualEvent());
+            CurrentEvents[i].IsComplete = true;
+          }
           removeIndexes.Add(i);
         }
       }
