@@ -209,6 +209,9 @@ public class DailyBonusController : MonoBehaviour {
             var onCompleteAction = new Action<JSONNode>(PaidX3ResultProcesser);
             var request = new NetworkRequestEvent(true, "shop/change", "product_id=10001");
             request.ResponceReseived += onCompleteAction;
+            var answered = false;
+            request.ResponceReseived += (JSONNode n) => answered = true;
+            request.Finish += () => { if (!answered) PaidX3ResultProcesser(JSON.Parse("{}")); };
             NetworkRequests.GlobalNetQueue.AddEvent(request);
         }
         else {
@@ -233,6 +236,9 @@ public class DailyBonusController : MonoBehaviour {
             var onCompleteAction = new Action<JSONNode>(PaidX3ResultProcesser);
             var request = new NetworkRequestEvent(true, "shop/change", "product_id=10002");
             request.ResponceReseived += onCompleteAction;
+            var answered = false;
+            request.ResponceReseived += (JSONNode n) => answered = true;
+            request.Finish += () => { if (!answered) PaidX3ResultProcesser(JSON.Parse("{}")); };
             NetworkRequests.GlobalNetQueue.AddEvent(request);
         }
         else {
@@ -309,6 +315,20 @@ public class DailyBonusController : MonoBehaviour {
             request.ResponceReseived += onCompleteAction;
             NetworkRequests.GlobalNetQueue.AddEvent(request);
         }
+        else {
+            iTween.Stop(CurrentWheel.gameObject);
+            CommonSoundController.StopSoundLooped("WheelSound");
+            _isStarted = false;
+            _isAccelerated = false;
+            CurrentWheel.SpinButton.interactable = true;
+            CurrentWheel.Strip.SetActive(true);
+            CurrentWheel.SpinGlow.SetActive(true);
+            CloseButton.GetComponent<Button>().interactable = true;
+            if (CurrentWheel == PaidWheelX3) {
+                TrippleWinBanner.SetActive(true);
+                SelectPaidWheelSpinButton.interactable = true;
+            }
+        }
     }
 
     void StartWheel () {
@@ -318,6 +338,7 @@ public class DailyBonusController : MonoBehaviour {
         }
         PlayWheelStart();
         _rotateTimer = 0f;
+        _isResponced = false;
         CurrentWheel.SpinButton.interactable = false;
         CurrentWheel.Strip.SetActive(false);
         CurrentWheel.SpinGlow.SetActive(false);
