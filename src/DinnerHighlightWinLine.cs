@@ -65,7 +65,8 @@ public class DinnerHighlightWinLine : GameEvent
 
 		for (int i = _spinResult.winSquaresQnt[_lineNumber] ; i < 5; i++)
 		{
-			GraphicsDrawerBase.Instance.IconStaticGlow(i, _spinResult.squarePositions[_lineNumber, i]);
+			int reelIndex = _spinResult.invertStatus[_lineNumber] ? 5 - i - 1 : i;
+			GraphicsDrawerBase.Instance.IconStaticGlow(reelIndex, _spinResult.squarePositions[_lineNumber, reelIndex]);
 		}
 
 		_winLabel.gameObject.SetActive(true);
@@ -77,7 +78,7 @@ public class DinnerHighlightWinLine : GameEvent
 		if (_spinResult.squarePositions[_lineNumber, 2] == 2) y = -52;
 		if (_spinResult.squarePositions[_lineNumber, 2] == 1) y = 235;
 			
-		_winLabel.transform.localPosition = new Vector3( _winLabel.transform.position.x, y, 10f);
+		_winLabel.transform.localPosition = new Vector3( _winLabel.transform.localPosition.x, y, 10f);
 			
 		bool needToPlaywScatter = false;
 		int currIconId = -1;
@@ -85,10 +86,11 @@ public class DinnerHighlightWinLine : GameEvent
 		{
 			for (int i = 0; i < _spinResult.winSquaresQnt[_lineNumber]; i++)
 			{
-				if (GraphicsDrawerBase.Instance.GetIconId(i, _spinResult.squarePositions[_lineNumber, i]) == 0)
+				int reelIndex = _spinResult.invertStatus[_lineNumber] ? 5 - i - 1 : i;
+				if (GraphicsDrawerBase.Instance.GetIconId(reelIndex, _spinResult.squarePositions[_lineNumber, reelIndex]) == 0)
 					needToPlaywScatter = true;
 				else
-					currIconId = GraphicsDrawerBase.Instance.GetIconId(i, _spinResult.squarePositions[_lineNumber, i]);
+					currIconId = GraphicsDrawerBase.Instance.GetIconId(reelIndex, _spinResult.squarePositions[_lineNumber, reelIndex]);
 			}
 
 			if (UserData.SoundOn)
