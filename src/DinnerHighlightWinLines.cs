@@ -76,7 +76,8 @@ public class DinnerHighlightWinLines : GameEvent
 
 	        for (int j = _spinResult.winSquaresQnt[i]; j < 5; j++)
 	        {
-			GraphicsDrawerBase.Instance.IconStaticGlow(j, _spinResult.squarePositions[i, j]);
+			int reelIndex = _spinResult.invertStatus[i] ? 5 - j - 1 : j;
+			GraphicsDrawerBase.Instance.IconStaticGlow(reelIndex, _spinResult.squarePositions[i, reelIndex]);
 	        }
 
 			line = i;
@@ -91,7 +92,7 @@ public class DinnerHighlightWinLines : GameEvent
         if (_spinResult.squarePositions[line, 2] == 2) y = -52;
         if (_spinResult.squarePositions[line, 2] == 1) y = 235;
 
-        _winLabel.transform.localPosition = new Vector3(_winLabel.transform.position.x, y, 10f);
+        _winLabel.transform.localPosition = new Vector3(_winLabel.transform.localPosition.x, y, 10f);
 
 		GraphicsDrawerBase.Instance.ShowWinLineAll(_winLines);
 	}
