@@ -52,6 +52,8 @@ public class DinnerSlot : SlotBase
             if (_specialMechanic)
             {
                 winLines--;
+                if (winLines >= 0 && winLines < winlineIds.Length)
+                    System.Array.Resize(ref winlineIds, winLines);
             }
             var winHighlightEvent = new DinnerHighlightWinLines(this.SpinResult, winlineIds, _dinnerGraphicsDrawer.DarkBG, _specialMechanic);
                 winHighlightEvent.Start += SlotGui.Instance.UnlockSpinButton;
@@ -110,10 +112,12 @@ public class DinnerSlot : SlotBase
     public void Cheat1()
     {
         UserData.Win = 0;
+        _spinBetTaken = false;
         if (!UserData.FreeSpinsActive && UserData.BoosterActivate == string.Empty)
         {
             iTween.Stop(this.gameObject);
             UserData.Balance -= UserData.TotalBet;
+            _spinBetTaken = true;
         }
 
         DebugConsole.LogWarning("StartSpinClick Balance = " + UserData.Balance);
