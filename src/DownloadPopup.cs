@@ -41,7 +41,11 @@ public class DownloadPopup : PopupBase
 		_request.Method = "HEAD";
 
 		// Issue the request and get the response.
-		_response = _request.GetResponse();
+		_request.BeginGetResponse(ar =>
+		{
+			try { _response = _request.EndGetResponse(ar); }
+			catch (WebException) { }
+		}, null);
 
 		while (_response == null) yield return null;
 		int contentLength;
@@ -51,6 +55,7 @@ public class DownloadPopup : PopupBase
 			// Bytes become megabytes with two decimals: 5,242,880 / 1024 / 1024 gives "5.00MB".
 			Size.text = (contentLength / 1024f / 1024f).ToString("N2") + "MB";
 		}
+		_response.Close();
 	}
 
 	public void DownloadButton()
@@ -64,8 +69,12 @@ public class DownloadPopup : PopupBase
 		Hide();
 	}
 
+	private bool _isHiding;
+
 	public void Hide()
 	{
+		if (_isHiding) return;
+		_isHiding = true;
 		EventDelegate del = new EventDelegate(() =>
 		{
 			if (GameManager.CurrentDarkBGCanvas != null) GameManager.CurrentDarkBGCanvas.SetActive(false);
