@@ -81,6 +81,7 @@ public class FBLoginConfirmationPopup : PopupBase
         textFb2 = new Texture2D(56, 56, TextureFormat.DXT1, false);
         yield return url;
         url.LoadImageIntoTexture(textFb2);
+        url.Dispose();
         // Only the 50 by 50 area at the texture's origin becomes the sprite, with its pivot at the
         // bottom-left corner.
         Sprite avatarSprite = Sprite.Create(textFb2, new Rect(0, 0, 50, 50), new Vector2(0, 0), 100);
