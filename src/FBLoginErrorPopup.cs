@@ -20,6 +20,7 @@ public class FBLoginErrorPopup : PopupBase
 
     public void GameCenterButton()
     {
+        PopupsManager.IsPopupShown = false;
         LoginPage.Instance.LocalEventsQueue.Events.Clear();
         LoginPage.Instance.LocalEventsQueue.CurrentEvent.InterruptEvent();
         var gameCenterEvent = new LoginPageSpace.GameCenterLoginEvent();
@@ -58,6 +59,11 @@ public class FBLoginErrorPopup : PopupBase
                 GameCenter.interactable = false;
             }
 
+        }
+        else
+        {
+            Guest.interactable = false;
+            GameCenter.interactable = false;
         }
     }
 
