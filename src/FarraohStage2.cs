@@ -79,8 +79,6 @@ public class FarraohStage2 : MonoBehaviour {
 	/// <param name="ObjectReference">Object reference.</param>
 	public void ObjectClicked(GameObject ObjectReference)
 	{
-		locked = false;
-
 		if (!locked) {
 
 			locked = true;
