@@ -148,7 +148,7 @@ public static class GameCenterSlot
 				{
 					DebugConsole.Log("Server returned zero as userID, aborting...");
 					UserData.LoginType = -1;
-					yield return 0;
+					yield break;
 				}
 				FacebookSlot.LoginInProgress = false;
 				DebugConsole.Log("login over");
@@ -202,7 +202,7 @@ public static class GameCenterSlot
 						{
 							DebugConsole.Log("Server returned zero as uzerID, aborting...");
 							UserData.LoginType = -1;
-							yield return 0;
+							yield break;
 						}
 						UserData.SavedGuestUid = N["data"]["id"].AsInt;
 						DebugConsole.Log("Saving ID:" + N["data"]["id"].AsInt);
@@ -220,9 +220,17 @@ public static class GameCenterSlot
 				}
 				else
 				{
-					DebugConsole.Log("WWW error: " + www1.error);
+					DebugConsole.Log("WWW error: " + www.error);
+					UserData.LoginType = -1;
+					Application.LoadLevel(UserData.LoginPageName);
 				}
 			}
+		}
+		else
+		{
+			DebugConsole.Log("WWW error: " + www1.error);
+			UserData.LoginType = -1;
+			Application.LoadLevel(UserData.LoginPageName);
 		}
 		Debug.Log("Got registration result...");
 	}
@@ -289,7 +297,7 @@ public static class GameCenterSlot
 		Debug.LogError("Relog started...Reason: " + reason);
 		if (UserData.LoginType == 0)
 		{
-			GameCenterSlot.LoginUserNew(UserData.GetUserHash(SystemInfo.deviceUniqueIdentifier, false), "ios");
+			GameCenterSlot.LoginUserNew(UserData.GetUserHash(GameCenterManager.Player.Id, false), "ios");
 		}
 		if (UserData.LoginType == 1)
 		{
@@ -372,7 +380,7 @@ public static class GameCenterSlot
 				{
 					DebugConsole.Log("Server returned zero as uzerID, aborting...");
 					UserData.LoginType = -1;
-					yield return 0;
+					yield break;
 				}
 				UserData.SavedGuestUid = N["data"]["id"].AsInt;
 				DebugConsole.Log("Saving ID:" + N["data"]["id"].AsInt);
@@ -429,7 +437,7 @@ public static class GameCenterSlot
 						{
 							DebugConsole.Log("Server returned zero as userID, aborting...");
 							UserData.LoginType = -1;
-							yield return 0;
+							yield break;
 						}
 						FacebookSlot.LoginInProgress = false;
 						DebugConsole.Log("login over");
@@ -445,13 +453,15 @@ public static class GameCenterSlot
 				}
 				else
 				{
-					DebugConsole.Log("WWW error: " + www1.error);
+					LoginFail = true;
+					DebugConsole.Log("WWW error: " + www.error);
 				}
 			}
 		}
 		else
 		{
 			RegisterFail = true;
+			LoginFail = true;
 			Debug.Log("Registration failed with some weird error");
 			Debug.Log("WWW error: " + www1.error);
 		}
