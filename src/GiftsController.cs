@@ -105,13 +105,31 @@ public class GiftsController : PopupBase
         DebugConsole.LogWarning("Callback");
         DebugConsole.LogWarning(result.Text);
 
+        if (result.Error != null)
+        {
+            DebugConsole.LogError(result.Error);
+            return;
+        }
+
         JSONNode json = JSON.Parse(result.Text);
+        if (json == null)
+        {
+            return;
+        }
 
-        var userid = (string)json["to"][0];
+        var recipients = json["to"];
+        for (int i = 0; i < recipients.Count; i++)
+        {
+            var userid = (string)recipients[i];
+            if (string.IsNullOrEmpty(userid))
+            {
+                continue;
+            }
 
-        var ne = new NetworkRequestEvent(true, "gift/send", "user_id=" + userid);
-        ne.ResponceReseived += (JSONNode jsn) => { };
-        NetworkRequests.GlobalNetQueue.AddEvent(ne);
+            var ne = new NetworkRequestEvent(true, "gift/send", "user_id=" + userid);
+            ne.ResponceReseived += (JSONNode jsn) => { };
+            NetworkRequests.GlobalNetQueue.AddEvent(ne);
+        }
     }
 
     private void GiftListCallback(JSONNode requestResult)
@@ -158,14 +176,19 @@ public class GiftsController : PopupBase
         foreach (var friend in SocialPanel.Friends)
         {
             var dict = friend as Dictionary<string, object>;
-            for (var i = 0; i < count; i++)
+            for (var i = 0; i < count && i < GiftsItems.Length; i++)
             {
                 if (dict != null && dict["id"].ToString() == _senders[i])
                 {
                     GiftsItems[i].Name.text = dict["name"].ToString().ToUpper().Replace(" ", "\n");
                     GiftsItems[i].Fid = dict["id"].ToString();
                     GiftsItems[i].Gid = _giftIds[i];
-                    FB.API(Util.GetPictureURL((string)dict["id"], 128, 128), Facebook.HttpMethod.GET, ApiPictureCallback);
+                    var itemIndex = i;
+                    FB.API(Util.GetPictureURL((string)dict["id"], 128, 128), Facebook.HttpMethod.GET, r =>
+                    {
+                        _friendNum = itemIndex;
+                        ApiPictureCallback(r);
+                    });
 
                 }
             }
@@ -198,6 +221,7 @@ public class GiftsController : PopupBase
 
         yield return url;
         url.LoadImageIntoTexture(textFB2);
+        url.Dispose();
 
         Sprite tempSprite = Sprite.Create(textFB2, new Rect(0, 0, 128, 128), new Vector2(0, 0), 100);
 
