@@ -110,7 +110,7 @@ public class GraphicsDrawerBase : MonoBehaviour
                         UserData.PreviousSpin[reel.Number, 1] = iconDrawer.IconId;
                         break;
                     case 1:
-                        UserData.PreviousSpin[reel.Number, 1] = iconDrawer.IconId;
+                        UserData.PreviousSpin[reel.Number, 2] = iconDrawer.IconId;
                         break;
                 }
             }
