@@ -53,9 +53,10 @@ public class HighlightAllWinLines : GameEvent
             {
                 if (NeedsBringToFront)
                 {
-                    foreach (var s in GraphicsDrawerBase.Instance.ReelDrawers[j].IconDrawers)
+                    var r = SpinResult.invertStatus[l] ? 5 - j - 1 : j;
+                    foreach (var s in GraphicsDrawerBase.Instance.ReelDrawers[r].IconDrawers)
                     {
-                        if (s.Number == GraphicsDrawerBase.Instance.InvertIconNum(SpinResult.squarePositions[l, j]))
+                        if (s.Number == GraphicsDrawerBase.Instance.InvertIconNum(SpinResult.squarePositions[l, r]))
                             s.transform.localPosition = new Vector3(s.transform.localPosition.x,
                                 s.transform.localPosition.y, 70);
                     }
@@ -90,8 +91,8 @@ public class HighlightAllWinLines : GameEvent
                 if (GraphicsDrawerBase.Instance.LineMultiplier[SpinResult.LineMultiplierValue[l] - 1] != null)
                 {
                    GraphicsDrawerBase.Instance.LineMultiplier[SpinResult.LineMultiplierValue[l] - 1].SetActive(true);
+                   GraphicsDrawerBase.Instance.LineMultiplier[SpinResult.LineMultiplierValue[l] - 1].GetComponent<SpriteRenderer>().color = Color.white;
                 }
-                GraphicsDrawerBase.Instance.LineMultiplier[SpinResult.LineMultiplierValue[l] - 1].GetComponent<SpriteRenderer>().color = Color.white;
             }
             currentLineNumber = l;
         }
@@ -106,7 +107,7 @@ public class HighlightAllWinLines : GameEvent
         if (SpinResult.squarePositions[currentLineNumber, 2] == 1) num = 3f;
 
         WinLabel.transform.localPosition =
-            new Vector3(WinLabel.transform.position.x, num, 10);
+            new Vector3(WinLabel.transform.localPosition.x, num, 10);
 
         //highlight ALL the win lines with just one label
         GraphicsDrawerBase.Instance.ShowWinLineAll(WinLines);
