@@ -41,9 +41,10 @@ public class HighlightWinLine : GameEvent
         {
             if (NeedsBringToFront)
             {
-                foreach (var s in GraphicsDrawerBase.Instance.ReelDrawers[j].IconDrawers)
+                var reelIndex = SpinResult.invertStatus[LineNumber] ? 5 - j - 1 : j;
+                foreach (var s in GraphicsDrawerBase.Instance.ReelDrawers[reelIndex].IconDrawers)
                 {
-                    if (s.Number == GraphicsDrawerBase.Instance.InvertIconNum(SpinResult.squarePositions[LineNumber, j]))
+                    if (s.Number == GraphicsDrawerBase.Instance.InvertIconNum(SpinResult.squarePositions[LineNumber, reelIndex]))
                         s.transform.localPosition = new Vector3(s.transform.localPosition.x,
                             s.transform.localPosition.y, 70);
                 }
@@ -89,7 +90,7 @@ public class HighlightWinLine : GameEvent
         if (SpinResult.squarePositions[LineNumber, 2] == 1) num = 3f;
 
         WinLabel.transform.localPosition =
-            new Vector3(WinLabel.transform.position.x, num, 10);
+            new Vector3(WinLabel.transform.localPosition.x, num, 10);
 
         if (SpinResult.winSquaresQnt[LineNumber] > 0)
         {
@@ -115,8 +116,8 @@ public class HighlightWinLine : GameEvent
             if (GraphicsDrawerBase.Instance.LineMultiplier[SpinResult.LineMultiplierValue[LineNumber] - 1] != null)
             {
                 GraphicsDrawerBase.Instance.LineMultiplier[SpinResult.LineMultiplierValue[LineNumber] - 1].SetActive(true);
+                GraphicsDrawerBase.Instance.LineMultiplier[SpinResult.LineMultiplierValue[LineNumber] - 1].GetComponent<SpriteRenderer>().color = Color.white;
             }
-            GraphicsDrawerBase.Instance.LineMultiplier[SpinResult.LineMultiplierValue[LineNumber] - 1].GetComponent<SpriteRenderer>().color = Color.white;
         }
     }
     
