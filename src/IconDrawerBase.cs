@@ -108,6 +108,8 @@ public class IconDrawerBase : MonoBehaviour
 
     public virtual void ClearIcon()
     {
+        IsAnimating = false;
+        AnimationDrawer.framerate = 0;
         SpriteRenderer.sprite = null;
         IconId = -1;
     }
