@@ -291,6 +291,7 @@ public class LobbyGui : MonoBehaviour
         if(requestResult == null)
         {
             ExceptionsHandler.FacebookInvoiceException();
+            _invitescounter++;
             return;
         }
 
