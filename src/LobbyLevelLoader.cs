@@ -82,6 +82,7 @@ public class LobbyLevelLoader : MonoBehaviour
 			catch
 			{
                 Debug.Log("Unable to download json!");
+                yield break;
             }
 
             while (!cachedDownload.isDone)
@@ -93,6 +94,7 @@ public class LobbyLevelLoader : MonoBehaviour
                 if (cachedDownload.error != null)
                 {
                     PopupsManager.ShowNoInternetConnectionPopup(true);
+                    cachedDownload.Dispose();
                     yield break;
                 }
                 
@@ -103,6 +105,8 @@ public class LobbyLevelLoader : MonoBehaviour
                 PopupsManager.ShowNoInternetConnectionPopup(true);
                 ExceptionsHandler.LobbyLevelLoaderException(LevelName);
                 DebugConsole.Log("WWW download had an error:" + cachedDownload.error);
+                cachedDownload.Dispose();
+                yield break;
             }
             cachedDownload.Dispose();
         }
@@ -123,7 +127,7 @@ public class LobbyLevelLoader : MonoBehaviour
             LobbyObject.InitGUI();
         }
 
-        if (Manager.SlotsToLoad.Count == 0)
+        if (Manager.SlotsToLoad.Count == 0 || (Manager.SlotsToLoad.Count == 1 && Manager.SlotsToLoad.Contains(this)))
         {
             IsLoadingNow = false;
         }
@@ -132,9 +136,12 @@ public class LobbyLevelLoader : MonoBehaviour
     public IEnumerator ParseSlotJSON()
     {
         WWW www = new WWW("http://www.google.com");
-        yield return null;
+        yield return www;
 
-        if (!string.IsNullOrEmpty(www.error))
+        bool offline = !string.IsNullOrEmpty(www.error);
+        www.Dispose();
+
+        if (offline)
         {
             DebugConsole.LogWarning("No Internet!");
             if (!Service.IsInternetConnectionPopupPresent)
@@ -154,6 +161,7 @@ public class LobbyLevelLoader : MonoBehaviour
             {
                 ExceptionsHandler.LobbyLevelLoaderException(LevelName);
                 DebugConsole.Log("Error! Data file was not found in asset bundle slot directory.\n Level won't be downloaded");
+                yield break;
             }
             else
             {
@@ -326,8 +334,10 @@ public class LobbyLevelLoader : MonoBehaviour
         {
             PreloaderLevelName.LoadFromServerOrCache(LevelName, 0, true, false, false);
         }
-
-        PreloaderLevelName.LoadFromServerOrCache(LevelName, 0, true, false, false);
+        else
+        {
+            PreloaderLevelName.LoadFromServerOrCache(LevelName, 0, true, false, false);
+        }
 		LobbyObject.EnableLevelClicks ();
     }
 
