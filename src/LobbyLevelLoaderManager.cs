@@ -7,6 +7,7 @@ public class LobbyLevelLoaderManager : MonoBehaviour
 {
     public static LobbyLevelLoaderManager Instance;
     public List<LobbyLevelLoader> SlotsToLoad = new List<LobbyLevelLoader>();
+    private Dictionary<LobbyLevelLoader, Coroutine> runningLoads = new Dictionary<LobbyLevelLoader, Coroutine>();
 	// Use this for initialization
 	void Start ()
 	{
@@ -29,7 +30,7 @@ public class LobbyLevelLoaderManager : MonoBehaviour
             if (!SlotsToLoad[0].IsLoadingStart)
             {
                 SlotsToLoad[0].IsLoadingStart = true;
-                StartCoroutine(SlotsToLoad[0].ParseSlotJSON());   
+                runningLoads[SlotsToLoad[0]] = StartCoroutine(SlotsToLoad[0].ParseSlotJSON());   
             }
 	        if (SlotsToLoad[0].IsLoadingFinish)
 	        {
@@ -43,9 +44,15 @@ public class LobbyLevelLoaderManager : MonoBehaviour
         
         if (SlotsToLoad.Contains(lll))
         {
-            if (lll.IsLoadingStart)
+            Coroutine running;
+            if (lll.IsLoadingStart && runningLoads.TryGetValue(lll, out running))
             {
-                StopCoroutine(lll.ParseSlotJSON());
+                if (running != null)
+                {
+                    StopCoroutine(running);
+                }
+                runningLoads.Remove(lll);
+                lll.StopAllCoroutines();
             }
             if (lll.cachedDownload != null)
             {
