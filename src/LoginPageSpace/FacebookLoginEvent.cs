@@ -147,7 +147,7 @@ namespace LoginPageSpace
                     ReloadLoginPage();
                 }
 
-                while (!_isGetnameComplete && !_isGetlocationComplete) {
+                while (!_isGetnameComplete || !_isGetlocationComplete) {
                     yield return null;
                 }
 
@@ -394,9 +394,11 @@ namespace LoginPageSpace
         {
             if (Debug.isDebugBuild) Debug.Log("On get name complete" + result.Text);
             var dict = Json.Deserialize(result.Text) as IDictionary;
-            FacebookSlot.Name = dict["first_name"].ToString();
+            if (dict != null && dict["first_name"] != null) {
+                FacebookSlot.Name = dict["first_name"].ToString();
+            }
             JSONNode json = JSONNode.Parse(result.Text);
-            if (json["gender"] != string.Empty) {
+            if (!string.IsNullOrEmpty((string)json["gender"])) {
                 AWS.AWSSlot.Gender = (string) json["gender"];
             }
             if (_isBDayPermissionApproved) {
@@ -443,7 +445,7 @@ namespace LoginPageSpace
         private void OnGetlocationComplete(FBResult result) {
             JSONNode json = JSONNode.Parse(result.Text);
             if(string.IsNullOrEmpty(result.Error)) {
-                if (json["location"]["country"] == string.Empty) {
+                if (string.IsNullOrEmpty((string)json["location"]["country"])) {
                     AWS.AWSSlot.Location = "none";
                 }
                 else {
