@@ -48,10 +48,13 @@ namespace LoginPageSpace
                 // The handler is attached before Init so that the finish callback cannot be
                 // missed. It sets the flag for any result, so the flow goes on after a failed
                 // authentication too.
-                GameCenterManager.OnAuthFinished += (ISN_Result result) =>
+                Action<ISN_Result> onAuthFinished = null;
+                onAuthFinished = (ISN_Result result) =>
                 {
                     _isInitComplete = true;
+                    GameCenterManager.OnAuthFinished -= onAuthFinished;
                 };
+                GameCenterManager.OnAuthFinished += onAuthFinished;
                 GameCenterManager.Init();
             }
 
@@ -108,6 +111,7 @@ namespace LoginPageSpace
             {
                 ReloadLoginPage();
             }
+            www.Dispose();
             OnFinish();
         }
 
