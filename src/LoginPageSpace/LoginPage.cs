@@ -239,12 +239,16 @@ namespace LoginPageSpace
         {
             UM_NotificationController.OnPushIdLoadResult += OnPushIdLoaded;
             SA_Singleton<UM_NotificationController>.Instance.RetrieveDevicePushId();
-            yield return null;
+            while (!_isTokenReceived)
+            {
+                yield return null;
+            }
             OnFinish();
         }
 
         void OnPushIdLoaded(UM_PushRegistrationResult res)
         {
+            UM_NotificationController.OnPushIdLoadResult -= OnPushIdLoaded;
             _isTokenReceived = true;
             if (res.IsSucceeded)
             {
@@ -305,7 +309,8 @@ namespace LoginPageSpace
                     UserData.MinBetOnSplit1 = true;
 
                 UserData.ServerIP = instanceURL;
-                UserData.BuildVersion = overrideVersion;
+                if (json["overrideBuildVersion"] != null)
+                    UserData.BuildVersion = overrideVersion;
                 if (json["bundlesURL"] != null)
                 {
 					UserData.StreamedResourcesURL = (string)json ["bundlesURL"];
