@@ -27,7 +27,7 @@ public class MaintenancePopup : PopupBase
         TimeSpan t = TimeSpan.FromSeconds(seconds);
         if (seconds > 0)
         {
-            TimeLeft.text = string.Format("{0:D2}:{1:D2}:{2:D2}", t.Hours, t.Minutes, t.Seconds);
+            TimeLeft.text = string.Format("{0:D2}:{1:D2}:{2:D2}", (int)t.TotalHours, t.Minutes, t.Seconds);
         }
         else
         {
