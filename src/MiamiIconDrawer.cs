@@ -89,7 +89,12 @@ public class MiamiIconDrawer : IconDrawerBase
                         if (r.IconId == 13)
                         {
                             r.IsAnimating = true;
-                            r.Animate(0);
+                            var icon = r as MiamiIconDrawer;
+                            if (icon != null)
+                            {
+                                icon._animationTimer = 0;
+                                icon.Container.Play(icon.IconId, 1f);
+                            }
                         }
                     }
                 }
