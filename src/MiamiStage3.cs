@@ -98,8 +98,8 @@ public class MiamiStage3 : MonoBehaviour
 	{
 		float time = 3f;
 		float num = 1.3f;
-		Vector3 vector = BG[0].transform.localScale;
-		vector = new Vector3(vector.x * 1.3f, BG[0].transform.localScale.y * 1.3f, BG[0].transform.localScale.z * 1.3f);
+		Vector3 vector = BG[2].transform.localScale;
+		vector = new Vector3(vector.x * 1.3f, BG[2].transform.localScale.y * 1.3f, BG[2].transform.localScale.z * 1.3f);
 		iTween.ScaleTo(BG[2], iTween.Hash("scale", vector, "time", time, "easetype", "linear"));
 		Timer timer = Timer.CreateTimer();
 		timer.AddAction(HideBG3, 2f);
