@@ -80,6 +80,8 @@ public class NFLReelDrawer : ReelDrawerSpinType2
                                 int wildpos = GetWildPosition(RailIndexes);
                                 if (wildpos != -1)
                                 {
+                                    nflIconDrawer.Frame.GetComponent<SpriteRenderer>().sprite = NflGraphicsDrawer.SmallFrame;
+                                    nflIconDrawer.Frame.SetActive(true);
                                     if ((_stopPositionCounter) == wildpos)
                                     {
                                         iconDrawer.SetIcon(0);
