@@ -24,6 +24,7 @@ public  class NetworkRequestEvent : NetworkEvent
 	private string _requestAction;
 	
 	private JSONNode _node = new JSONNode();
+	private bool _isResent;
 	
 	public bool Encrypt = true;
 	
@@ -131,6 +132,12 @@ public  class NetworkRequestEvent : NetworkEvent
 				
 				if (!_node["success"].AsBool)
 				{
+					if (_node["message"] == null)
+					{
+						PopupsManager.ShowSomethingWrongPopup();
+						OnFinish();
+						break;
+					}
 					if (_node["message"] != null)
 					{
 						Debug.LogError("Request error message: " + _node["message"]);
@@ -187,7 +194,12 @@ public  class NetworkRequestEvent : NetworkEvent
 						else if (_node["message"].Value == "Session has expired, or is not valid for this app")
 						{
 							FacebookSlot.ResendToken(false);
-							SendRequest();
+							if (!_isResent)
+							{
+								_isResent = true;
+								_node = new JSONNode();
+								NetworkRequests.GlobalNetQueue.AddEvent(this);
+							}
 							break;
 						}
 						else if (_node["message"].Value == "wrong slot")
