@@ -28,6 +28,7 @@ public class NoEnoughCoinsPopups : PopupBase
                 UserData.SaveUserData(UserData.Uid, string.Empty);
                 PreloaderLevelName.LevelName = UserData.LoginPageName;
                 Application.LoadLevel("PreloaderPage");
+                return;
             }
         }
 
