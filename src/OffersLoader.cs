@@ -41,7 +41,7 @@ public class OffersLoader : AssetLoaderBase
     {
 		if (GameManager.CurrentGameState == GameState.Lobby && Application.loadedLevelName == "Lobby" && OffersManager.ActiveSaleName != string.Empty)
 		{
-            GameObject saleTab = new GameObject();
+            GameObject saleTab = null;
             yield return StartCoroutine(Load(popupsURL + OffersManager.ActiveSaleName, OffersManager.ActiveSaleName + saleTabPostfix, (GameObject value) => saleTab = value));
 
 			if(shownSales != null && !shownSales.Contains(OffersManager.ActiveSaleName))
@@ -78,8 +78,12 @@ public class OffersLoader : AssetLoaderBase
 			if(TopPanel != null)
 			{
 				Debug.Log ("Slot top panel found");
-                GameObject tabPrefab = new GameObject();
+                GameObject tabPrefab = null;
                 yield return StartCoroutine(Load(popupsURL + OffersManager.ActiveSaleName, OffersManager.ActiveSaleName + saleTabPostfix, (GameObject value) => tabPrefab = value));
+                if (tabPrefab == null)
+                {
+                    yield break;
+                }
                 GameObject tab = Instantiate(tabPrefab) as GameObject;
                 tab.transform.SetParent(TopPanel.transform, false);
                 tab.transform.localPosition = new Vector3(tab.transform.localPosition.x + 30f, tab.transform.localPosition.y - 20f);
