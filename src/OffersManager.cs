@@ -169,7 +169,7 @@ public static class OffersManager
 			DoubleSaleActive = false;
 		}
 
-		if (result["data"][0]["finish_at"] != null)
+		if (result["data"].Count > 0 && result["data"][0]["finish_at"] != null)
 		{
 			var listNames = result["data"].Keys.ToList();
 			foreach (string item in listNames)
