@@ -434,7 +434,7 @@ public class OptionsGui : PopupBase
 
 	public void smsButtonClick()
 	{
-		Application.OpenURL("sms:Hello!Please check out this new amazing slot game! It's so much fun to play! " + GetStoreLink());
+		Application.OpenURL("sms:?body=" + MyEscapeURL("Hello!Please check out this new amazing slot game! It's so much fun to play! " + GetStoreLink()));
 	}
 
 	public void emailButtonClick()
@@ -464,6 +464,11 @@ public class OptionsGui : PopupBase
 	{
 		SwitchFBButtons();
 		IOSSocialManager.OnTwitterPostResult += OnTwitterPost;
+	}
+
+	private void OnDestroy()
+	{
+		IOSSocialManager.OnTwitterPostResult -= OnTwitterPost;
 	}
 
 

@@ -304,7 +304,7 @@ public class LobbyTests : GameTest
 		Do("tap SmsButton");
 		Do("tap EmailButton");
 		Do("tap TwitterButton");
-		Assert.Contains("[url] sms:Hello!Please check out", Screen);
+		Assert.Contains("[url] sms:?body=Hello%21Please%20check%20out", Screen);
 		Assert.Contains("[url] mailto:?subject=Come%20play%20with%20me", Screen);
 		Assert.Contains("[popup] Twitter: Hello!Please check out", Screen);
 	}
