@@ -35,7 +35,8 @@ public class PiratesReplaceWild : GameEvent
             _reels.Add((PiratesReelDrawer) reelDrawerBase);
         }
 
-        _findedIconDrawer = FindRealWild();
+        var wildIconDrawer = (PiratesIconDrawer) _reels[_replaceWild.WildRail].IconDrawers[_graphicsDrawer.InvertIconNum(_replaceWild.WildLine + 1)];
+        _findedIconDrawer = wildIconDrawer.RealIconId == 0 ? wildIconDrawer : null;
         // With no real wild on screen there is no animation or sound, but the replacement still
         // happens.
         if (_findedIconDrawer != null)
