@@ -355,6 +355,7 @@ public class PreloaderController : MonoBehaviour
         if (!PreloaderLevelName.LevelName.Contains("BonusGame") && SilentLoad)
         {
             Debug.LogError("Downloading data file: " + UserData.JSONResourcesURL + PreloaderLevelName.LevelName + "/SlotInfo.json");
+            xmlWWW.Dispose();
             xmlWWW = new WWW(UserData.JSONResourcesURL + PreloaderLevelName.LevelName + "/SlotInfo.json");
         }
 
@@ -379,6 +380,7 @@ public class PreloaderController : MonoBehaviour
             }
         }
 
+        xmlWWW.Dispose();
         WWW cachedDownload = WWW.LoadFromCacheOrDownload(PreloaderLevelName.URL, Convert.ToInt32(UserData.BuildVersion) + VersionToLoad);
 
         while (!cachedDownload.isDone)
@@ -421,8 +423,10 @@ public class PreloaderController : MonoBehaviour
                 }
                 else
                 {
-                    CancelInvoke("Reload");
-                    Invoke("Reload", 10);
+                    if (!IsInvoking("Reload"))
+                    {
+                        Invoke("Reload", 10);
+                    }
                 }
             }
         }
