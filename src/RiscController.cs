@@ -390,7 +390,10 @@ using TMPro;
 
 	public void LoadSlot()
 	{
-		SpinResult.LastWin = _riscGameMoney;
+		if (_gambleOnce > 0)
+		{
+			SpinResult.LastWin = _riscGameMoney;
+		}
 		UserData.RiskGameAvailable = false;
 		PreloaderLevelName.LoadFromServerOrCache(UserData.LevelName);
 	}
