@@ -89,7 +89,7 @@ public class SalesPopup : PopupBase {
 		
 		for (int i = 0; i < Boosters.Length; i++)
 		{
-			if (Boosters[0].text != null)
+			if (Boosters[i] != null && Boosters[i].text != null)
 			{
 				// Label i takes SaleBoosters[i], so SaleBoosters needs at least as many entries as
 				// Boosters.
@@ -124,9 +124,8 @@ public class SalesPopup : PopupBase {
 		else 
 		{
 			CanvasTimer.text = "00:00:00";
-			// The chain ends here: no new timer is made and the popup is deactivated, not
-			// destroyed.
-			gameObject.SetActive(false);
+			// The chain ends here: no new timer is made and the popup closes through Hide.
+			Hide();
 		}
 	}
 

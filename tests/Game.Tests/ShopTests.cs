@@ -249,7 +249,8 @@ public class ShopTests : GameTest
 		Assert.Equal("Ended!", OffersManager.TimeLeft());
 		Assert.Equal("00:00:00", tab.Timer.text);
 		Assert.False(tab.gameObject.activeSelf);
-		Assert.False(Live<SalesPopup>().gameObject.activeSelf);
+		Assert.Null(Live<SalesPopup>());
+		Assert.False(PopupsManager.IsPopupShown);
 	}
 
 	[Fact]
