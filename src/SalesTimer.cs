@@ -50,7 +50,10 @@ public class SalesTimer : MonoBehaviour
 	    }
 		else
 		{
-			Timer.text = "00:00:00";
+			if (Timer != null)
+			{
+				Timer.text = "00:00:00";
+			}
 			gameObject.SetActive(false);
 		}
 
