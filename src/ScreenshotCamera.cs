@@ -22,6 +22,11 @@ public class ScreenshotCamera : MonoBehaviour {
     public void TakeScreenshot()
     {
         IsActive = true;
+        if (Utility.LastScreenshot != null)
+        {
+            Destroy(Utility.LastScreenshot.texture);
+            Destroy(Utility.LastScreenshot);
+        }
         Utility.LastScreenshot = null;
 
         StartCoroutine(Screenshot());
