@@ -33,6 +33,7 @@ public class Service : MonoBehaviour
 
     void OnLevelWasLoaded(int level)
     {
+        WinterEffectsOnScene.Clear();
         foreach (GameObject go in GameObject.FindGameObjectsWithTag("WinterEffect"))
         {
             WinterEffectsOnScene.Add(go);
