@@ -40,6 +40,8 @@ public class SlotBase : MonoBehaviour
 
 	private float _tmpWin;
 
+	protected bool _spinBetTaken;
+
 	private List<int> _betList = new List<int>{
 		5,
 		6,
@@ -666,10 +668,12 @@ public class SlotBase : MonoBehaviour
 	public void StartNewSpin()
 	{
 		UserData.Win = 0;
+		_spinBetTaken = false;
 		if (!UserData.FreeSpinsActive && UserData.BoosterActivate == string.Empty)
 		{
 			iTween.Stop(base.gameObject);
 			UserData.Balance -= UserData.TotalBet;
+			_spinBetTaken = true;
 		}
 		DebugConsole.LogWarning("StartSpinClick Balance = " + UserData.Balance);
 		UserData.TotalWin = 0;
@@ -737,7 +741,7 @@ public class SlotBase : MonoBehaviour
 			UserData.Bet = _betList[0];
 			for (int num2 = UserData.Maxlines; num2 > 0; num2--)
 			{
-				if (UserData.Balance == 1 * num2)
+				if (UserData.Balance >= UserData.Bet * num2)
 				{
 					UserData.Lines = num2;
 					UserData.TotalBet = UserData.Bet * UserData.Lines;
@@ -950,7 +954,11 @@ public class SlotBase : MonoBehaviour
 	public virtual void ExecuteIfRequestIsNull()
 	{
 		_errorCount++;
-		UserData.Balance += UserData.TotalBet;
+		if (_spinBetTaken)
+		{
+			UserData.Balance += UserData.TotalBet;
+			_spinBetTaken = false;
+		}
 		UpdateLabels(false);
 		Timer timer = Timer.CreateTimer("Timer");
 		timer.AddAction(delegate
