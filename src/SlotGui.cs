@@ -1015,7 +1015,10 @@ public class SlotGui : MonoBehaviour
 
 	private void HideBalanceGlow()
 	{
-		BalanceEffect.SetActive(value: false);
+		if (BalanceEffect != null)
+		{
+			BalanceEffect.SetActive(value: false);
+		}
 	}
 
 	public void LockSpinButton()
