@@ -121,7 +121,7 @@ public class SpinAsyncEvent : GameEvent {
     }
 
     public void SetSpinResult(int[,] rails, bool isErrorPresent = false, float intrigueTime = 0, int reelWithBonusOrScatter = -1, bool isAdditionalIntriguePresent = false) {
-        if (!IsErrorPresent) {
+        if (!isErrorPresent) {
             _reelWithBonusOrScatter = reelWithBonusOrScatter;
             _intrigueTime = intrigueTime;
             _railValues = rails;
