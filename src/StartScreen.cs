@@ -95,7 +95,10 @@ public class StartScreen : MonoBehaviour
 			}
 
 			UserData.ServerIP = instanceURL;
-			UserData.BuildVersion = overrideVersion;
+			if(N["overrideBuildVersion"] != null)
+			{
+				UserData.BuildVersion = overrideVersion;
+			}
 
 			if(N["bundlesURL"] != null)
 			{
