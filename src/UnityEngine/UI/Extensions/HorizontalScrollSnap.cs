@@ -90,7 +90,7 @@ namespace UnityEngine.UI.Extensions
                 }
             }
 
-            _scroll_rect.horizontalNormalizedPosition = ((float)(_startingScreen - 1)) / ((float)(_screens - 1));
+            _scroll_rect.horizontalNormalizedPosition = ((float)_startingScreen) / ((float)(_screens - 1));
             _containerSize = (int)_screensContainer.gameObject.GetComponent<RectTransform>().offsetMax.x;
 
             ChangeBulletsInfo(CurrentScreen());
@@ -179,9 +179,8 @@ namespace UnityEngine.UI.Extensions
             }
             TurnOffCurrentBullet();
 
-            // The upper bound is checked against _currentScreen, which only changes when a drag
-            // begins; no bullet is turned on here.
-            if (CurrentScreen() >= 0 && _currentScreen < _screens - 1)
+            // The requested page must be within the recorded positions; no bullet is turned on here.
+            if (screennum >= 0 && screennum < _screens)
             {
                 _lerp = true;
                 _lerp_target = _positions[screennum];
