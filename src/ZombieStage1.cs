@@ -186,7 +186,7 @@ public class ZombieStage1 : MonoBehaviour
     private void initLineZombieWithWeapon()
     {
         currentWeapon.gameObject.SetActive(false);
-        rotatesMax = 16 + weaponState;
+        rotatesMax = 15 + (weapon_power == 5 ? 3 : Math.Max(weapon_power - 1, 0));
         switch (weapon_power)
         {
             case 0:
@@ -274,7 +274,7 @@ public class ZombieStage1 : MonoBehaviour
 
     public void MoveZombies()
     {
-        for (int i = ZombieBattlefield.Length - 1; i >= 0; i--)
+        for (int i = ZombieBattlefield.Length - 2; i >= 0; i--)
         {
             int lineChildCount = ZombieBattlefield[i].transform.childCount;
             for (var j = 0; j < lineChildCount; j++)
@@ -327,6 +327,10 @@ public class ZombieStage1 : MonoBehaviour
             Kill(weapon_power);
 
             showCurrentWin();
+        }
+        else
+        {
+            stopAllParticles();
         }
 
         if(isEnded)
