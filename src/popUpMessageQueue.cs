@@ -15,7 +15,10 @@ public class popUpMessageQueue : MonoBehaviour
     void Start()
     {
         if (!initonce)
+        {
             messageQueue = new Queue();
+            initonce = true;
+        }
 
         loadPopupSounds();
 
