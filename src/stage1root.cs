@@ -126,6 +126,7 @@ public class stage1root : MonoBehaviour
     {
         if (requestResult == null)
         {
+            ExceptionsHandler.BonusGameException("Odissey", 1);
             return;
         }
         Debug.LogError(requestResult);
