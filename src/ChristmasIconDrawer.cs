@@ -81,6 +81,7 @@ public class ChristmasIconDrawer : IconDrawerBase
 
     void ShowWinLabel()
     {
+        this.AnimationDrawer.EndEvent -= ShowWinLabel;
         this.WinValue1.text = this.ChristmasGraphicsDrawer.BonusWinValue.ToString();
         UserData.Win += this.ChristmasGraphicsDrawer.BonusWinValue;
         UserData.TotalWin += this.ChristmasGraphicsDrawer.BonusWinValue;
@@ -134,6 +135,7 @@ public class ChristmasIconDrawer : IconDrawerBase
         {
             if (ChristmasGraphicsDrawer.Doors[i] != null)
             {
+                ChristmasGraphicsDrawer.Doors[i].AnimationDrawer.EndEvent -= this.ShowOtherLabels;
                 if (!ChristmasGraphicsDrawer.Doors[i].IsPlayed)
                 {
                     var curDoors = ChristmasGraphicsDrawer.Doors[i];
