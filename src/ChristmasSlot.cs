@@ -110,7 +110,7 @@ public class ChristmasSlot : SlotBase
         else
         {
             _christmasGraphicsDrawer.BonusWinArray = new int[_christmasGraphicsDrawer.DoorsCounter - 1];
-            for (int i = 0; i < otherCount; i++)
+            for (int i = 0; i < otherCount && i < _christmasGraphicsDrawer.DoorsCounter - 1; i++)
             {
                 _christmasGraphicsDrawer.BonusWinArray[i] = UserData.TotalBet * result["data"]["other"][i].AsInt;
             }
