@@ -101,6 +101,7 @@ public class SocialFriendAvatar : MonoBehaviour
         Texture2D textFb2 = new Texture2D(128, 128, TextureFormat.ARGB32, false);
         yield return url;
         url.LoadImageIntoTexture(textFb2);
+        url.Dispose();
         Sprite avatarSprite = Sprite.Create(textFb2, new Rect(0f, 0f, 128f, 128f), new Vector2(0f, 0f), 100f);
         if (this.CanvasUserPicture != null)
         {
