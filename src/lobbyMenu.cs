@@ -168,6 +168,7 @@ public class lobbyMenu : MonoBehaviour
 
         yield return url;
         url.LoadImageIntoTexture(textFb2);
+        url.Dispose();
         Sprite avatarSprite = Sprite.Create(textFb2, new Rect(0, 0, 64, 64), new Vector2(0, 0), 100);
         UserAvatars[num].GetComponent<UI2DSprite>().sprite2D = avatarSprite;
 
