@@ -313,10 +313,12 @@ public class MiamiSlot : SlotBase
     public void Cheat1()
     {
         UserData.Win = 0;
+        _spinBetTaken = false;
         if (!UserData.FreeSpinsActive && UserData.BoosterActivate == string.Empty)
         {
             iTween.Stop(gameObject);
             UserData.Balance -= UserData.TotalBet;
+            _spinBetTaken = true;
         }
 
         DebugConsole.LogWarning("StartSpinClick Balance = " + UserData.Balance);
