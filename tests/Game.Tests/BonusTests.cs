@@ -385,6 +385,8 @@ public class BonusTests : GameTest
 		long balance = UserData.Balance;
 		Assert.Contains("[label] CoinsWonLabel: " + won.ToString("N0"), Screen);
 		Do("click BonusGameOverPopup.CloseButton");
+		// A second tap while the popup closes pays nothing more.
+		Do("click BonusGameOverPopup.CloseButton");
 		Do("wait 2");
 		Assert.Equal(balance + won, UserData.Balance);
 		Assert.Equal(0, UserData.CoinsWonInBonusGame);

@@ -271,6 +271,37 @@ public class SlotMachineTests : GameTest
 		Assert.Equal(win + UserData.TotalBet * prize["win"].AsInt, UserData.Win);
 	}
 
+	/// <summary>Plays feature spins in a row, tapping the first pick each time: the picks are used again, and each round adds its own win once.</summary>
+	private void EachRoundAddsItsWinOnce(Func<IconDrawerBase[]> picks)
+	{
+		for (int round = 0; round < 4; round++)
+		{
+			SpecialSpin(Plain());
+			Assert.True(Until(() => picks().Length == 3));
+			JSONNode prize = JSON.Parse(Server.Requests.Last("bonus/special").Reply)["data"];
+			int win = UserData.Win;
+			Do("tap " + picks()[0].name);
+			Assert.True(SpinOver());
+			Assert.Equal(win + UserData.TotalBet * prize["win"].AsInt, UserData.Win);
+		}
+	}
+
+	[Fact]
+	public void BeerfestBarrelsAddTheirWinOnceInEveryLaterRound()
+	{
+		Open("beerfest");
+		BeerfestGraphicsDrawer drawer = (BeerfestGraphicsDrawer)GraphicsDrawerBase.Instance;
+		EachRoundAddsItsWinOnce(() => drawer.Barrels.Where(barrel => barrel.CanSelect && barrel.TapMe.activeSelf).ToArray());
+	}
+
+	[Fact]
+	public void ChristmasDoorsAddTheirWinOnceInEveryLaterRound()
+	{
+		Open("christmas");
+		ChristmasGraphicsDrawer drawer = (ChristmasGraphicsDrawer)GraphicsDrawerBase.Instance;
+		EachRoundAddsItsWinOnce(() => drawer.Doors.Where(door => door.CanSelect).ToArray());
+	}
+
 	/// <summary>Taps the first of the picks the feature spin shows, then waits until the spin's balance is shown: the server's.</summary>
 	private void PickAndSeeTheServersBalance(Func<IconDrawerBase[]> picks)
 	{

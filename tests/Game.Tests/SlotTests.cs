@@ -114,6 +114,18 @@ public class SlotTests : GameTest
 	}
 
 	[Fact]
+	public void SpinAndStatusWithoutAReplyRefundTheBetOnce()
+	{
+		OpenFarraoh();
+		Server.Fail("spin", "invoice already sent");
+		Server.Fail("user/status", "invoice already sent");
+		Do("tap GUI_Spin");
+		Do("wait 15");
+		Assert.Equal(2, Server.Requests.Named("user/status").Count);
+		Assert.Equal(50000, UserData.Balance);
+	}
+
+	[Fact]
 	public void BetAndLinesButtonsChangeWhatTheNextSpinSends()
 	{
 		OpenFarraoh();
@@ -176,6 +188,32 @@ public class SlotTests : GameTest
 		Do("wait 8");
 		Assert.Equal(1, Spins);
 		Assert.Equal(50, UserData.Balance);
+	}
+
+	[Fact]
+	public void MaxBetBelowAOneCoinBetOnAllLinesSpinsTheLowestBetOnTheLinesItAffords()
+	{
+		GameServer.Player player = OpenFarraoh();
+		player.Balance = 12;
+		UserData.Balance = 12;
+		Server.NextReels.Enqueue(NoWin());
+		Do("tap GUI_MaxBet");
+		Do("wait 8");
+		Assert.Equal("5", Server.Requests.Last("spin")["bet"]);
+		Assert.Equal("2", Server.Requests.Last("spin")["lines"]);
+	}
+
+	[Fact]
+	public void RiskGameLeftBeforeAGuessKeepsTheSpinsWin()
+	{
+		OpenFarraoh();
+		Spin(OneLine());
+		Do("tap GUI_DoubleButton");
+		Do("wait 2");
+		Do("tap BackButton");
+		Do("wait 8");
+		Assert.Equal("farraoh", Application.loadedLevelName);
+		Assert.Equal(50, SpinResult.LastWin);
 	}
 
 	[Fact]
@@ -359,6 +397,8 @@ public class SlotTests : GameTest
 		Assert.Contains("[label] Message: Use 500 boosters", Screen);
 		Assert.Contains("[label] Coins: 10,000", Screen);
 		int balance = UserData.Balance;
+		Do("click Achievement.Hide");
+		// A second tap while the popup closes pays nothing more.
 		Do("click Achievement.Hide");
 		Do("wait 1");
 		Assert.Equal(balance + 10000, UserData.Balance);
