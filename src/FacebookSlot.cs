@@ -48,11 +48,11 @@ public static class FacebookSlot
 				{
 					if (!FB.IsLoggedIn)
 					{
-						UserData.LoginType = -1;
+						UserData.LoginType = UserData.LoginTypes.None;
 						UserData.SaveUserData(UserData.Uid, string.Empty);
 						Application.LoadLevel(Application.loadedLevelName);
 					}
-					else if (UserData.RegisteredLoginTypes.Contains(1))
+					else if (UserData.RegisteredLoginTypes.Contains(UserData.LoginTypes.Facebook))
 					{
 						StaticCoroutine.DoCoroutine(GameCenterSlot.LoginUser(UserData.GetUserHash(FB.UserId, false), "fb", true));
 					}
@@ -70,7 +70,7 @@ public static class FacebookSlot
 		}
 		else
 		{
-			UserData.LoginType = 1;
+			UserData.LoginType = UserData.LoginTypes.Facebook;
 			UserData.SaveUserData(UserData.Uid, string.Empty);
 			PreloaderLevelName.LevelName = UserData.LoginPageName;
 			Application.LoadLevel("PreloaderPage");
@@ -84,7 +84,7 @@ public static class FacebookSlot
 	/// </summary>
 	public static void ResendToken(bool loadLobby)
 	{
-		if (UserData.LoginType != 1 || FacebookSlot.LoginInProgress)
+		if (UserData.LoginType != UserData.LoginTypes.Facebook || FacebookSlot.LoginInProgress)
 		{
 			return;
 		}
@@ -115,9 +115,9 @@ public static class FacebookSlot
 		UserData.FBconnected = false;
 		FacebookSlot.Name = string.Empty;
 		FacebookSlot.LoginInProgress = false;
-		if (UserData.LoginType == 1)
+		if (UserData.LoginType == UserData.LoginTypes.Facebook)
 		{
-			UserData.LoginType = -1;
+			UserData.LoginType = UserData.LoginTypes.None;
 		}
 		UserData.SaveUserData(UserData.Uid, string.Empty);
 		yield break;

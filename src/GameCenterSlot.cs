@@ -34,7 +34,7 @@ public static class GameCenterSlot
 
 	public static void StartGuestLogin()
 	{
-		UserData.LoginType = 3;
+		UserData.LoginType = UserData.LoginTypes.Guest;
 		UserData.SaveUserData(UserData.Uid, string.Empty);
 		if (UserData.RegisteredLoginTypes.Contains(UserData.LoginType))
 		{
@@ -69,7 +69,7 @@ public static class GameCenterSlot
 		{
 			IOSNativePopUpManager.showMessage("Game Center Login", "Player auth failed");
 			UserData.GCAuthFailedOnce = true;
-			UserData.LoginType = -1;
+			UserData.LoginType = UserData.LoginTypes.None;
 			UserData.SaveUserData(UserData.Uid, string.Empty);
 			GameCenterSlot.LoginStarted = false;
 			Application.LoadLevel(UserData.LoginPageName);
@@ -91,15 +91,15 @@ public static class GameCenterSlot
 		}
 		if (accounttype == "guest")
 		{
-			UserData.LoginType = 3;
+			UserData.LoginType = UserData.LoginTypes.Guest;
 		}
 		if (accounttype == "ios")
 		{
-			UserData.LoginType = 0;
+			UserData.LoginType = UserData.LoginTypes.GC;
 		}
 		if (accounttype == "fb")
 		{
-			UserData.LoginType = 1;
+			UserData.LoginType = UserData.LoginTypes.Facebook;
 		}
 		Debug.Log("LoginProcedure started");
 		string ourPostData1 = string.Concat(new string[]
@@ -147,7 +147,7 @@ public static class GameCenterSlot
 				if (UserData.Uid == 0)
 				{
 					DebugConsole.Log("Server returned zero as userID, aborting...");
-					UserData.LoginType = -1;
+					UserData.LoginType = UserData.LoginTypes.None;
 					yield break;
 				}
 				FacebookSlot.LoginInProgress = false;
@@ -201,7 +201,7 @@ public static class GameCenterSlot
 						if (UserData.Uid == 0)
 						{
 							DebugConsole.Log("Server returned zero as uzerID, aborting...");
-							UserData.LoginType = -1;
+							UserData.LoginType = UserData.LoginTypes.None;
 							yield break;
 						}
 						UserData.SavedGuestUid = N["data"]["id"].AsInt;
@@ -214,14 +214,14 @@ public static class GameCenterSlot
 					else
 					{
 						Debug.LogError("WWW error: " + www.error);
-						UserData.LoginType = -1;
+						UserData.LoginType = UserData.LoginTypes.None;
 						Application.LoadLevel(UserData.LoginPageName);
 					}
 				}
 				else
 				{
 					DebugConsole.Log("WWW error: " + www.error);
-					UserData.LoginType = -1;
+					UserData.LoginType = UserData.LoginTypes.None;
 					Application.LoadLevel(UserData.LoginPageName);
 				}
 			}
@@ -229,7 +229,7 @@ public static class GameCenterSlot
 		else
 		{
 			DebugConsole.Log("WWW error: " + www1.error);
-			UserData.LoginType = -1;
+			UserData.LoginType = UserData.LoginTypes.None;
 			Application.LoadLevel(UserData.LoginPageName);
 		}
 		Debug.Log("Got registration result...");
@@ -259,15 +259,15 @@ public static class GameCenterSlot
 		}
 		if (accounttype == "guest")
 		{
-			UserData.LoginType = 3;
+			UserData.LoginType = UserData.LoginTypes.Guest;
 		}
 		if (accounttype == "ios")
 		{
-			UserData.LoginType = 0;
+			UserData.LoginType = UserData.LoginTypes.GC;
 		}
 		if (accounttype == "fb")
 		{
-			UserData.LoginType = 1;
+			UserData.LoginType = UserData.LoginTypes.Facebook;
 		}
 		NetworkRequestEvent req;
 		if (accounttype == "fb")
@@ -295,15 +295,15 @@ public static class GameCenterSlot
 	public static void RelogOnError(string reason)
 	{
 		Debug.LogError("Relog started...Reason: " + reason);
-		if (UserData.LoginType == 0)
+		if (UserData.LoginType == UserData.LoginTypes.GC)
 		{
 			GameCenterSlot.LoginUserNew(UserData.GetUserHash(GameCenterManager.Player.Id, false), "ios");
 		}
-		if (UserData.LoginType == 1)
+		if (UserData.LoginType == UserData.LoginTypes.Facebook)
 		{
 			GameCenterSlot.LoginUserNew(UserData.GetUserHash(FB.UserId, false), "fb");
 		}
-		if (UserData.LoginType == 3)
+		if (UserData.LoginType == UserData.LoginTypes.Guest)
 		{
 			GameCenterSlot.LoginUserNew(UserData.GetUserHash(UserData.GetPersistendUdid(), false), "guest");
 		}
@@ -319,15 +319,15 @@ public static class GameCenterSlot
 		}
 		if (accounttype == "guest")
 		{
-			UserData.LoginType = 3;
+			UserData.LoginType = UserData.LoginTypes.Guest;
 		}
 		if (accounttype == "ios")
 		{
-			UserData.LoginType = 0;
+			UserData.LoginType = UserData.LoginTypes.GC;
 		}
 		if (accounttype == "fb")
 		{
-			UserData.LoginType = 1;
+			UserData.LoginType = UserData.LoginTypes.Facebook;
 		}
 		UserData.SaveUserData(UserData.Uid, string.Empty);
 		string ourPostData1 = string.Concat(new string[]
@@ -379,7 +379,7 @@ public static class GameCenterSlot
 				if (UserData.Uid == 0)
 				{
 					DebugConsole.Log("Server returned zero as uzerID, aborting...");
-					UserData.LoginType = -1;
+					UserData.LoginType = UserData.LoginTypes.None;
 					yield break;
 				}
 				UserData.SavedGuestUid = N["data"]["id"].AsInt;
@@ -436,7 +436,7 @@ public static class GameCenterSlot
 						if (UserData.Uid == 0)
 						{
 							DebugConsole.Log("Server returned zero as userID, aborting...");
-							UserData.LoginType = -1;
+							UserData.LoginType = UserData.LoginTypes.None;
 							yield break;
 						}
 						FacebookSlot.LoginInProgress = false;
@@ -467,7 +467,7 @@ public static class GameCenterSlot
 		}
 		if (RegisterFail && LoginFail)
 		{
-			UserData.LoginType = -1;
+			UserData.LoginType = UserData.LoginTypes.None;
 			PreloaderLevelName.LevelName = UserData.LoginPageName;
 			Application.LoadLevel("Preloader");
 		}

@@ -232,12 +232,12 @@ public class LobbyGui : MonoBehaviour
 
     public void FBLoginBannerClick()
     {
-		if(UserData.LoginType == 3)
+		if(UserData.LoginType == UserData.LoginTypes.Guest)
 		{
 			FacebookSlot.CloneGuest = true;
 		}
 		
-        UserData.LoginType = 1;
+        UserData.LoginType = UserData.LoginTypes.Facebook;
         UserData.LastUserStatus = null;
 		UserData.SaveUserData(UserData.Uid);
         PreloaderLevelName.LevelName = UserData.LoginPageName;

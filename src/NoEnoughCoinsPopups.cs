@@ -17,13 +17,13 @@ public class NoEnoughCoinsPopups : PopupBase
             UserData.LoginNotNeeded = false;
             UserData.LoadedSlots.Clear();
 
-            if (UserData.LoginType != 1)
+            if (UserData.LoginType != UserData.LoginTypes.Facebook)
             {
-                if (UserData.LoginType == 3)
+                if (UserData.LoginType == UserData.LoginTypes.Guest)
                 {
                     FacebookSlot.CloneGuest = true;
                 }
-                UserData.LoginType = 1;
+                UserData.LoginType = UserData.LoginTypes.Facebook;
                 UserData.LastUserStatus = null;
                 UserData.SaveUserData(UserData.Uid, string.Empty);
                 PreloaderLevelName.LevelName = UserData.LoginPageName;

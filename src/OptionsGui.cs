@@ -160,7 +160,7 @@ public class OptionsGui : PopupBase
 
 	private void SwitchFBButtons()
 	{
-		if (UserData.LoginType == 0)
+		if (UserData.LoginType == UserData.LoginTypes.GC)
 		{
 			GCButton.GetComponent<Image>().sprite = GreenLoginButtonSprite;
 			GCButton.GetComponent<Image>().enabled = true;
@@ -171,14 +171,14 @@ public class OptionsGui : PopupBase
 			GCButton.GetComponent<Button>().interactable = false;
 		}
 
-		if (UserData.LoginType == 1)
+		if (UserData.LoginType == UserData.LoginTypes.Facebook)
 		{
 			FacebookButton.GetComponent<Image>().sprite = GreenLoginButtonSprite;
 			FacebookButton.transform.GetChild(1).GetComponent<TextMeshProUGUI>().text =
 				(string) FontsController.PopupsNode[LocalizationSettings.GetStringLanguage()]["Options"]["Disconnect"];
 		}
 
-		if (UserData.LoginType == 3)
+		if (UserData.LoginType == UserData.LoginTypes.Guest)
 		{
 			GuestButton.GetComponent<Image>().sprite = GreenLoginButtonSprite;
 			GuestButton.transform.GetChild(0).GetComponent<TextMeshProUGUI>().text =
@@ -282,11 +282,11 @@ public class OptionsGui : PopupBase
 
 		AchievementsManager.ClearEverything();
 
-		if (UserData.LoginType != 1)
+		if (UserData.LoginType != UserData.LoginTypes.Facebook)
 		{
-			if (UserData.LoginType == 3)
+			if (UserData.LoginType == UserData.LoginTypes.Guest)
 				FacebookSlot.CloneGuest = true;
-			UserData.LoginType = 1;
+			UserData.LoginType = UserData.LoginTypes.Facebook;
 			UserData.LastUserStatus = null;
 
 			UserData.SaveUserData(UserData.Uid, String.Empty);
@@ -319,7 +319,7 @@ public class OptionsGui : PopupBase
 		AchievementsManager.ClearEverything();
 		UserData.IsSetLocaleFirstRun = false;
 		UserData.LoginNotNeeded = false;
-		UserData.LoginType = 3;
+		UserData.LoginType = UserData.LoginTypes.Guest;
 		UserData.LastUserStatus = null;
 		UserData.LoadedSlots.Clear();
 
@@ -345,7 +345,7 @@ public class OptionsGui : PopupBase
 		{
 			UserData.Stage = -1;
 			GameManager.CurrentSpinResult = null;
-			UserData.LoginType = 0;
+			UserData.LoginType = UserData.LoginTypes.GC;
 			UserData.LastUserStatus = null;
 
 			UserData.SaveUserData(UserData.Uid, String.Empty);

@@ -33,7 +33,7 @@ public class ResourceInitializer : MonoBehaviour
 			bool userDataLoaded = UserData.LoadUserData ();
 
 			if (!userDataLoaded) {//Нет сейвов на устройстве нужно определить язык для первого запуска
-								UserData.LoginType = -1;
+								UserData.LoginType = UserData.LoginTypes.None;
 								UserData.FirstTimeLoad = true;
 								LanguageSettigs language = LocalizationSettings.FindBySystemLanguage (Application.systemLanguage);
 								if (language != null) {

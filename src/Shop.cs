@@ -82,7 +82,7 @@ public class Shop : PopupBase {
 		base.Start();
 		Instance = this;
 		
-		if (UserData.RegisteredLoginTypes != null && UserData.RegisteredLoginTypes.Contains(1) && FacebookLogin != null)
+		if (UserData.RegisteredLoginTypes != null && UserData.RegisteredLoginTypes.Contains(UserData.LoginTypes.Facebook) && FacebookLogin != null)
 		{
 			FacebookLogin.interactable = false;
 		}

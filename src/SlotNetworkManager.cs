@@ -61,16 +61,16 @@ public class SlotNetworkManager : MonoBehaviour
 		string uid = string.Empty;
 		
 		// Any other login type leaves uid empty.
-		if (UserData.LoginType == 0)
+		if (UserData.LoginType == UserData.LoginTypes.GC)
 		{
 			uid = UserData.GetUserHash(GameCenterManager.Player.Id);
 		}
-		if (UserData.LoginType == 1)
+		if (UserData.LoginType == UserData.LoginTypes.Facebook)
 		{
 			uid = UserData.GetUserHash(string.Empty, true);
 		}
 		
-		if (UserData.LoginType == 3)
+		if (UserData.LoginType == UserData.LoginTypes.Guest)
 		{
 			uid = UserData.GetUserHash(UserData.GetPersistendUdid());
 		}

@@ -540,7 +540,7 @@ public class UserData {
         RegisteredLoginTypes = new List<int>();
         MusicOn = true;
         SoundOn = true;
-        LoginType = -1;
+        LoginType = LoginTypes.None;
         _saveVersion = "1.0.9";
         FreeCoinsLastClickTime = DateTime.MinValue;
         FriendCoinSent = new Dictionary<string, DateTime>();

@@ -66,7 +66,7 @@ namespace LoginPageSpace
         {
             // 1 marks the Facebook path, the Game Center path uses 0 and a failure resets it to
             // -1. It is saved at once, so the choice is stored even if the login is cut short.
-            UserData.LoginType = 1;
+            UserData.LoginType = UserData.LoginTypes.Facebook;
             UserData.SaveUserData(UserData.Uid);
 
             // When the SDK is already initialized, OnInitComplete will not be called, so the flag
@@ -260,7 +260,7 @@ namespace LoginPageSpace
         void ReloadLoginPage()
         {
             IOSNativePopUpManager.showMessage("Error", "Cannot login, try again later or choose different login type");
-            UserData.LoginType = -1;
+            UserData.LoginType = UserData.LoginTypes.None;
             UserData.SaveUserData(UserData.Uid);
             PreloaderLevelName.LevelName = UserData.LoginPageName;
             Application.LoadLevel(UserData.LoginPageName);
@@ -297,7 +297,7 @@ namespace LoginPageSpace
             else
             {
                 Debug.LogError("Is login complete = " + _isLoginComplete);
-                UserData.LoginType = -1;
+                UserData.LoginType = UserData.LoginTypes.None;
                 UserData.SaveUserData(UserData.Uid);
                 Application.LoadLevel(Application.loadedLevelName);
             }

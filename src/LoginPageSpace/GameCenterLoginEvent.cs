@@ -35,7 +35,7 @@ namespace LoginPageSpace
         public override IEnumerable NextFrame()
         {
             // 0 marks the Game Center path, and it is saved before authentication starts.
-            UserData.LoginType = 0;
+            UserData.LoginType = UserData.LoginTypes.GC;
             UserData.SaveUserData(UserData.Uid);
 
             ISN_Result res = new ISN_Result (true);
@@ -153,7 +153,7 @@ namespace LoginPageSpace
         void ReloadLoginPage()
         {
             IOSNativePopUpManager.showMessage("Error", "Cannot login, try again later or choose different login type");
-            UserData.LoginType = -1;
+            UserData.LoginType = UserData.LoginTypes.None;
             PreloaderLevelName.LevelName = UserData.LoginPageName;
             Application.LoadLevel(UserData.LoginPageName);
 

@@ -97,18 +97,18 @@ public class LoginPage : MonoBehaviour
             LocalEventsQueue.AddEvent(new LoginPageSpace.PrePreloaderEvent());
             switch (UserData.LoginType)
             {
-                case -1:
+                case UserData.LoginTypes.None:
                     LocalEventsQueue.AddEvent(new LoginPageSpace.ShowButtonsEvent());
                     break;
-                case 0:
+                case UserData.LoginTypes.GC:
                     LocalEventsQueue.AddEvent(new LoginPageSpace.GameCenterLoginEvent());
                     LocalEventsQueue.AddEvent(new LoginPageSpace.OnPostLoginEven());
                     break;
-                case 1:
+                case UserData.LoginTypes.Facebook:
                     LocalEventsQueue.AddEvent(new LoginPageSpace.FacebookLoginEvent());
                     LocalEventsQueue.AddEvent(new LoginPageSpace.OnPostLoginEven());
                     break;
-                case 3:
+                case UserData.LoginTypes.Guest:
                     LocalEventsQueue.AddEvent(new LoginPageSpace.GuestLoginEvent());
                     LocalEventsQueue.AddEvent(new LoginPageSpace.OnPostLoginEven());
                     break;
@@ -367,7 +367,7 @@ namespace LoginPageSpace
 
         public override IEnumerable NextFrame()
         {
-            UserData.LoginType = 3;
+            UserData.LoginType = UserData.LoginTypes.Guest;
             UserData.SaveUserData(UserData.Uid, string.Empty);
             _hash = UserData.GetUserHash(UserData.GetPersistendUdid(), false);
             _accountType = "guest";
@@ -447,7 +447,7 @@ namespace LoginPageSpace
         void ReloadLoginPage()
         {
             IOSNativePopUpManager.showMessage("Error", "Cannot login, try again later or choose different login type");
-            UserData.LoginType = -1;
+            UserData.LoginType = UserData.LoginTypes.None;
             PreloaderLevelName.LevelName = UserData.LoginPageName;
             Application.LoadLevel(UserData.LoginPageName);
         }
