@@ -145,7 +145,7 @@ public class BeerfestSlot : SlotBase
     Debug.LogWarning("START_STARTSPINCLICK");
     if (UserData.FreeSpins == 0)
     {
-      GraphicsDrawerBase.TimeAnimated = 2f;
+      GraphicsDrawerBase.TimeAnimated = GraphicsDrawerBase.NormalValue;
     }
     iTween.Stop(gameObject);
     UpdateLabels(true);

@@ -26,7 +26,7 @@ public class CustomSlotGui : MonoBehaviour {
 		{
 			MachineBodyToScale.transform.localScale = new Vector3(iPhoneMachineScale.x, iPhoneMachineScale.y, iPhoneMachineScale.z);
 		}
-		if (UserData.DeviceType == "iPad" && iPadMachineScale != Vector3.zero)
+		if (UserData.DeviceType == UserData.DeviceTypeTablet && iPadMachineScale != Vector3.zero)
 		{
 			MachineBodyToScale.transform.localScale = new Vector3(iPadMachineScale.x, iPadMachineScale.y, iPadMachineScale.z);
 		}

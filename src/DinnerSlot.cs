@@ -90,7 +90,7 @@ public class DinnerSlot : SlotBase
         Debug.LogWarning("START_STARTSPINCLICK");
         if (UserData.FreeSpins == 0)
         {
-            GraphicsDrawerBase.TimeAnimated = 2f;
+            GraphicsDrawerBase.TimeAnimated = GraphicsDrawerBase.NormalValue;
         }
 
         iTween.Stop(this.gameObject);

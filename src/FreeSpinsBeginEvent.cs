@@ -16,7 +16,7 @@ public class FreeSpinsBeginEvent : GameEvent
         SlotGui.Instance.SetFreeSpinSprite();
         SlotGui.Instance.DarkenFSBG();
         SlotGui.Instance.GUI_FreeSpinsCountLabel.gameObject.SetActive(true);
-        GraphicsDrawerBase.TimeAnimated = 1.0f;
+        GraphicsDrawerBase.TimeAnimated = GraphicsDrawerBase.FreeSpinsValue;
     }
 
     #endregion

@@ -292,7 +292,7 @@ public class MiamiSlot : SlotBase
         Debug.LogWarning("START_STARTSPINCLICK");
         if (UserData.FreeSpins == 0)
         {
-            GraphicsDrawerBase.TimeAnimated = 2.0f;
+            GraphicsDrawerBase.TimeAnimated = GraphicsDrawerBase.NormalValue;
         }
 
         iTween.Stop(gameObject);

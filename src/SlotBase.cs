@@ -448,7 +448,7 @@ public class SlotBase : MonoBehaviour
 		GameManager.PreviousGameState = GameManager.CurrentGameState;
 		GameManager.CurrentGameState = GameState.Slot;
 		GameManager.CurrentCanvasRoot = CanvasRoot;
-		GraphicsDrawerBase.TimeAnimated = 2f;
+		GraphicsDrawerBase.TimeAnimated = GraphicsDrawerBase.NormalValue;
 		if (OnStart != null)
 		{
 			OnStart();
@@ -634,7 +634,7 @@ public class SlotBase : MonoBehaviour
 		}
 		if (UserData.FreeSpins == 0)
 		{
-			GraphicsDrawerBase.TimeAnimated = 2f;
+			GraphicsDrawerBase.TimeAnimated = GraphicsDrawerBase.NormalValue;
 		}
 		iTween.Stop(base.gameObject);
 		UpdateLabels();

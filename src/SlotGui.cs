@@ -320,7 +320,7 @@ public class SlotGui : MonoBehaviour
 		if (IsAutoSpinTimer)
 		{
 			_autoSpinTimer += Time.deltaTime;
-			if (_autoSpinTimer >= 1f)
+			if (_autoSpinTimer >= AutoSpinTime)
 			{
 				IsAutoSpinTimer = false;
 				DeactivateSpinEffect();

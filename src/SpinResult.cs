@@ -272,7 +272,7 @@ public class SpinResult {
 							camelotShields = true;
 						}
 
-						if (n["data"]["result"]["spins"][i][j].AsInt == 13)
+						if (n["data"]["result"]["spins"][i][j].AsInt == CamelotSlot.EscaliburIcon)
 						{
 							camelotRespin = true;
 						}
