@@ -71,7 +71,7 @@ public class IconGlow : MonoBehaviour {
             _activeGlow.transform.localScale = new Vector3(0.6f, 0.6f, 1f);
         }
 
-        UI2DSprite iconSprite = _activeGlow.GetComponent<UI2DSprite>() as UI2DSprite;
+        UI2DSprite iconSprite = _activeGlow.GetComponent<UI2DSprite>();
         iconSprite.color = color;
 
         Invoke("StopGlow", 1.9f);

@@ -73,7 +73,7 @@ public class MiamiStage2 : MonoBehaviour
 			_framesQueue.AddEvent(new ComicsFrameEvent(1f, 1f, 1f, ScaleObj, WinCars[number].SIcon[1], new Vector3(0f, 0f, -1f), new Vector3(2f, 2f, 1f)));
 			_framesQueue.AddEvent(new ComicsFrameEvent(1f, 1f, 1f, ScaleObj, WinCars[number].SIcon[2], new Vector3(0f, 0f, -1f), new Vector3(2f, 2f, 1f)));
 			ComicsLastFrameEvent comicsLastFrameEvent = new ComicsLastFrameEvent(1f, ScaleObj, WinCars[number].SIcon[3], new Vector3(0f, 0f, -1f), new Vector3(2f, 2f, 1f));
-			comicsLastFrameEvent.End += (Action)delegate
+			comicsLastFrameEvent.End += delegate
 			{
 				TotalWin.SetActive(true);
 				WinValue.text = (UserData.CoinsWonInBonusGame + _winValue).ToString("N0", LocalizationSettings.CurrentLanguage.CultureInfo);
@@ -92,7 +92,7 @@ public class MiamiStage2 : MonoBehaviour
 			_framesQueue.AddEvent(new ComicsFrameEvent(1f, 1f, 1f, ScaleObj, LoseCars.SIcon[0], new Vector3(0f, 0f, -1f), new Vector3(2f, 2f, 1f)));
 			_framesQueue.AddEvent(new ComicsFrameEvent(1f, 1f, 1f, ScaleObj, LoseCars.SIcon[1], new Vector3(0f, 0f, -1f), new Vector3(2f, 2f, 1f)));
 			ComicsLastFrameEvent comicsLastFrameEvent2 = new ComicsLastFrameEvent(1f, ScaleObj, LoseCars.SIcon[2], new Vector3(0f, 0f, -1f), new Vector3(2f, 2f, 1f));
-			comicsLastFrameEvent2.End += (Action)delegate
+			comicsLastFrameEvent2.End += delegate
 			{
 				TotalWin.SetActive(true);
 				WinValue.text = (UserData.CoinsWonInBonusGame + _winValue).ToString("N0", LocalizationSettings.CurrentLanguage.CultureInfo);
@@ -160,7 +160,7 @@ public class MiamiStage2 : MonoBehaviour
 		Timer timer = Timer.CreateTimer();
 		timer.AddAction(delegate
 		{
-			ScreenshotCamera.Instance.End = (Action)delegate
+			ScreenshotCamera.Instance.End = delegate
 			{
 				UserData.CoinsWonInBonusGame += _winValue;
 				PreloaderLevelName.LoadFromServerOrCache("miami", 3, false, false, false);
@@ -175,7 +175,7 @@ public class MiamiStage2 : MonoBehaviour
 		Timer timer = Timer.CreateTimer();
 		timer.AddAction(delegate
 		{
-			ScreenshotCamera.Instance.End = (Action)delegate
+			ScreenshotCamera.Instance.End = delegate
 			{
 				UserData.CoinsWonInBonusGame += _winValue;
 				PreloaderLevelName.LoadFromServerOrCache("miami", 0, false, false, false);

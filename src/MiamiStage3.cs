@@ -54,7 +54,7 @@ public class MiamiStage3 : MonoBehaviour
 		Timer timer = Timer.CreateTimer();
 		timer.AddAction(delegate
 		{
-			ScreenshotCamera.Instance.End = (System.Action)LoadSlot;
+			ScreenshotCamera.Instance.End = LoadSlot;
 			ScreenshotCamera.Instance.TakeScreenshot();
 		}, 4f);
 		timer.StartTimer();

@@ -172,7 +172,7 @@ public class NFLStage1 : MonoBehaviour
 		Timer timer = Timer.CreateTimer();
 		timer.AddAction(delegate
 		{
-			ScreenshotCamera.Instance.End = (Action)LoadNextStage;
+			ScreenshotCamera.Instance.End = LoadNextStage;
 			ScreenshotCamera.Instance.TakeScreenshot();
 		}, 1.5f);
 		timer.StartTimer();

@@ -46,7 +46,7 @@ public class NFLStage2 : MonoBehaviour
 
 	private void Start()
 	{
-		Win.EndEvent += (Action)delegate
+		Win.EndEvent += delegate
 		{
 			Timer timer = Timer.CreateTimer();
 			timer.AddAction(ResultFinish, 0.3f);
@@ -54,13 +54,13 @@ public class NFLStage2 : MonoBehaviour
 			Win.mIndex = 0;
 			Win.Pause();
 		};
-		Lose1.EndEvent += (Action)delegate
+		Lose1.EndEvent += delegate
 		{
 			Timer timer2 = Timer.CreateTimer();
 			timer2.AddAction(ResultFinish, 0.3f);
 			timer2.StartTimer();
 		};
-		Player.EndEvent += (Action)delegate
+		Player.EndEvent += delegate
 		{
 			StartResultAnimation();
 			Player.Pause();
@@ -171,7 +171,7 @@ public class NFLStage2 : MonoBehaviour
 			Timer timer = Timer.CreateTimer();
 			timer.AddAction(delegate
 			{
-				ScreenshotCamera.Instance.End = (Action)LoadSlot;
+				ScreenshotCamera.Instance.End = LoadSlot;
 				ScreenshotCamera.Instance.TakeScreenshot();
 			}, 1f);
 			timer.StartTimer();
@@ -184,7 +184,7 @@ public class NFLStage2 : MonoBehaviour
 				Timer timer2 = Timer.CreateTimer();
 				timer2.AddAction(delegate
 				{
-					ScreenshotCamera.Instance.End = (Action)LoadNextStage;
+					ScreenshotCamera.Instance.End = LoadNextStage;
 					ScreenshotCamera.Instance.TakeScreenshot();
 				}, 1f);
 				timer2.StartTimer();
@@ -222,7 +222,7 @@ public class NFLStage2 : MonoBehaviour
 		Timer timer = Timer.CreateTimer();
 		timer.AddAction(delegate
 		{
-			ScreenshotCamera.Instance.End = (Action)LoadNextStage;
+			ScreenshotCamera.Instance.End = LoadNextStage;
 			ScreenshotCamera.Instance.TakeScreenshot();
 		}, 0.1f);
 		timer.StartTimer();

@@ -37,7 +37,7 @@ public class PiratesStage3 : MonoBehaviour
 
         _winValue = 0;
 
-        WinLabel.text = ((int)UserData.CoinsWonInBonusGame).ToString(UserData.LocalizationType, LocalizationSettings.CurrentLanguage.CultureInfo);
+        WinLabel.text = UserData.CoinsWonInBonusGame.ToString(UserData.LocalizationType, LocalizationSettings.CurrentLanguage.CultureInfo);
 
         NetworkRequestEvent networkEvent = new NetworkRequestEvent(true, "bonus/index");
         networkEvent.ResponceReseived += ResultHandler;
@@ -84,7 +84,7 @@ public class PiratesStage3 : MonoBehaviour
 
     private void ShowWinLabel()
     {
-        WinLabel.text = ((int)UserData.CoinsWonInBonusGame).ToString(UserData.LocalizationType, LocalizationSettings.CurrentLanguage.CultureInfo);
+        WinLabel.text = UserData.CoinsWonInBonusGame.ToString(UserData.LocalizationType, LocalizationSettings.CurrentLanguage.CultureInfo);
         CurrentWin.text = _winValue.ToString(UserData.LocalizationType, LocalizationSettings.CurrentLanguage.CultureInfo);
 
         if(_winValue == 0)

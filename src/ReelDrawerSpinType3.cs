@@ -96,7 +96,7 @@ public class ReelDrawerSpinType3 : ReelDrawerBase
 
     public void PlayFallSound()
     {
-        PiratesGraphicsDrawer gd = GraphicsDrawerBase.Instance.gameObject.GetComponent<PiratesGraphicsDrawer>() as PiratesGraphicsDrawer;
+        PiratesGraphicsDrawer gd = GraphicsDrawerBase.Instance.gameObject.GetComponent<PiratesGraphicsDrawer>();
         gd.AudioSource.PlayOneShot(gd.FallIcons);
     }
 }

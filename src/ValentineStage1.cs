@@ -252,7 +252,7 @@ public class ValentineStage1 : MonoBehaviour
         if(!_nextStepAvaliable)
         {
             UserData.CoinsWonInBonusGame = _totalWin * _finalMultiplier;
-            Multiplier.text = ((int)(_totalWin)).ToString(UserData.LocalizationType, LocalizationSettings.CurrentLanguage.CultureInfo);
+            Multiplier.text = _totalWin.ToString(UserData.LocalizationType, LocalizationSettings.CurrentLanguage.CultureInfo);
 
             if (_finalMultiplier == 10)
             {
