@@ -87,8 +87,7 @@ public class ComicsEventsQueue
   {
     if(Events.Count > 0)
     {
-      IComicsEvent comicsEvent = Events.Dequeue();
-      return comicsEvent;
+      return Events.Dequeue();
     }
     return new DefaultComicsEvent();
   }

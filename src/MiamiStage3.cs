@@ -63,7 +63,6 @@ public class MiamiStage3 : MonoBehaviour
 	private void ScaleBG1()
 	{
 		float time = 3f;
-		float num = 1.8f;
 		Vector3 vector = BG[0].transform.localScale;
 		vector = new Vector3(vector.x * 1.8f, BG[0].transform.localScale.y * 1.8f, BG[0].transform.localScale.z * 1.8f);
 		iTween.ScaleTo(BG[0], iTween.Hash("scale", vector, "time", time, "easetype", "linear"));
@@ -97,7 +96,6 @@ public class MiamiStage3 : MonoBehaviour
 	private void ScaleBG2()
 	{
 		float time = 3f;
-		float num = 1.3f;
 		Vector3 vector = BG[2].transform.localScale;
 		vector = new Vector3(vector.x * 1.3f, BG[2].transform.localScale.y * 1.3f, BG[2].transform.localScale.z * 1.3f);
 		iTween.ScaleTo(BG[2], iTween.Hash("scale", vector, "time", time, "easetype", "linear"));
