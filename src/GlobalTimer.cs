@@ -36,12 +36,12 @@ public class GlobalTimer : MonoBehaviour
 			return;
 		}
 		string value = json["data"]["time"];
-		double num = Convert.ToDouble(value);
-		UserData.CurrentTimeStamp = (int)num;
+		double serverTime = Convert.ToDouble(value);
+		UserData.CurrentTimeStamp = (int)serverTime;
 		DateTime dateTime = new DateTime(1970, 1, 1, 0, 0, 0, 0);
-		dateTime = dateTime.AddSeconds(num);
+		dateTime = dateTime.AddSeconds(serverTime);
 		string str = dateTime.ToShortDateString() + " " + dateTime.ToShortTimeString();
-		AWSMobileController.FirstLaunchTime = (int)num;
+		AWSMobileController.FirstLaunchTime = (int)serverTime;
 		Debug.LogError("TIME FROM SERVER! :" + str);
 		UserData.RepotredVersion = json["data"]["version"]["current"];
 		if (json["data"]["version"]["current"] == null)

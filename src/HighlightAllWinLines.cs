@@ -101,13 +101,13 @@ public class HighlightAllWinLines : GameEvent
         WinLabel.text = SpinResult.LastWin.ToString(CultureInfo.InvariantCulture);
         UserData.Win = UserData.TotalWin;
 
-        var num = 0f;
-        if (SpinResult.squarePositions[currentLineNumber, 2] == 3) num = -3f;
-        if (SpinResult.squarePositions[currentLineNumber, 2] == 2) num = 0f;
-        if (SpinResult.squarePositions[currentLineNumber, 2] == 1) num = 3f;
+        var labelY = 0f;
+        if (SpinResult.squarePositions[currentLineNumber, 2] == 3) labelY = -3f;
+        if (SpinResult.squarePositions[currentLineNumber, 2] == 2) labelY = 0f;
+        if (SpinResult.squarePositions[currentLineNumber, 2] == 1) labelY = 3f;
 
         WinLabel.transform.localPosition =
-            new Vector3(WinLabel.transform.localPosition.x, num, 10);
+            new Vector3(WinLabel.transform.localPosition.x, labelY, 10);
 
         //highlight ALL the win lines with just one label
         GraphicsDrawerBase.Instance.ShowWinLineAll(WinLines);

@@ -84,13 +84,13 @@ public class HighlightWinLine : GameEvent
 
         UserData.Win = UserData.TotalWin;
 
-        var num = 0f;
-        if (SpinResult.squarePositions[LineNumber, 2] == 3) num = -3f;
-        if (SpinResult.squarePositions[LineNumber, 2] == 2) num = 0f;
-        if (SpinResult.squarePositions[LineNumber, 2] == 1) num = 3f;
+        var labelY = 0f;
+        if (SpinResult.squarePositions[LineNumber, 2] == 3) labelY = -3f;
+        if (SpinResult.squarePositions[LineNumber, 2] == 2) labelY = 0f;
+        if (SpinResult.squarePositions[LineNumber, 2] == 1) labelY = 3f;
 
         WinLabel.transform.localPosition =
-            new Vector3(WinLabel.transform.localPosition.x, num, 10);
+            new Vector3(WinLabel.transform.localPosition.x, labelY, 10);
 
         if (SpinResult.winSquaresQnt[LineNumber] > 0)
         {

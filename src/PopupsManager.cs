@@ -46,8 +46,8 @@ public static class PopupsManager
 		}
 		if (GameManager.CurrentCanvasRoot == null)
 		{
-			Canvas[] array = UnityEngine.Object.FindObjectsOfType<Canvas>();
-			foreach (Canvas canvas in array)
+			Canvas[] canvases = UnityEngine.Object.FindObjectsOfType<Canvas>();
+			foreach (Canvas canvas in canvases)
 			{
 				if (canvas.name == "Canvas")
 				{
@@ -57,8 +57,8 @@ public static class PopupsManager
 		}
 		if (GameManager.CurrentCanvasRoot == null)
 		{
-			Canvas[] array = UnityEngine.Object.FindObjectsOfType<Canvas>();
-			foreach (Canvas canvas2 in array)
+			Canvas[] canvases = UnityEngine.Object.FindObjectsOfType<Canvas>();
+			foreach (Canvas canvas2 in canvases)
 			{
 				if (canvas2.name == "CanvasUI")
 				{
@@ -102,8 +102,8 @@ public static class PopupsManager
 		}
 		if (GameManager.CurrentCanvasRoot == null)
 		{
-			Canvas[] array = UnityEngine.Object.FindObjectsOfType<Canvas>();
-			foreach (Canvas canvas in array)
+			Canvas[] canvases = UnityEngine.Object.FindObjectsOfType<Canvas>();
+			foreach (Canvas canvas in canvases)
 			{
 				if (canvas.name == "Canvas")
 				{
@@ -113,8 +113,8 @@ public static class PopupsManager
 		}
 		if (GameManager.CurrentCanvasRoot == null)
 		{
-			Canvas[] array = UnityEngine.Object.FindObjectsOfType<Canvas>();
-			foreach (Canvas canvas2 in array)
+			Canvas[] canvases = UnityEngine.Object.FindObjectsOfType<Canvas>();
+			foreach (Canvas canvas2 in canvases)
 			{
 				if (canvas2.name == "CanvasUI")
 				{

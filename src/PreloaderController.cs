@@ -219,16 +219,16 @@ public class PreloaderController : MonoBehaviour
             UserData.BoosterX3 = requestResult["data"]["status"]["booster"]["available"]["x3"].AsInt;
             UserData.BoosterX4 = requestResult["data"]["status"]["booster"]["available"]["x4"].AsInt;
             UserData.BoosterX5 = requestResult["data"]["status"]["booster"]["available"]["x5"].AsInt;
-            int belo=UserData.FreeSpins;
+            int previousFreeSpins=UserData.FreeSpins;
             UserData.FreeSpins=requestResult["data"]["status"]["free_spins"].AsInt;
-            int helo=UserData.FreeSpins-belo;
-            if (helo>0 && belo==0)
+            int addedFreeSpins=UserData.FreeSpins-previousFreeSpins;
+            if (addedFreeSpins>0 && previousFreeSpins==0)
             {
-                UserData.NewFreeSpins=helo;
+                UserData.NewFreeSpins=addedFreeSpins;
             }
-            else if(helo>0 && belo!=0)
+            else if(addedFreeSpins>0 && previousFreeSpins!=0)
             {
-                UserData.NewFreeSpins=helo+1;
+                UserData.NewFreeSpins=addedFreeSpins+1;
             }
 
             if (UserData.FreeSpins>0)

@@ -724,11 +724,11 @@ public class SlotBase : MonoBehaviour
 		if (UserData.Balance < UserData.Maxbet * UserData.Maxlines)
 		{
 			DebugConsole.Log("Bum");
-			for (int num = UserData.Maxbet; num > 0; num--)
+			for (int bet = UserData.Maxbet; bet > 0; bet--)
 			{
-				if (UserData.Balance > num * UserData.Maxlines)
+				if (UserData.Balance > bet * UserData.Maxlines)
 				{
-					UserData.Bet = num;
+					UserData.Bet = bet;
 					UserData.TotalBet = UserData.Bet * UserData.Lines;
 					SlotGui.Instance.GUI_BetLabel.text = UserData.TotalBet.ToString();
 					SlotGui.Instance.GUI_LinesLabel.text = UserData.Maxlines.ToString();
@@ -739,11 +739,11 @@ public class SlotBase : MonoBehaviour
 				}
 			}
 			UserData.Bet = _betList[0];
-			for (int num2 = UserData.Maxlines; num2 > 0; num2--)
+			for (int lines = UserData.Maxlines; lines > 0; lines--)
 			{
-				if (UserData.Balance >= UserData.Bet * num2)
+				if (UserData.Balance >= UserData.Bet * lines)
 				{
-					UserData.Lines = num2;
+					UserData.Lines = lines;
 					UserData.TotalBet = UserData.Bet * UserData.Lines;
 					DebugConsole.LogWarning("Spin when maxbet");
 					StartSpinClick();
@@ -977,7 +977,7 @@ public class SlotBase : MonoBehaviour
 	{
 		_errorCount++;
 		Debug.LogError("SpinErrorDataHandler triggered, err count: " + _errorCount);
-		bool flag = true;
+		bool balanceUnchanged = true;
 		if (requestResult == null)
 		{
 			Debug.LogError("Errors: " + _errorCount);
@@ -996,9 +996,9 @@ public class SlotBase : MonoBehaviour
 		}
 		if (UserData.Balance != requestResult["data"]["status"]["balance"].AsInt)
 		{
-			flag = false;
+			balanceUnchanged = false;
 		}
-		if (flag)
+		if (balanceUnchanged)
 		{
 			Debug.LogError("Spin error, respin needed");
 			VisualEventsQueue.Events.Clear();
