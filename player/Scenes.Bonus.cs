@@ -1,4 +1,4 @@
-// The bonus scenes of Farraoh, Odissey, Dinner, West and Miami (jobs J61-J72): each stage script with its pickable objects, the labels and animations it reads, and the Inspector wiring of its picks (a button calling the stage's handler) and animation events.
+// The bonus scenes of Farraoh, Odissey, Dinner, West and Miami: each stage script with its pickable objects, the labels and animations it reads, and the Inspector wiring of its picks (a button calling the stage's handler) and animation events.
 using System;
 using UnityEngine;
 using UnityEngine.Events;
@@ -21,7 +21,7 @@ public static partial class Scenes
 		Engine.RegisterScene("miamiBonusGame1", BonusParts.Miami1);
 		Engine.RegisterScene("miamiBonusGame2", BonusParts.Miami2);
 		Engine.RegisterScene("miamiBonusGame3", BonusParts.Miami3);
-		// J87: the popup the slot shows when it comes back from a bonus game with a win.
+		// The popup the slot shows when it comes back from a bonus game with a win.
 		Field("PopupsContainer.BonusGameEndPopup", typeof(BonusGameOverPopup), typeof(BonusGameCompleteLocalizer), typeof(TweenScale));
 	}
 
@@ -111,7 +111,7 @@ public static partial class Scenes
 			return sprites;
 		}
 
-		/// <summary>J61: five pyramids; the picked one plays, and its animation's end shows the others.</summary>
+		/// <summary>Five pyramids; the picked one plays, and its animation's end shows the others.</summary>
 		public static void Farraoh1()
 		{
 			Transform root = Stage(1);
@@ -133,7 +133,7 @@ public static partial class Scenes
 			}
 		}
 
-		/// <summary>J62: five sarcophagi (clickable_object0..4); the camera zooms in on the picked one; a mummy ends the bonus.</summary>
+		/// <summary>Five sarcophagi (clickable_object0..4); the camera zooms in on the picked one; a mummy ends the bonus.</summary>
 		public static void Farraoh2()
 		{
 			Transform root = Stage(2);
@@ -155,7 +155,7 @@ public static partial class Scenes
 			}
 		}
 
-		/// <summary>J63: five doors (FarraohStage3Clickable); a win plays out and collects, a loss lets the mummy walk three moves.</summary>
+		/// <summary>Five doors (FarraohStage3Clickable); a win plays out and collects, a loss lets the mummy walk three moves.</summary>
 		public static void Farraoh3()
 		{
 			Transform root = Stage(3);
@@ -192,7 +192,7 @@ public static partial class Scenes
 			}
 		}
 
-		/// <summary>J64: nine covers over the statues; each pick reveals the symbol the server opened, three of a kind ends the stage.</summary>
+		/// <summary>Nine covers over the statues; each pick reveals the symbol the server opened, three of a kind ends the stage.</summary>
 		public static void Odissey1()
 		{
 			Transform root = Stage(1);
@@ -211,7 +211,7 @@ public static partial class Scenes
 			}
 		}
 
-		/// <summary>J65: three urns hiding the multipliers; the picked one's animation end shows the other two.</summary>
+		/// <summary>Three urns hiding the multipliers; the picked one's animation end shows the other two.</summary>
 		public static void Odissey2()
 		{
 			Transform root = Stage(2);
@@ -232,7 +232,7 @@ public static partial class Scenes
 			}
 		}
 
-		/// <summary>J66: three jukeboxes; a working one brings the waitress, a broken one smokes; either ends the bonus.</summary>
+		/// <summary>Three jukeboxes; a working one brings the waitress, a broken one smokes; either ends the bonus.</summary>
 		public static void Dinner1()
 		{
 			Transform root = Stage(1);
@@ -260,7 +260,7 @@ public static partial class Scenes
 			}
 		}
 
-		/// <summary>J67: five horseshoes (NGUI OnPress).</summary>
+		/// <summary>Five horseshoes (NGUI OnPress).</summary>
 		public static void West1()
 		{
 			Transform root = Stage(1);
@@ -280,7 +280,7 @@ public static partial class Scenes
 			}
 		}
 
-		/// <summary>J68: five revolvers (NGUI OnPress); an empty one ends the bonus.</summary>
+		/// <summary>Five revolvers (NGUI OnPress); an empty one ends the bonus.</summary>
 		public static void West2()
 		{
 			Transform root = Stage(2);
@@ -302,7 +302,7 @@ public static partial class Scenes
 			}
 		}
 
-		/// <summary>J69: five stagecoaches (NGUI OnPress); a cowgirl brings the money bag, a cowboy shoots.</summary>
+		/// <summary>Five stagecoaches (NGUI OnPress); a cowgirl brings the money bag, a cowboy shoots.</summary>
 		public static void West3()
 		{
 			Transform root = Stage(3);
@@ -330,7 +330,7 @@ public static partial class Scenes
 			}
 		}
 
-		/// <summary>J70: six guns (NGUI OnPress), picked until one is empty.</summary>
+		/// <summary>Six guns (NGUI OnPress), picked until one is empty.</summary>
 		public static void Miami1()
 		{
 			Transform root = Stage(1, typeof(MiamiStageLocalizer));
@@ -348,7 +348,7 @@ public static partial class Scenes
 			}
 		}
 
-		/// <summary>J71: three cars (NGUI OnPress); a win asks take or risk (the popup's Take and Risc buttons).</summary>
+		/// <summary>Three cars (NGUI OnPress); a win asks take or risk (the popup's Take and Risc buttons).</summary>
 		public static void Miami2()
 		{
 			Transform root = Stage(2, typeof(MiamiStageLocalizer));
@@ -374,7 +374,7 @@ public static partial class Scenes
 			}
 		}
 
-		/// <summary>J72: six safes (NGUI OnPress), all or nothing.</summary>
+		/// <summary>Six safes (NGUI OnPress), all or nothing.</summary>
 		public static void Miami3()
 		{
 			Transform root = Stage(3, typeof(MiamiStageLocalizer));

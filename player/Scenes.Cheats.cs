@@ -1,4 +1,4 @@
-// Scenes of the developer cheats and the legacy and test screens (J92, J93): the lobby's web/mobile switcher, the old lobby, the playtable, the demo bonus pick, the test screen.
+// Scenes of the developer cheats and the legacy and test screens: the lobby's web/mobile switcher, the old lobby, the playtable, the demo bonus pick, the test screen.
 using UnityEngine;
 using UnityEngine.UI;
 

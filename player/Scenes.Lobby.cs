@@ -1,4 +1,4 @@
-// The lobby's own jobs (J7, J10-J12, J14-J22, J26): the lobby's hourly bonus, offers loader, UI root and texts; the Options, About, language, achievements, rate-us, download and free-slots popups; the daily wheel scene.
+// The lobby's own features: the lobby's hourly bonus, offers loader, UI root and texts; the Options, About, language, achievements, rate-us, download and free-slots popups; the daily wheel scene.
 using System;
 using System.Reflection;
 using TMPro;
@@ -13,7 +13,7 @@ public static partial class Scenes
 	/// <summary>The x3 wheel's sector values.</summary>
 	public static readonly int[] WheelSectorsX3 = { 3000, 6000, 9000, 15000, 22500, 30000, 45000, 75000 };
 
-	static partial void RegisterLobbyJobs()
+	static partial void RegisterLobbyScenes()
 	{
 		Engine.RegisterScene("WheelOfFortune", WheelOfFortune);
 		Engine.RegisterScene("wheel_of_fortune", WheelOfFortune);
@@ -44,12 +44,12 @@ public static partial class Scenes
 		});
 		Engine.RegisterPrefab("PopupsContainer.FreeSlotsPopup", go => Components(go, typeof(RectTransform), typeof(FreeSlotsPopup), typeof(FreeSlotsLocalizer), typeof(TweenScale)));
 		Engine.RegisterPrefab("PopupsContainer.FreeSlotsEndPopup", go => Components(go, typeof(RectTransform), typeof(FreeSlotsTimeOverPopup), typeof(FreeSlotsEndLocalizer), typeof(TweenScale)));
-		// A minimal need-more-gems popup for the paid wheel (J16); the shop's jobs give it its texts and buttons.
+		// A minimal need-more-gems popup for the paid wheel; the shop group gives it its texts and buttons.
 		Engine.RegisterPrefab("PopupsContainer.NeedMoreGems", go => Components(go, typeof(RectTransform), typeof(NeedMoreGems), typeof(NeedMoreGemsLocalizer), typeof(TweenScale)));
 		Engine.RegisterPrefab("PopupsContainer.AchievementListPopup", AchievementListPopup);
 	}
 
-	static partial void FillLobbyJobs(Lobby lobby, Transform canvas)
+	static partial void FillLobbyFeatures(Lobby lobby, Transform canvas)
 	{
 		// The NGUI root that PopupsManager.Show parents the About popup to.
 		Add("UI Root", null, typeof(UIRoot));
@@ -70,7 +70,7 @@ public static partial class Scenes
 		Button("LanguageButton", canvas, gui, "SwitchLanguage");
 	}
 
-	/// <summary>The Options popup: login buttons with their labels as children, the sound / music / push toggles and the buttons of J19-J22.</summary>
+	/// <summary>The Options popup: login buttons with their labels as children, the sound / music / push toggles and the About, terms, privacy, support, share, rate-us and restore buttons.</summary>
 	private static void OptionsPopup(GameObject go)
 	{
 		Components(go, typeof(RectTransform), typeof(OptionsGui), typeof(OptionsLocalizer), typeof(TweenScale));

@@ -1,4 +1,4 @@
-// The bonus scenes of christmas, nfl, valentine, patrick, pirates, camelot, beerfest and zombie (J73-J86): each stage script with its pickable objects, named as a player taps them, and what the scripts look up.
+// The bonus scenes of christmas, nfl, valentine, patrick, pirates, camelot, beerfest and zombie: each stage script with its pickable objects, named as a player taps them, and what the scripts look up.
 using System;
 using System.Collections.Generic;
 using TMPro;

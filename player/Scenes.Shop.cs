@@ -1,4 +1,4 @@
-// The shop group's prefabs (J13, J23-J28): the shop popup with its tabs and buy buttons, the purchase-cancelled, unlock-slot, not-enough-coins, need-more-gems and free-slots popups, and the sale popup and tab each offer bundle holds.
+// The shop group's prefabs: the shop popup with its tabs and buy buttons, the purchase-cancelled, unlock-slot, not-enough-coins, need-more-gems and free-slots popups, and the sale popup and tab each offer bundle holds.
 using System;
 using TMPro;
 using UnityEngine;
@@ -12,7 +12,7 @@ public static partial class Scenes
 	/// <summary>Shop product ids in the order ShowcaseManager indexes them (coins [0..6], gems [0..5], boosters [0..3] per type).</summary>
 	private static readonly string[] CoinIds = { "24", "25", "26", "27", "28", "23", "29" };
 
-	static partial void RegisterShopJobs()
+	static partial void RegisterShopPopups()
 	{
 		Engine.RegisterPrefab("PopupsContainer.ShopPopup", BuildShop);
 		Engine.RegisterPrefab("PopupsContainer.PurchaseCancelPopup", go =>
@@ -48,7 +48,7 @@ public static partial class Scenes
 		}
 	}
 
-	/// <summary>The lobby's offers loader and its top panel, where the running offer's tab goes (unless the lobby jobs put them there already).</summary>
+	/// <summary>The lobby's offers loader and its top panel, where the running offer's tab goes (unless the lobby group put them there already).</summary>
 	static partial void FillLobbyShop(Lobby lobby, Transform canvas)
 	{
 		if (GameObject.FindWithTag("TopPanel") == null)

@@ -1,4 +1,4 @@
-// The slot scenes (jobs J33-J47) and the risk game: what SlotBase, SlotGui, the graphics, reel and icon drawers, the sound managers and the popups of a spin need.
+// The slot scenes and the risk game: what SlotBase, SlotGui, the graphics, reel and icon drawers, the sound managers and the popups of a spin need.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -81,7 +81,7 @@ public static partial class Scenes
 		"GUI_X2AddBoosters", "GUI_X3AddBoosters", "GUI_X4AddBoosters", "GUI_X5AddBoosters", "GUI_SocialMobile"
 	};
 
-	static partial void RegisterSlotJobs()
+	static partial void RegisterSlotScenes()
 	{
 		for (int i = 0; i < SlotManager.SlotNames.Length; i++)
 		{

@@ -1,4 +1,4 @@
-// The 13 slot machines (jobs J48-J59): what each slot's own drawers, reels, icons and feature objects need on top of the shared slot scene (Scenes.Slot.cs).
+// The 13 slot machines: what each slot's own drawers, reels, icons and feature objects need on top of the shared slot scene (Scenes.Slot.cs).
 using System;
 using System.Reflection;
 using UnityEngine;

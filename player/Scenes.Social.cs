@@ -13,7 +13,7 @@ public static partial class Scenes
 	/// <summary>Rows of the Gifts popup's collect tab.</summary>
 	private const int GiftRows = 10;
 
-	static partial void RegisterSocialJobs()
+	static partial void RegisterSocialScenes()
 	{
 		// The legacy start scene (StartScreen / GameCenterSlot); the code loads it by no name, so it is registered as "StartScreen".
 		Engine.RegisterScene("StartScreen", StartScreen);

@@ -17,7 +17,7 @@ public static partial class Scenes
 		Engine.RegisterScene("HiddenPreloaderPage", () => Preloader(true));
 		Engine.RegisterScene("Preloader", () => Preloader(false));
 		Engine.RegisterScene("Lobby", Lobby);
-		// The other scenes the code loads; the jobs that play in them give them their objects.
+		// The other scenes the code loads; the features that play in them give them their objects.
 		foreach (string name in new[] { "WheelOfFortune", "wheel_of_fortune", "risk_game_new", "Odissey", "Dinner", "West", "Main_scene_new", "Lobby3Dtest", "UM_NotificationsExample" })
 		{
 			Engine.RegisterScene(name, Common);
@@ -41,28 +41,28 @@ public static partial class Scenes
 		Field("PopupsContainer.MaintenancePopup", typeof(MaintenancePopup), typeof(TweenScale));
 		// Every text asset of the scenes holds JSON texts; a blank one is an empty object.
 		Engine.PlaceholderFactory = (type, key) => type == typeof(TextAsset) ? new TextAsset("{}") : null;
-		// Each group of jobs fills its scenes and prefabs in its own file (Scenes.<Group>.cs); later ones may replace a scene registered above.
-		RegisterLobbyJobs();
-		RegisterShopJobs();
-		RegisterSocialJobs();
-		RegisterSlotJobs();
+		// Each feature group fills its scenes and prefabs in its own file (Scenes.<Group>.cs); later ones may replace a scene registered above.
+		RegisterLobbyScenes();
+		RegisterShopPopups();
+		RegisterSocialScenes();
+		RegisterSlotScenes();
 		RegisterSlotMachines();
 		RegisterBonusStages();
 		RegisterMoreBonusStages();
 		RegisterCheats();
 	}
 
-	static partial void RegisterLobbyJobs();
-	static partial void RegisterShopJobs();
-	static partial void RegisterSocialJobs();
-	static partial void RegisterSlotJobs();
+	static partial void RegisterLobbyScenes();
+	static partial void RegisterShopPopups();
+	static partial void RegisterSocialScenes();
+	static partial void RegisterSlotScenes();
 	static partial void RegisterSlotMachines();
 	static partial void RegisterBonusStages();
 	static partial void RegisterMoreBonusStages();
 	static partial void RegisterCheats();
 
-	/// <summary>The objects each group of jobs adds to the Lobby scene.</summary>
-	static partial void FillLobbyJobs(Lobby lobby, Transform canvas);
+	/// <summary>The objects each feature group adds to the Lobby scene.</summary>
+	static partial void FillLobbyFeatures(Lobby lobby, Transform canvas);
 	static partial void FillLobbyShop(Lobby lobby, Transform canvas);
 	static partial void FillLobbySocial(Lobby lobby, Transform canvas);
 	static partial void FillLobbyCheats(Lobby lobby, Transform canvas);
@@ -165,7 +165,7 @@ public static partial class Scenes
 			SaleTab(tab, sale);
 			lobby.AllSales.Add(tab);
 		}
-		FillLobbyJobs(lobby, canvas);
+		FillLobbyFeatures(lobby, canvas);
 		FillLobbyShop(lobby, canvas);
 		FillLobbySocial(lobby, canvas);
 		FillLobbyCheats(lobby, canvas);

@@ -1,4 +1,4 @@
-// J61-J72: the bonus stages of Farraoh, Odissey, Dinner, West and Miami, picked against the server stand-in; their rules (zero wins, multipliers, take or risk).
+// The bonus stages of Farraoh, Odissey, Dinner, West and Miami, picked against the server stand-in; their rules (zero wins, multipliers, take or risk).
 using System.Collections.Generic;
 using GameServer;
 using UnityEngine;
@@ -269,7 +269,7 @@ public class BonusTests : GameTest
 		Assert.Equal(1100, UserData.CoinsWonInBonusGame);
 	}
 
-	/// <summary>A winning car, taken or risked (J71).</summary>
+	/// <summary>A winning car, taken or risked.</summary>
 	private void MiamiCarWins(string choice)
 	{
 		Reply(15);

@@ -1,4 +1,4 @@
-// J92 developer cheats, J93 legacy and test screens.
+// Developer cheats, and the legacy and test screens.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,4 +1,4 @@
-// J1 launch: the version check and its maintenance, must-update and unreachable branches.
+// Launch: the version check and its maintenance, must-update and unreachable branches.
 using System.Linq;
 using UnityEngine;
 using Xunit;

@@ -1,5 +1,5 @@
-// The lobby's jobs: J7 language, J10 lobby, J11 download, J12 open a slot, J14 hourly bonus, J15/J16 daily wheel, J17 achievements,
-// J18-J22 the Options popup, J26 free slots, J92 the lobby's level cheat and deleting the save; and the rules they rest on (tile states, bonus timer, wheel lookup, setLocale).
+// The lobby's features: language, the lobby itself, download, opening a slot, hourly bonus, daily wheel, achievements,
+// the Options popup, free slots, the lobby's level cheat and deleting the save; and the rules they rest on (tile states, bonus timer, wheel lookup, setLocale).
 using System;
 using System.IO;
 using System.Linq;

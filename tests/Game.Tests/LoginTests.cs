@@ -1,4 +1,4 @@
-// J2 guest login into the lobby, J88 server clock, J89 push token, J90 analytics.
+// Guest login into the lobby, the server clock, the push token, analytics.
 using System;
 using System.Linq;
 using UnityEngine;

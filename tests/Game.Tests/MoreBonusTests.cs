@@ -1,4 +1,4 @@
-// J73-J86: the bonus stages of christmas, nfl, valentine, patrick, pirates, camelot, beerfest and zombie, each played from the state a trigger or the stage before leaves.
+// The bonus stages of christmas, nfl, valentine, patrick, pirates, camelot, beerfest and zombie, each played from the state a trigger or the stage before leaves.
 using System;
 using System.Collections.Generic;
 using System.Linq;

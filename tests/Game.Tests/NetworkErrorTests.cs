@@ -1,4 +1,4 @@
-// J9: how a queued request (NetworkRequestEvent.NextFrame) reacts to a failed reply: the update, something-wrong and no-internet popups, and the login page reload.
+// How a queued request (NetworkRequestEvent.NextFrame) reacts to a failed reply: the update, something-wrong and no-internet popups, and the login page reload.
 using System;
 using System.Collections.Generic;
 using System.Reflection;

@@ -1,4 +1,4 @@
-// J13 unlock a slot, J23 the shop, J24 purchase cancelled and feedback, J25 sale offers (their tabs in the lobby and a slot), J27 not enough coins, J28 need more gems, J21 rating from the free tab;
+// Unlocking a slot, the shop, purchase cancelled and feedback, sale offers (their tabs in the lobby and a slot), not enough coins, need more gems, rating from the free tab;
 // the paid branch (billing set to paid by the tests alone) and the rules it rests on: product id to credit, the sale doubling, offer time left, the e-mail check.
 using System;
 using System.Linq;

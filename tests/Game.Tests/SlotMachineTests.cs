@@ -1,4 +1,4 @@
-// J48-J59 the 13 slot machines and their special reel features: each slot's parser on made-up replies, and each feature played in its slot.
+// The 13 slot machines and their special reel features: each slot's parser on made-up replies, and each feature played in its slot.
 using System;
 using System.Linq;
 using System.Threading;

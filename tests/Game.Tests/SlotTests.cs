@@ -1,4 +1,4 @@
-// J33-J47: playing a slot (spin, bet and lines, max bet, auto-spin, stop, win lines, celebrations, free spins, boosters, level up, achievements, new location, paytable, risk game, back to the lobby), and the rules they rest on.
+// Playing a slot (spin, bet and lines, max bet, auto-spin, stop, win lines, celebrations, free spins, boosters, level up, achievements, new location, paytable, risk game, back to the lobby), and the rules they rest on.
 using System;
 using System.Linq;
 using SimpleJSON;

@@ -1,4 +1,4 @@
-// J3-J6 Facebook and Game Center logins, the error popup and account switching; J8 the legacy start screen; J29-J32 friends, invitations and gifts; the rules they rest on (GetUserHash, the token, the guest-to-Facebook switch, the 24-hour gift rule).
+// Facebook and Game Center logins, the error popup and account switching; the legacy start screen; friends, invitations and gifts; the rules they rest on (GetUserHash, the token, the guest-to-Facebook switch, the 24-hour gift rule).
 using System;
 using System.Linq;
 using System.Reflection;

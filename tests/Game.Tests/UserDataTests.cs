@@ -1,4 +1,4 @@
-// J91: the settings kept between sessions in playerData.dat (UserData.SaveUserData / LoadUserData) and Language.dat (LocalizationSettings), and what a missing or unreadable file gives.
+// The settings kept between sessions in playerData.dat (UserData.SaveUserData / LoadUserData) and Language.dat (LocalizationSettings), and what a missing or unreadable file gives.
 using System;
 using System.Collections.Generic;
 using System.IO;
