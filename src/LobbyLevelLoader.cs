@@ -330,14 +330,7 @@ public class LobbyLevelLoader : MonoBehaviour
 		LobbyObject.DisableLevelClicks ();
         yield return StartCoroutine(LoadPreloaderBundle());
 
-        if (LevelName == "Farraoh")
-        {
-            PreloaderLevelName.LoadFromServerOrCache(LevelName, 0, true, false, false);
-        }
-        else
-        {
-            PreloaderLevelName.LoadFromServerOrCache(LevelName, 0, true, false, false);
-        }
+        PreloaderLevelName.LoadFromServerOrCache(LevelName, 0, true, false, false);
 		LobbyObject.EnableLevelClicks ();
     }
 
