@@ -86,15 +86,4 @@ public class PiratesReplaceWild : GameEvent
 
         _graphicsDrawer.AudioSource.PlayOneShot(_graphicsDrawer.Bullet);
     }
-
-    /// <summary>
-    /// Scans reels in order and the icons within each reel, returning the first with RealIconId 0,
-    /// or null if there is none.
-    /// </summary>
-    private PiratesIconDrawer FindRealWild()
-    {
-        return
-            _reels.SelectMany(piratesReelDrawer => piratesReelDrawer.IconDrawers,
-                (piratesReelDrawer, icon) => (PiratesIconDrawer) icon).FirstOrDefault(pid => pid.RealIconId == 0);
-    }
 }
