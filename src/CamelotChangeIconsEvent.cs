@@ -6,12 +6,12 @@ public class CamelotChangeIconsEvent : GameEvent {
     private const float HideIconsTime = 0.3f;
     private const float ShowIconsTime = 0.5f;
     private const float AnimationTime = 2f;
-    private readonly Dictionary<int, int> _changeIcons;
+    private readonly List<KeyValuePair<int, int>> _changeIcons;
     private readonly int[,] _targetRails;
     private float _animationTimer;
     private int _changeIndex;
 
-    public CamelotChangeIconsEvent(Dictionary<int, int> changeIcons, int[,] targetRails) {
+    public CamelotChangeIconsEvent(List<KeyValuePair<int, int>> changeIcons, int[,] targetRails) {
         _changeIcons = changeIcons;
         _targetRails = targetRails;
     }

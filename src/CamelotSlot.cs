@@ -127,16 +127,16 @@ public class CamelotSlot : SlotBase
     return @out;
   }
 
-  private Dictionary<int, int> FindShieldsIcons(int[,] railsWithoutMerge)
+  private List<KeyValuePair<int, int>> FindShieldsIcons(int[,] railsWithoutMerge)
   {
-    Dictionary<int, int> shieldsIcons = new Dictionary<int, int>();
+    List<KeyValuePair<int, int>> shieldsIcons = new List<KeyValuePair<int, int>>();
     for (int i = 0; i < 5; i++)
     {
       for (int j = 0; j < 4; j++)
       {
         if (railsWithoutMerge[i, j] == 14)
         {
-          shieldsIcons.Add(i, j);
+          shieldsIcons.Add(new KeyValuePair<int, int>(i, j));
         }
       }
     }

@@ -90,10 +90,10 @@ public class ReelDrawerSpinType1 : ReelDrawerBase
 						pos.y = YPositions[iconDrawer.Number];
 						iconDrawer.gameObject.transform.localPosition = pos;
 					}
+					OnStopReel();
 				}
 
 
-				OnStopReel();
 
 
 

@@ -57,8 +57,8 @@ public class CommonSalePopupEvent : GameEvent {
 
     public override void StartEvent() {
         OnStart();
-        PopupsManager.IsPopupShown = true;
         if (saleName != string.Empty) {
+            PopupsManager.IsPopupShown = true;
             PopupsManager.ShowSalePopup(saleName);
         }
         else {

@@ -1257,6 +1257,7 @@ public class SpinResult {
         }
         
         UserStatus.bonusGameAvailable = n["data"]["user_status"]["games"]["zombie"]["available"].AsBool;
+        UserData.BonusGameAvailable = UserStatus.bonusGameAvailable;
         coinsGot = n["data"]["Balance"].AsInt;
         pointsGot = n["data"]["points"].AsInt;
         scatter = n["data"]["bonuses"]["scatter"].AsBool;

@@ -101,7 +101,7 @@ public class UserData {
     public static string LevelName = LoginPageName;
 
     //login screen name
-    public static string LoginPageName = "LoginPage";
+    public const string LoginPageName = "LoginPage";
 
     public static string ETCtime = string.Empty;
     private static string _saveVersion = "1.0.9";

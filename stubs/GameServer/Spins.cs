@@ -473,17 +473,6 @@ namespace GameServer
 						{
 							board[2][1] = 13;
 						}
-						// The client takes one shield a reel (a second one on a reel breaks it): any other becomes a plain icon.
-						foreach (var reel in board)
-						{
-							for (int row = reel.ToList().IndexOf(14) + 1; row > 0 && row < 3; row++)
-							{
-								if (reel[row] == 14)
-								{
-									reel[row] = RandomIcon(slot, true);
-								}
-							}
-						}
 						rails = Copy(board);
 						int count = sword ? Roll(2, 4) : 0;
 						for (int i = 0; i < count; i++)

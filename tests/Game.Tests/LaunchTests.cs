@@ -10,6 +10,7 @@ public class LaunchTests : GameTest
 	{
 		Launch();
 		Assert.Equal(Server.BaseUrl, UserData.ServerIP);
+		Assert.Equal(UserData.LoginPageName, UserData.LevelName);
 		Assert.True(LoginPage.Instance.GuestButton.activeSelf);
 		Assert.True(LoginPage.Instance.FacebookButton.activeSelf);
 	}

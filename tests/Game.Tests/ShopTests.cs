@@ -183,6 +183,10 @@ public class ShopTests : GameTest
 		Do("click SalesPopup.Hide");
 		Do("wait 1");
 		Assert.Null(Live<SalesPopup>());
+		// A sale event without a sale name shows nothing and leaves no popup counted as shown.
+		LobbyGui.Instance.VisualEventsQueue.AddEvent(new CommonSalePopupEvent());
+		Do("wait 1");
+		Assert.False(PopupsManager.IsPopupShown);
 		Do("click SalesTimer.ShowPromotion");
 		Do("click SalesPopup.LoadShopButton");
 		Do("wait 2");

@@ -241,7 +241,7 @@ public class SlotMachineTests : GameTest
 	}
 
 	[Fact]
-	public void CamelotShieldsTurnIntoWildsDuringFreeSpinsOneAReel()
+	public void CamelotShieldsTurnIntoWildsDuringFreeSpins()
 	{
 		Open("camelot");
 		int[][] board = Plain();
@@ -250,10 +250,11 @@ public class SlotMachineTests : GameTest
 		Server.NextReels.Enqueue(board);
 		Do("click CamelotSlot.SpecialMechanic");
 		// The shields on the stopped reels turn into the reply's wilds before the next free spin.
-		Assert.True(Until(() => Server.Requests.Named("spin").Count == 1 && GameManager.CurrentSpinResult.CamelotShields && !GraphicsDrawerBase.Instance.IsReelsRotating() && Shown(3, 1) == 0 && Shown(0, 0) == 0));
+		// Two shields on one reel each turn.
+		Assert.True(Until(() => Server.Requests.Named("spin").Count == 1 && GameManager.CurrentSpinResult.CamelotShields && !GraphicsDrawerBase.Instance.IsReelsRotating() && Shown(3, 1) == 0 && Shown(0, 0) == 0 && Shown(0, 2) == 0));
 		JSONNode spin = LastSpin()["data"]["result"]["spins"];
 		Assert.Equal(14, spin[3][1].AsInt);
-		Assert.Equal(1, Enumerable.Range(0, 3).Count(row => spin[0][row].AsInt == 14));
+		Assert.Equal(2, Enumerable.Range(0, 3).Count(row => spin[0][row].AsInt == 14));
 	}
 
 	[Fact]
@@ -440,5 +441,10 @@ public class SlotMachineTests : GameTest
 		spin.ParseZombie(Reply(13, "{}"));
 		Assert.False(spin.IsZombieVirus);
 		Assert.Equal(1, spin.rails[0, 0]);
+		// The bonus game is offered on the spin that brings it.
+		JSONNode bonus = Reply(13, "{}");
+		bonus["data"]["user_status"]["games"]["zombie"] = JSON.Parse("{\"available\":true}");
+		spin.ParseZombie(bonus);
+		Assert.True(UserData.BonusGameAvailable);
 	}
 }

@@ -301,8 +301,12 @@ public class SlotTests : GameTest
 		OpenFarraoh();
 		GameObject intrigue = GraphicsDrawerBase.Instance.ReelDrawers[3].IntrigueObject;
 		Spin(new[] { new[] { 11, 1, 7 }, new[] { 2, 11, 8 }, new[] { 3, 4, 9 }, new[] { 5, 6, 7 }, new[] { 6, 5, 8 } }, 0);
+		// A reel's stop listeners run once, when it has settled.
+		int stops = 0;
+		GraphicsDrawerBase.Instance.ReelDrawers[2].StopReel += () => stops++;
 		Assert.True(WaitUntil(() => intrigue.activeSelf));
 		Assert.True(WaitUntil(() => !intrigue.activeSelf));
+		Assert.Equal(1, stops);
 		SlotBase slot = SlotBase.Instance;
 		int[,] rails = new int[5, 5];
 		rails[1, 0] = 11;
